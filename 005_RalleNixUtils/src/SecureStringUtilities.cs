@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Windows.Forms;
-using CallarelStrings.Properties;
+using ScsStrings.Properties;
 
 namespace RalleNix.Utils
 {

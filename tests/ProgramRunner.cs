@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace SCS.Tests
+{
+    /// <summary>
+    /// Runs one of the built programs from the shared bin/ folder, as a user would, and keeps its exit code and output.
+    /// </summary>
+    internal static class ProgramRunner
+    {
+        public static readonly string BinDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+
+        public static int Run(string exe, out string output, string workDir, params string[] args)
+        {
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            string exePath = Path.Combine(BinDir, exe);
+            string argLine = string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\""));
+            var info = new ProcessStartInfo(mono ? "mono" : exePath, mono ? "\"" + exePath + "\" " + argLine : argLine)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                RedirectStandardInput = true,
+                WorkingDirectory = workDir ?? BinDir
+            };
+            using (var process = Process.Start(info))
+            {
+                process.StandardInput.Close();
+                var stderr = process.StandardError.ReadToEndAsync();
+                output = process.StandardOutput.ReadToEnd() + stderr.Result;
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
+
+        public static string NewTempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "scs-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
