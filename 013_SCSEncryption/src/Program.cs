@@ -7,6 +7,8 @@ namespace SCSEncryption
     using System.Security.Cryptography;
     using System.Text;
     using System.Runtime.InteropServices;
+    using SylaVex.Utils;
+    using static SylaVex.Utils.SCSEncryption;
 
     /// <summary>
     /// The encrypt entry class.
@@ -22,208 +24,6 @@ namespace SCSEncryption
         private const string CMDoutput = "/OUTPUT";
         #endregion
 
-#region SharedEncryptionRoutines
-        /// <summary>
-        /// Read a file which content been in with xml format and are encrypted. if the password is correct then 
-        /// it would be encryp. else it will return unencrypted data array. the first bytes of the array are the word xmlheader. 
-        /// Those bytes will be ignored when the file is dispayed. 
-        /// </summary>
-        /// <param name="filePath"> The file name</param>
-        /// <param name="password"> Password string to decrypt input file</param>
-		    /// <returns>byte array with the unencrypted data + xmlheader</returns>
-        public static byte[] ReadTextFromEncryptedFile(string filePath, SecureString password)
-        {
-            byte[] encrypData = null;
-            try
-            {
-                if (File.Exists(filePath))
-                {
-                    byte[] fileData;
-
-                    using (FileStream stream = File.OpenRead(filePath))
-                    {
-                        fileData = new byte[stream.Length];
-                        stream.Read(fileData, 0, fileData.Length);
-                        stream.Close();
-                    }
-
-                    encrypData = Encrypt(password, fileData, false);
-                }
-            }
-            catch (Exception exp)
-            {
-                Console.WriteLine("Error in ReadTextFromEncryptedFile " + exp.Message);
-            }
-
-            //the first bytes of the array are the word XmlHelper. Those bytes will be ignored when the file is dispayed. 
-            return encrypData;
-        }
-
-        /// <summary>
-        /// Write a file which content been in with xml format and encrypt it with a password. the parameter encryptedText should include
-        /// the word xmlHelper as prefix. 
-        /// </summary>
-        /// <param name="filePath"></param>
-        /// <param name="encryptedText">a file content in array of bytes</param>
-        /// <param name="password">Password string to encrypt output file</param>
-        /// <param name="message">Error message when it is fail</param>
-        /// <remarks>
-        /// the first bytes of the array are the word XmlHelper. Those bytes will be ignored when the file is dispayed.
-        /// </remarks>
-        public static ReturnStatus WriteText2EncryptFile(string filePath, byte[] encryptedText, SecureString password,
-                                                 out string message)
-        {
-            message = "";
-            try
-            {
-                byte[] myEncryptedText = Encrypt(password, encryptedText, true);
-
-                if (myEncryptedText != null)
-                {
-                    if (File.Exists(filePath))
-                    {
-                        //clear content
-                        File.WriteAllText(filePath, "\0", Encoding.Unicode);
-                    }
-
-                    using (FileStream stream = File.Create(filePath, myEncryptedText.Length, FileOptions.WriteThrough))
-                    {
-                        stream.Write(myEncryptedText, 0, myEncryptedText.Length);
-                        //after write completed close the stream 
-                        stream.Close();
-                    }
-                }
-            }
-            catch (Exception exp)
-            {
-                message = exp.Message;
-                return ReturnStatus.GeneralError;
-            }
-
-            return ReturnStatus.Success;
-        }
-        /// <summary>
-        /// Hash items s String by using the SHA256 algorithm.
-        /// </summary>
-        /// <param name="password"> The password.</param>
-        /// <returns> The hashed array</returns>
-        private static byte[] GetSha256Hash(SecureString password)
-        {
-            byte[] hashedPassword = null;
-
-            try
-            {
-                using (SHA256Managed sha256 = new SHA256Managed())
-                {
-                    hashedPassword = sha256.ComputeHash(Encoding.UTF8.GetBytes(SecureStringUtil.SecureStr2String(password)));
-                }
-            }
-            catch (Exception exp)
-            {
-                Console.WriteLine("Error in GetSha256Hash " + exp.Message);
-            }
-
-            return hashedPassword;
-        }
-
-        /// <summary>
-        /// create encryption key
-        /// </summary>
-        /// <param name="hash"></param>
-        /// <returns></returns>
-        private static byte[] CreateKey(byte[] hash)
-        {
-            byte[] key = new byte[16];
-
-            for (int i = 0; i < 16; i++)
-            {
-                key[i] = hash[i];
-            }
-            return key;
-        }
-
-        /// <summary>
-        /// create the encryption block
-        /// </summary>
-        /// <param name="hash"></param>
-        /// <returns></returns>
-        private static byte[] CreateIv(byte[] hash)
-        {
-            byte[] iv = new byte[16];
-
-            for (int i = 16, j = 0; i < 32; i++, j++)
-            {
-                iv[j] = hash[i];
-            }
-            return iv;
-        }
-
-        /// <summary>
-        /// Use password to encrypt/decrypt bytes array
-        /// the password is hashed into an array of 32 bytes.
-        /// twick the 32 bytes hashed into the IV and KEY.
-        /// encrypt using the Rijndael
-        /// </summary>
-        /// <param name="password"> </param>
-        /// <param name="bytes2Encrypte"> Byte stream need encrypt</param>
-        /// <param name="cryptoAction"> encrypt if cryptoAction is true else decrypt </param>
-        /// <returns> The encrypted/decrypted stream</returns>
-        public static byte[] Encrypt(SecureString password, byte[] bytes2Encrypte, bool cryptoAction)
-        {
-            byte[] outputMessage = null;
-
-            try
-            {
-                using (Rijndael algRijndael = Rijndael.Create())
-                {
-                    //set 128 encryption block
-                    algRijndael.BlockSize = 128;
-                    //specify CBC cipher mode
-                    algRijndael.Mode = CipherMode.CBC;
-
-                    byte[] hash = GetSha256Hash(password);
-                    byte[] key = CreateKey(hash);
-                    byte[] iv = CreateIv(hash);
-
-                    using (MemoryStream memStream = new MemoryStream())
-                    {
-                        if (cryptoAction)
-                        {
-                            using (CryptoStream crStream = new CryptoStream(memStream, algRijndael.CreateEncryptor(key, iv), CryptoStreamMode.Write))
-                            {
-                                crStream.Write(bytes2Encrypte, 0, bytes2Encrypte.Length);
-                                // Deliberately left blank to allow usage block close
-                                // to flush the buffer.                                     
-                            }
-                        }
-                        else
-                        {
-                            using (CryptoStream crStream = new CryptoStream(memStream, algRijndael.CreateDecryptor(key, iv), CryptoStreamMode.Write))
-                            {
-                                crStream.Write(bytes2Encrypte, 0, bytes2Encrypte.Length);
-                                // Deliberately left blank to allow usage block close
-                                // to flush the buffer.                                     
-                            }
-                        }
-
-                        outputMessage = memStream.ToArray();
-                    }
-                }
-            }
-            catch (Exception exp)
-            {
-                if (cryptoAction)
-                    Console.WriteLine("Error in encrypt: " + exp.Message);
-                else
-                {
-                    Console.WriteLine("Error in decrypt: " + exp.Message);
-                    Console.WriteLine("Possible reason - incorrect decryption password.");
-                }
-            }
-
-            return outputMessage;
-        }
-#endregion
 
         private static string _input = String.Empty;
         private static string _output = String.Empty;
@@ -450,7 +250,7 @@ namespace SCSEncryption
                         }
                     }
 
-                    returnStatus = WriteText2EncryptFile(output, finalContent, password, out message);
+                    returnStatus = WriteText2EncryptFile(output, finalContent, password, out message) ? ReturnStatus.Success : ReturnStatus.GeneralError;
                 }
                 else
                 {
@@ -734,45 +534,5 @@ Examples:
         };
         #endregion
 
-    }
-
-    public class SecureStringUtil
-    {
-        public static SecureString String2SecureStr(string password)
-        {
-            if (password == null)
-            {
-                return null;
-            }
-            
-            SecureString secureStr = new SecureString();
-            foreach (var c in password)
-            {
-                secureStr.AppendChar(c);
-            }
-
-            return secureStr;
-        }
-
-
-        /// <summary>
-        /// returns "" when secureStr == null
-        /// </summary>
-        public static string SecureStr2String(SecureString secureStr)
-        {
-            return SecureStr2StringOrNull(secureStr) ?? "";
-        }
-
-        public static string SecureStr2StringOrNull(SecureString secureStr)
-        {
-			string unsecureStr = null;
-            if (secureStr != null)
-            {
-                IntPtr bstr = Marshal.SecureStringToBSTR(secureStr);
-                unsecureStr = Marshal.PtrToStringBSTR(bstr);
-                Marshal.ZeroFreeBSTR(bstr);
-            }
-            return unsecureStr;
-        }
     }
 }

@@ -48,15 +48,645 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Aborted {
+            get {
+                return ResourceManager.GetString("Aborted", resourceCulture);
+            }
+        }
+        
+        public static string Aborting {
+            get {
+                return ResourceManager.GetString("Aborting", resourceCulture);
+            }
+        }
+        
+        public static string ACTIVATOR_DLL_EXCEPTION {
+            get {
+                return ResourceManager.GetString("ACTIVATOR_DLL_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        public static string ALWAYS_ON {
+            get {
+                return ResourceManager.GetString("ALWAYS_ON", resourceCulture);
+            }
+        }
+        
+        public static string Automatic_maintenance {
+            get {
+                return ResourceManager.GetString("Automatic_maintenance", resourceCulture);
+            }
+        }
+        
         public static string Cancel {
             get {
                 return ResourceManager.GetString("Cancel", resourceCulture);
             }
         }
         
+        public static string CCMP {
+            get {
+                return ResourceManager.GetString("CCMP", resourceCulture);
+            }
+        }
+        
+        public static string Completed {
+            get {
+                return ResourceManager.GetString("Completed", resourceCulture);
+            }
+        }
+        
+        public static string Completed_Successfully {
+            get {
+                return ResourceManager.GetString("Completed_Successfully", resourceCulture);
+            }
+        }
+        
+        public static string Completed_with_warnings {
+            get {
+                return ResourceManager.GetString("Completed_with_warnings", resourceCulture);
+            }
+        }
+        
+        public static string CONFIG_SCRIPT_FAILED {
+            get {
+                return ResourceManager.GetString("CONFIG_SCRIPT_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string Configuration {
+            get {
+                return ResourceManager.GetString("Configuration", resourceCulture);
+            }
+        }
+        
+        public static string CONFIGURATION_SUCCEEDED {
+            get {
+                return ResourceManager.GetString("CONFIGURATION_SUCCEEDED", resourceCulture);
+            }
+        }
+        
+        public static string CONN_CHECK_FAILED {
+            get {
+                return ResourceManager.GetString("CONN_CHECK_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string CONNECTION_STATUS_UNKNOWN {
+            get {
+                return ResourceManager.GetString("CONNECTION_STATUS_UNKNOWN", resourceCulture);
+            }
+        }
+        
+        public static string Detail {
+            get {
+                return ResourceManager.GetString("Detail", resourceCulture);
+            }
+        }
+        
+        public static string DoNotUseACertificate {
+            get {
+                return ResourceManager.GetString("DoNotUseACertificate", resourceCulture);
+            }
+        }
+        
+        public static string error_Deserializing__0_ {
+            get {
+                return ResourceManager.GetString("error_Deserializing__0_", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_FILE_DOES_NOT_EXIST {
+            get {
+                return ResourceManager.GetString("ERROR_FILE_DOES_NOT_EXIST", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_FILE_DOES_NOT_EXIST_CAP {
+            get {
+                return ResourceManager.GetString("ERROR_FILE_DOES_NOT_EXIST_CAP", resourceCulture);
+            }
+        }
+        
+        public static string Failed {
+            get {
+                return ResourceManager.GetString("Failed", resourceCulture);
+            }
+        }
+        
+        public static string FAILED_COLLECTION_DELETE {
+            get {
+                return ResourceManager.GetString("FAILED_COLLECTION_DELETE", resourceCulture);
+            }
+        }
+        
+        public static string FAILED_TO_CONNECT {
+            get {
+                return ResourceManager.GetString("FAILED_TO_CONNECT", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_delete_job_from_the_database {
+            get {
+                return ResourceManager.GetString("Failed_to_delete_job_from_the_database", resourceCulture);
+            }
+        }
+        
+        public static string Fatal_error {
+            get {
+                return ResourceManager.GetString("Fatal_error", resourceCulture);
+            }
+        }
+        
+        public static string FILE_CORRUPTED {
+            get {
+                return ResourceManager.GetString("FILE_CORRUPTED", resourceCulture);
+            }
+        }
+        
+        public static string Fix_host_FQDN_mismatch {
+            get {
+                return ResourceManager.GetString("Fix_host_FQDN_mismatch", resourceCulture);
+            }
+        }
+        
+        public static string Full_unconfiguration {
+            get {
+                return ResourceManager.GetString("Full_unconfiguration", resourceCulture);
+            }
+        }
+        
+        public static string Get_discovery_data {
+            get {
+                return ResourceManager.GetString("Get_discovery_data", resourceCulture);
+            }
+        }
+        
+        public static string HOST_IN_S0 {
+            get {
+                return ResourceManager.GetString("HOST_IN_S0", resourceCulture);
+            }
+        }
+        
+        public static string Idle {
+            get {
+                return ResourceManager.GetString("Idle", resourceCulture);
+            }
+        }
+        
+        public static string IMG_COLUMN_SPACING {
+            get {
+                return ResourceManager.GetString("IMG_COLUMN_SPACING", resourceCulture);
+            }
+        }
+        
+        public static string In_Progress {
+            get {
+                return ResourceManager.GetString("In_Progress", resourceCulture);
+            }
+        }
+        
+        public static string Information {
+            get {
+                return ResourceManager.GetString("Information", resourceCulture);
+            }
+        }
+        
+        public static string Invalid_content {
+            get {
+                return ResourceManager.GetString("Invalid_content", resourceCulture);
+            }
+        }
+        
+        public static string Invalid_profile {
+            get {
+                return ResourceManager.GetString("Invalid_profile", resourceCulture);
+            }
+        }
+        
+        public static string Invalid_version {
+            get {
+                return ResourceManager.GetString("Invalid_version", resourceCulture);
+            }
+        }
+        
+        public static string Item_was_not_found_ {
+            get {
+                return ResourceManager.GetString("Item_was_not_found_", resourceCulture);
+            }
+        }
+        
+        public static string LOST_CONNECTION_TO_SERVICE {
+            get {
+                return ResourceManager.GetString("LOST_CONNECTION_TO_SERVICE", resourceCulture);
+            }
+        }
+        
+        public static string Maintenance {
+            get {
+                return ResourceManager.GetString("Maintenance", resourceCulture);
+            }
+        }
+        
+        public static string MAINTENANCE_FAILED {
+            get {
+                return ResourceManager.GetString("MAINTENANCE_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string MAINTENANCE_SUCCEEDED {
+            get {
+                return ResourceManager.GetString("MAINTENANCE_SUCCEEDED", resourceCulture);
+            }
+        }
+        
+        public static string NETWORK_SETTING_MISMATCH {
+            get {
+                return ResourceManager.GetString("NETWORK_SETTING_MISMATCH", resourceCulture);
+            }
+        }
+        
+        public static string NETWORK_SETTING_OK {
+            get {
+                return ResourceManager.GetString("NETWORK_SETTING_OK", resourceCulture);
+            }
+        }
+        
         public static string OK {
             get {
                 return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_CA_REQUEST {
+            get {
+                return ResourceManager.GetString("OPERATION_CA_REQUEST", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_CONFIGURATION {
+            get {
+                return ResourceManager.GetString("OPERATION_CONFIGURATION", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_DELETE_AD_OBJECT {
+            get {
+                return ResourceManager.GetString("OPERATION_DELETE_AD_OBJECT", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_MANAGE {
+            get {
+                return ResourceManager.GetString("OPERATION_MANAGE", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_NOTIFY {
+            get {
+                return ResourceManager.GetString("OPERATION_NOTIFY", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_PROCESS_HELLO {
+            get {
+                return ResourceManager.GetString("OPERATION_PROCESS_HELLO", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_RECONFIGURE {
+            get {
+                return ResourceManager.GetString("OPERATION_RECONFIGURE", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_RESTORE_AD_OBJECT {
+            get {
+                return ResourceManager.GetString("OPERATION_RESTORE_AD_OBJECT", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_SET_AD_OBJECT {
+            get {
+                return ResourceManager.GetString("OPERATION_SET_AD_OBJECT", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_SETUP {
+            get {
+                return ResourceManager.GetString("OPERATION_SETUP", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_TEST_CONNECTION {
+            get {
+                return ResourceManager.GetString("OPERATION_TEST_CONNECTION", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_UNCONFIGURE {
+            get {
+                return ResourceManager.GetString("OPERATION_UNCONFIGURE", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_UNSUPPORTED {
+            get {
+                return ResourceManager.GetString("OPERATION_UNSUPPORTED", resourceCulture);
+            }
+        }
+        
+        public static string Partial_unconfiguration {
+            get {
+                return ResourceManager.GetString("Partial_unconfiguration", resourceCulture);
+            }
+        }
+        
+        public static string Pending_Retry {
+            get {
+                return ResourceManager.GetString("Pending_Retry", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_CONNECTION_CONNECTED {
+            get {
+                return ResourceManager.GetString("PLATFORM_CONNECTION_CONNECTED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_CONNECTION_DISCONNECTED {
+            get {
+                return ResourceManager.GetString("PLATFORM_CONNECTION_DISCONNECTED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_CONNECTION_PENDING {
+            get {
+                return ResourceManager.GetString("PLATFORM_CONNECTION_PENDING", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATE_MANAGED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATE_MANAGED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATE_UNMANAGED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATE_UNMANAGED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURATION_ACTIVE {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURATION_ACTIVE", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURATION_FAILED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURATION_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURATION_PENDING {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURATION_PENDING", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURATION_UPDATE_ACTIVE {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURATION_UPDATE_ACTIVE", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURATION_UPDATE_FAILED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURATION_UPDATE_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURATION_UPDATE_PENDING {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURATION_UPDATE_PENDING", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_CONFIGURED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_CONFIGURED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_FQDN_IN_USE {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_FQDN_IN_USE", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_HELLO_PENDING {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_HELLO_PENDING", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_MISSING_DATA {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_MISSING_DATA", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_MISSING_DATA_ACTIVE {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_MISSING_DATA_ACTIVE", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_UNCONFIGURATION_ACTIVE {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_UNCONFIGURATION_ACTIVE", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_UNCONFIGURATION_FAILED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_UNCONFIGURATION_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_UNCONFIGURATION_PENDING {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_UNCONFIGURATION_PENDING", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_UNCONFIGURED {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_UNCONFIGURED", resourceCulture);
+            }
+        }
+        
+        public static string PLATFORM_STATUS_UNKNOWN {
+            get {
+                return ResourceManager.GetString("PLATFORM_STATUS_UNKNOWN", resourceCulture);
+            }
+        }
+        
+        public static string Preparing_Job {
+            get {
+                return ResourceManager.GetString("Preparing_Job", resourceCulture);
+            }
+        }
+        
+        public static string RCS_version_does_not_match_Console_version_ {
+            get {
+                return ResourceManager.GetString("RCS_version_does_not_match_Console_version_", resourceCulture);
+            }
+        }
+        
+        public static string RequestCertificateFromCA {
+            get {
+                return ResourceManager.GetString("RequestCertificateFromCA", resourceCulture);
+            }
+        }
+        
+        public static string RequestCertificateFromMediationCA {
+            get {
+                return ResourceManager.GetString("RequestCertificateFromMediationCA", resourceCulture);
+            }
+        }
+        
+        public static string RSN {
+            get {
+                return ResourceManager.GetString("RSN", resourceCulture);
+            }
+        }
+        
+        public static string S0_ONLY {
+            get {
+                return ResourceManager.GetString("S0_ONLY", resourceCulture);
+            }
+        }
+        
+        public static string Scheduled {
+            get {
+                return ResourceManager.GetString("Scheduled", resourceCulture);
+            }
+        }
+        
+        public static string SKU_BASIC {
+            get {
+                return ResourceManager.GetString("SKU_BASIC", resourceCulture);
+            }
+        }
+        
+        public static string SKU_UPGRADE {
+            get {
+                return ResourceManager.GetString("SKU_UPGRADE", resourceCulture);
+            }
+        }
+        
+        public static string SKU_VPRO {
+            get {
+                return ResourceManager.GetString("SKU_VPRO", resourceCulture);
+            }
+        }
+        
+        public static string Start {
+            get {
+                return ResourceManager.GetString("Start", resourceCulture);
+            }
+        }
+        
+        public static string STATUS_FAILED {
+            get {
+                return ResourceManager.GetString("STATUS_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string STATUS_WARNINGS {
+            get {
+                return ResourceManager.GetString("STATUS_WARNINGS", resourceCulture);
+            }
+        }
+        
+        public static string Success {
+            get {
+                return ResourceManager.GetString("Success", resourceCulture);
+            }
+        }
+        
+        public static string Timed_out___The_Service_is_busy_right_now {
+            get {
+                return ResourceManager.GetString("Timed_out___The_Service_is_busy_right_now", resourceCulture);
+            }
+        }
+        
+        public static string TKIP {
+            get {
+                return ResourceManager.GetString("TKIP", resourceCulture);
+            }
+        }
+        
+        public static string too_many_PSKs_sent_ {
+            get {
+                return ResourceManager.GetString("too_many_PSKs_sent_", resourceCulture);
+            }
+        }
+        
+        public static string UNCONFIGURATION_SUCCEEDED {
+            get {
+                return ResourceManager.GetString("UNCONFIGURATION_SUCCEEDED", resourceCulture);
+            }
+        }
+        
+        public static string UNKNOWN {
+            get {
+                return ResourceManager.GetString("UNKNOWN", resourceCulture);
+            }
+        }
+        
+        public static string UseCertificateFromAFile {
+            get {
+                return ResourceManager.GetString("UseCertificateFromAFile", resourceCulture);
+            }
+        }
+        
+        public static string Waiting {
+            get {
+                return ResourceManager.GetString("Waiting", resourceCulture);
+            }
+        }
+        
+        public static string Wireless_profile__missing_full_profile {
+            get {
+                return ResourceManager.GetString("Wireless_profile__missing_full_profile", resourceCulture);
+            }
+        }
+        
+        public static string WPA {
+            get {
+                return ResourceManager.GetString("WPA", resourceCulture);
+            }
+        }
+        
+        public static string XML_file_not_in_correct_format {
+            get {
+                return ResourceManager.GetString("XML_file_not_in_correct_format", resourceCulture);
+            }
+        }
+        
+        public static string XML_file_version_does_not_match_current_version_ {
+            get {
+                return ResourceManager.GetString("XML_file_version_does_not_match_current_version_", resourceCulture);
+            }
+        }
+        
+        public static string XML_INVALID_DATA {
+            get {
+                return ResourceManager.GetString("XML_INVALID_DATA", resourceCulture);
             }
         }
     }

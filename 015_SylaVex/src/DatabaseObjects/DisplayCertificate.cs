@@ -8,7 +8,6 @@ using System.Security.Cryptography;
 using System.IO.Compression;
 using SylaVex.Common.XMLConstants;
 using System.Text.RegularExpressions;
-using SylaVex.Common.Compression;
 
 namespace SylaVex.DatabaseObjects
 {

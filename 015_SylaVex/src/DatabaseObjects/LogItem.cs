@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ScsStrings.Properties;
-using SylaVex.DatabaseOperations;
 using System.Drawing;
 
 namespace SylaVex.DatabaseObjects

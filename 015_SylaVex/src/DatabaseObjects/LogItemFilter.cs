@@ -1,6 +1,5 @@
 using ScsStrings.Properties;
 using SylaVex.Common;
-using SylaVex.DatabaseOperations;
 
 namespace SylaVex.DatabaseObjects
 {

@@ -8,7 +8,6 @@ using System.Xml;
 using System.IO;
 
 using SylaVex.Common;
-using SylaVex.DatabaseOperations;
 using SylaVex.Common.XMLConstants;
 
 

@@ -10,6 +10,7 @@ using System.Xml.Schema;
 using System.Globalization;
 using ScsStrings.Properties;
 using SylaVex.Common;
+using XMLConstants = SylaVex.Common.XMLConstants;
 using SylaVex.Utils;
 using ProfileEditorCommons;
 
@@ -352,8 +353,8 @@ namespace SylaVex.DatabaseObjects
         /// </summary>
         public bool TlsEnabled
         {
-            // TLS has no separate enable flag. It is on whenever its type is not DISABLED.
-            get { return TLSData.Type != TLS.TLS_TYPE.DISABLED; }
+            // TLS has no separate enable flag. It is on whenever its type is not NONE.
+            get { return TLSData.Type != TLS.TLS_TYPE.NONE; }
         }
 
         /// <summary>
@@ -695,7 +696,7 @@ namespace SylaVex.DatabaseObjects
                     return true;
 
                 foreach (CertificateGenProps c in CertGensInProfile)
-                    if (c.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.AD_CA)
+                    if (c.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
                         return true;
 
                 return false;
@@ -1449,7 +1450,7 @@ namespace SylaVex.DatabaseObjects
                         if (!hasSharedFQDN)
                         {
                             bool useDDNSBool = bool.Parse(ReadElementString(reader, reader.Name));
-                            Network.DDNS = (useDDNSBool) ? NetworkSettings.DNSUpdateOptions.USEDNS : NetworkSettings.DNSUpdateOptions.USEBIOS;
+                            Network.DDNS = (useDDNSBool) ? NetworkSettings.DNSUpdateOptions.DNSFullUpdate : NetworkSettings.DNSUpdateOptions.DNSNoUpdate;
                         }
                         break;
                     case "DNSUpdate":

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using SylaVex.Common.ConstStrings;
 using SylaVex.Common.XMLConstants;
 using System.Xml.Serialization;
 using System.IO;

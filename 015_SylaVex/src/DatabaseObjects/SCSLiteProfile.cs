@@ -193,10 +193,10 @@ namespace SylaVex.DatabaseObjects
                         switch(authProt)
                         {
                             case 0:
-                                wp.Protocol = WiFiProfile.ProtocolType.Open;
+                                wp.Protocol = WiFiProfile.ProtocolType.WIFI_WPA;
                                 break;
                             case 1:
-                                wp.Protocol = WiFiProfile.ProtocolType.WPA;
+                                wp.Protocol = WiFiProfile.ProtocolType.WIFI_RSN;
                                 break;
                         }
                         break;
@@ -216,10 +216,10 @@ namespace SylaVex.DatabaseObjects
                         switch(encProt)
                         {
                             case 0:
-                                wp.Encryption = WiFiProfile.EncryptionAlgo.AESCCMP;
+                                wp.Encryption = WiFiProfile.EncryptionAlgo.WIFI_CCMP;
                                 break;
                             case 1:
-                                wp.Encryption = WiFiProfile.EncryptionAlgo.TKIP;
+                                wp.Encryption = WiFiProfile.EncryptionAlgo.WIFI_TKIP;
                                 break;
                         }
                         break;                        

@@ -1,13 +1,16 @@
+using System;
+using System.Security;
+using SylaVex.Utils;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
 namespace SylaVex.DatabaseObjects
 {
     /// <summary>
-    /// Base for key-pair data read from input files; subclasses fill the fields they know and leave
-    /// the rest null.
+    /// Key-pair data read from input files; subclasses fill the fields they know and leave
+    /// the rest null. Stored as one tab-separated line for one machine.
     /// </summary>
-    public abstract class SecurityKey
+    public class SecurityKey
     {
         /// <summary>
         /// Stores the unique GUID of the security key system
@@ -52,6 +55,32 @@ namespace SylaVex.DatabaseObjects
         {
             get;
             set;
+        }
+
+        /// <summary>
+        /// Produces "PID\tPPS\tcurrent\tnew\t\n", with both passwords converted to plain text.
+        /// </summary>
+        public override string ToString()
+        {
+            return PID + "\t" + PPS + "\t" + SecureStringUtil.SecureStr2String(CurrentPassword)
+                + "\t" + SecureStringUtil.SecureStr2String(NewPassword) + "\t\n";
+        }
+
+        /// <summary>
+        /// Lines with fewer than four fields are ignored and leave the record unchanged; a trailing
+        /// tab or newline yields extra fields that are not used.
+        /// </summary>
+        public void FromString(string line)
+        {
+            var fields = line.Split('\t');
+
+            if (fields.Length < 4)
+                return;
+
+            PID = fields[0];
+            PPS = fields[1];
+            CurrentPassword = SecureStringUtil.String2SecureStr(fields[2]);
+            NewPassword = SecureStringUtil.String2SecureStr(fields[3]);
         }
     }
 }

@@ -1,4 +1,3 @@
-using SylaVex.Common.ConstStrings;
 using SylaVex.Common.XMLConstants;
 
 

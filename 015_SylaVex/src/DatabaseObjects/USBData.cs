@@ -1,6 +1,5 @@
 using System.IO;
 using System.Security;
-using SylaVex.Common.ConstStrings;
 
 namespace SylaVex.DatabaseObjects
 {

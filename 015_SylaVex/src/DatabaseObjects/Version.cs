@@ -38,6 +38,14 @@ namespace SylaVex.DatabaseObjects
 	        return res;
         }
 
+        /// <summary>
+        /// Depths for CompareVersions: how many parts from the left must match.
+        /// </summary>
+        public static class CompareFlags
+        {
+            public const int BUILD = 3;
+        }
+
         public bool VersionLegal { get { return versionLegal; } }
         public string VersionString { get { return version; } }
 

@@ -1,6 +1,5 @@
 using System.Management;
 using System.Xml.Serialization;
-using SylaVex.ProfileSupport;
 
 namespace SylaVex.DatabaseObjects
 {

@@ -3,10 +3,7 @@ using System.IO;
 using System.Management;
 using System.Security;
 using System.Xml.Serialization;
-using SylaVex.ProfileSupport;
 using ScsStrings.Properties;
-using SylaVex.ProfileData;
-using SylaVex.XmlWriter;
 
 namespace SylaVex.DatabaseObjects
 {

@@ -8,7 +8,7 @@ using System.DirectoryServices;
 
 using SylaVex.Controls;
 using SylaVex.DatabaseObjects;
-using SylaVex.DatabaseObjects.SystemData;
+using static SylaVex.DatabaseObjects.SystemData;
 using SylaVex.Common;
 using SylaVex.Common.WMIConstants;
 using SylaVex.Utils;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Management;
 using SylaVex.Common.WMIConstants;
-using SylaVex.Controls.WMIManager;
+using static SylaVex.Controls.WMIManager;
 using SylaVex.DatabaseObjects;
 using ScsStrings.Properties;
 using System.ComponentModel;
@@ -107,9 +107,9 @@ namespace SylaVex.Model
                 }
                 foreach (ManagementObject iter in jobEnumeration)
                 {
-                    if ((uint)iter[WMIJobConstants.STATE] == (uint)Job.State.IN_PROGRESS ||
-                   (uint)iter[WMIJobConstants.STATE] == (uint)Job.State.ACTIVATED ||
-                   (uint)iter[WMIJobConstants.STATE] == (uint)Job.State.CREATING)
+                    if ((uint)iter[WMIJobConstants.STATE] == (uint)Job.State.INPROGRESS ||
+                   (uint)iter[WMIJobConstants.STATE] == (uint)Job.State.WAITING ||
+                   (uint)iter[WMIJobConstants.STATE] == (uint)Job.State.LOADING)
                     {
                         // A throwaway Job is used only to parse the stored XML parameters and
                         // reach the profile name.

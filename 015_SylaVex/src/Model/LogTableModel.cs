@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Management;
 using SylaVex.Common.WMIConstants;
-using SylaVex.Controls.WMIManager;
+using static SylaVex.Controls.WMIManager;
 using SylaVex.DatabaseObjects;
 
 namespace SylaVex.Model

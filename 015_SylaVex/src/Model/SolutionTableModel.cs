@@ -4,6 +4,7 @@ using System.Linq;
 using System.Management;
 using ProfileEditorCommons;
 using SylaVex.Common;
+using WMIConstants = SylaVex.Common.WMIConstants;
 using SylaVex.Controls;
 
 namespace SylaVex.Model
