@@ -57,7 +57,7 @@ namespace DatabaseTool
                 }
                 catch
                 {//cannot open this file. Should not occur.
-                    throw new CALLARELException(1000, "Cannot extract embedded resource: " + p.Value); ;
+                    throw new SCSException(1000, "Cannot extract embedded resource: " + p.Value); ;
                 }
                 ResourceExtractor.SaveDLL(myResourceReader, p.Value, destinationFolder);
             }
@@ -96,7 +96,7 @@ namespace DatabaseTool
 			{
 				// Any folder, delete or write failure becomes error 703, with the combined path
 				// and the original message.
-				throw new CALLARELException(703, string.Format(Resources.Failed_To_Extract_Resource_File___0___1_, (object)Path.Combine(destinationFolder,filename), (object)ex.Message)); ;
+				throw new SCSException(703, string.Format(Resources.Failed_To_Extract_Resource_File___0___1_, (object)Path.Combine(destinationFolder,filename), (object)ex.Message)); ;
 			}
 		}
     }
@@ -162,7 +162,7 @@ namespace DatabaseTool
                         RunDBCommand();
                         Logging.Log(Resources.Completed_Successfully_);
                     }
-                    catch (CALLARELException ex)
+                    catch (SCSException ex)
                     {
                         // The exception's error number becomes the process exit code.
                         Logging.LogError(string.Format(Resources.Error___0_____1__, ex.Error, ex.Message));
@@ -179,7 +179,7 @@ namespace DatabaseTool
             {
                 Logging.LogFileOnlyError(ex);
                 Logging.LogError(ex.Message);
-                // Any exception other than CALLARELException gives exit code 1000.
+                // Any exception other than SCSException gives exit code 1000.
                 retVal = 1000;
             }
 
@@ -229,7 +229,7 @@ namespace DatabaseTool
                     {
                         conn.Disconnect();
                     }
-                    catch (CALLARELException)
+                    catch (SCSException)
                     {
                         Logging.LogError(Resources.Failed_to_disconnect_from_the_SQL_server);
                     }

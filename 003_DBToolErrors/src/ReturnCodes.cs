@@ -145,6 +145,20 @@ namespace DBToolErrors
         //***********************************
         public const int ERR_UNKNOWN                                  = 1000;
 
+        //***********************************
+        //*** Names the database tools use for the codes above ****
+        //***********************************
+        public const int DB_GEN_ERROR = ERR_SQL_SERVER_ERROR;
+        public const int DB_UNSUPORTED_DB_VER = ERR_UNKNOWN_SQL_VERSION;
+        public const int DB_CANNOT_ADD_LOGIN = ERR_SQL_USER_DOES_NOT_EXIST;
+        public const int DB_INVALID_WINDOWS_SERVICE_ACCOUNT = ERR_INVALID_LOGIN;
+        public const int SUFFICIENT_DB_ROLES_APPROX = ERR_CREATE_AUTHORIZED_USER;
+        public const int CLI_NULL_OR_SPACE_VALUE_NOT_SUPPORTED = ERR_MISSING_VALUES;
+        public const int USER_DOESNT_EXIST = ERR_USER_DOES_NOT_EXIST;
+        public const int UNEXPECTED_PARAMETER = ERR_INVALID_PARAM;
+        public const int SCS_CANNOT_LOOKUP_SID = ERR_IDENTITY_NOT_MAPPED;
+        public const int OTHER_ERROR = ERR_UNKNOWN;
+
         
 
         #region Error strings

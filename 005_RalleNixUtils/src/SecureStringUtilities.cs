@@ -26,9 +26,9 @@ namespace RalleNix.Utils
             var bstr1 = IntPtr.Zero;
             var bstr2 = IntPtr.Zero;
             var eq = true;
-            // The cleanup delegate runs even if the copy or the comparison throws, so both BSTR
+            // The finally block runs even if the copy or the comparison throws, so both BSTR
             // copies are zeroed and freed.
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 bstr1 = Marshal.SecureStringToBSTR(self);
                 bstr2 = Marshal.SecureStringToBSTR(other);
@@ -45,11 +45,12 @@ namespace RalleNix.Utils
                         }
                     }
                 }
-            }, (y, z) =>
+            }
+            finally
             {
                 if (bstr1 != IntPtr.Zero) Marshal.ZeroFreeBSTR(bstr1);
                 if (bstr2 != IntPtr.Zero) Marshal.ZeroFreeBSTR(bstr2);
-            }, null);
+            }
 
             return eq;
         }

@@ -36,7 +36,7 @@ namespace RalleNix.Utils
             // Two extra random bytes are drawn per group: one picks a position and one picks a
             // char, so len 12 draws 20 bytes.
             var bytes = new byte[len + CharsGroupSizes.Length * 2];
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 fixed (byte* z = bytes)
                 {
@@ -63,7 +63,11 @@ namespace RalleNix.Utils
                         offset += i;
                     }
                 }
-            }, (y, z) => Array.Clear(bytes, 0, bytes.Length), null);
+            }
+            finally
+            {
+                Array.Clear(bytes, 0, bytes.Length);
+            }
 
             return password;
         }
@@ -98,7 +102,7 @@ namespace RalleNix.Utils
             // enough.
             var base64Chars = new char[computeHashBytes.Length*2];
             var pstr = IntPtr.Zero;
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 fixed (byte* inputBytesA = inputBytes, computeHashBytesA = computeHashBytes)
                 {
@@ -116,7 +120,8 @@ namespace RalleNix.Utils
                         secureString = ConvertToSecureString(base64Chars);
                     }
                 }
-            }, (y, z) =>
+            }
+            finally
             {
                 Array.Clear(inputBytes, 0, inputBytes.Length);
                 Array.Clear(computeHashBytes, 0, computeHashBytes.Length);
@@ -128,7 +133,7 @@ namespace RalleNix.Utils
                     else
                         Marshal.ZeroFreeGlobalAllocUnicode(pstr);
                 }
-            }, null);
+            }
 
             return secureString;
         }
@@ -148,7 +153,7 @@ namespace RalleNix.Utils
             var inputBytes = new byte[input.Length*2];
             var pstr = IntPtr.Zero;
             byte[] returnArr = null;
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 fixed (byte* inputBytesA = inputBytes)
                 {
@@ -160,12 +165,13 @@ namespace RalleNix.Utils
                     // with OAEP.
                     returnArr = asymmetric.Encrypt(inputBytes, true);
                 }
-            }, (y, z) =>
+            }
+            finally
             {
                 Array.Clear(inputBytes, 0, inputBytes.Length);
                 if (pstr != IntPtr.Zero)
                     Marshal.ZeroFreeGlobalAllocUnicode(pstr);
-            }, null);
+            }
 
             return returnArr;
         }
@@ -184,21 +190,22 @@ namespace RalleNix.Utils
             var secureString = new SecureString();
             byte[] decryptedPassword = null; 
             char[] chars = null;
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 decryptedPassword = rsa.Decrypt(input, true);
                 // The decrypted bytes are read as UTF-16, which matches the encoding used by
                 // SecStringToRSA.
                 chars = Encoding.Unicode.GetChars(decryptedPassword);
                 secureString = ConvertToSecureString(chars);
-            }, (y, z) =>
+            }
+            finally
             {
                 // Both buffers are cleared even if decryption throws partway through.
                 if (decryptedPassword != null)
                     Array.Clear(decryptedPassword, 0, decryptedPassword.Length);
                 if (chars != null)
                     Array.Clear(chars, 0, chars.Length);
-            }, null);
+            }
             
             return secureString;
         }
@@ -218,7 +225,7 @@ namespace RalleNix.Utils
             IntPtr bstr1 = IntPtr.Zero;
             IntPtr bstr2 = IntPtr.Zero;
             bool eq = true;
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 bstr1 = Marshal.SecureStringToBSTR(s1);
                 bstr2 = Marshal.SecureStringToBSTR(s2);
@@ -236,13 +243,14 @@ namespace RalleNix.Utils
                         }
                     }
                 }
-            }, (y, z) =>
+            }
+            finally
             {
                 if (bstr1 != IntPtr.Zero)
                     Marshal.ZeroFreeBSTR(bstr1);
                 if (bstr2 != IntPtr.Zero)
                     Marshal.ZeroFreeBSTR(bstr2);
-            }, null);
+            }
 
             return eq;
         }
@@ -256,7 +264,7 @@ namespace RalleNix.Utils
             if (passwordToCheck == null) return false;
             IntPtr passPtr = IntPtr.Zero;
             bool ok = false;
-            RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(y =>
+            try
             {
                 passPtr = Marshal.SecureStringToBSTR(passwordToCheck);
                 if (passPtr == IntPtr.Zero)
@@ -295,10 +303,11 @@ namespace RalleNix.Utils
 
                     ok = containsNumber && containsSpecial && containsCapital && containsLower && length >= minLength;
                 }
-            }, (y, z) =>
+            }
+            finally
             {
                 if (passPtr != IntPtr.Zero) Marshal.ZeroFreeBSTR(passPtr);
-            }, null);
+            }
             
             return ok;
         }

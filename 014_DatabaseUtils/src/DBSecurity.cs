@@ -532,7 +532,7 @@ namespace DatabaseUtils
             // impersonate the user whoss credentials were provided on CLI
             if (!string.IsNullOrEmpty(userDomainName) &&
                  userDomainName != Environment.UserDomainName + "\\" + Environment.UserName)
-                if (Utils.ImpersonateUser(userDomainName, userCredentials.Password, out impersonationCtx, out message))
+                if (!Utils.ImpersonateUser(userDomainName, userCredentials.Password, out impersonationCtx, out message))
                 {
                     Logging.LogError(message);
                     throw new SCSException(ReturnCodes.OTHER_ERROR);
@@ -699,9 +699,9 @@ namespace DatabaseUtils
                 newUser.Username = "AMTSCS_"
                     + Environment.MachineName + "."
                     + Environment.UserDomainName + "_"
-                    + SecureStringUtil.SecureStr2String(Utils.GenerateRandomStrongPassword(8));
+                    + SecureStringUtil.SecureStr2String(RalleNix.Utils.SecurityUtilsUnsafe.GenerateRandomStrongPassword(8));
 
-                newUser.Password = Utils.GenerateRandomStrongPassword(8);
+                newUser.Password = RalleNix.Utils.SecurityUtilsUnsafe.GenerateRandomStrongPassword(8);
             }
             // ignore case on Windows user name
             else

@@ -66,6 +66,38 @@ namespace DatabaseUtils
             return true;
         }
 
+        /// <summary>
+        /// Sets up the two loggers through a log4net configuration written to DBCommandLog.config in
+        /// the working folder (CleanLogConfigFile removes it): DBTool writes to the console, errors to
+        /// the error stream, and to the log file beside the program; DBToolFileOnly to the log file only.
+        /// </summary>
+        public static void Init()
+        {
+            FullPathLogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DatabaseTool.log");
+            string config = @"<log4net>
+  <appender name=""File"" type=""log4net.Appender.FileAppender"">
+    <file value=""" + System.Security.SecurityElement.Escape(FullPathLogFile) + @""" />
+    <appendToFile value=""true"" />
+    <layout type=""log4net.Layout.PatternLayout""><conversionPattern value=""%date %-5level %message%newline"" /></layout>
+  </appender>
+  <appender name=""Console"" type=""log4net.Appender.ConsoleAppender"">
+    <filter type=""log4net.Filter.LevelRangeFilter""><levelMax value=""WARN"" /></filter>
+    <layout type=""log4net.Layout.PatternLayout""><conversionPattern value=""%message%newline"" /></layout>
+  </appender>
+  <appender name=""ConsoleError"" type=""log4net.Appender.ConsoleAppender"">
+    <target value=""Console.Error"" />
+    <filter type=""log4net.Filter.LevelRangeFilter""><levelMin value=""ERROR"" /></filter>
+    <layout type=""log4net.Layout.PatternLayout""><conversionPattern value=""%message%newline"" /></layout>
+  </appender>
+  <logger name=""DBTool""><level value=""ALL"" /><appender-ref ref=""File"" /><appender-ref ref=""Console"" /><appender-ref ref=""ConsoleError"" /></logger>
+  <logger name=""DBToolFileOnly""><level value=""ALL"" /><appender-ref ref=""File"" /></logger>
+</log4net>";
+            File.WriteAllText(_configFileName, config);
+            log4net.Config.XmlConfigurator.Configure(new FileInfo(_configFileName));
+            _log = log4net.LogManager.GetLogger("DBTool");
+            _logFileOnly = log4net.LogManager.GetLogger("DBToolFileOnly");
+        }
+
         public static void InitConsoleLog()
         {
             Logging.Log("Intel® SCS Migration starting: ");

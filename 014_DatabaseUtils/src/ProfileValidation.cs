@@ -16,6 +16,7 @@ using System.IO;
 
 using System.Globalization;
 using SylaVex.Utils;
+using SylaVex.Common;
 
 
 namespace DatabaseUtils

@@ -7,6 +7,23 @@ namespace DatabaseUtils
     [Serializable]
     public class SCSException : Exception
     {
+        public const int ERR_SQL_EXCEPTION = ReturnCodes.ERR_SQL_SERVER_ERROR;
+        public const int ERR_UNSUPPORTED_SQL = ReturnCodes.ERR_UNKNOWN_SQL_VERSION;
+        public const int ERR_UNKNOWN_DB_VERSION = ReturnCodes.ERR_UNKNOWN_DB_VERSION;
+        public const int ERR_UNEXPECTED = ReturnCodes.ERR_UNKNOWN;
+        public const int ERR_INVALID_OBJECT_NAME = ReturnCodes.ERR_DB_INVALID_OBJECT;
+        public const int INCOMPATIBLE_DATABASE_VERSION = ReturnCodes.ERR_CANT_UPGRADE_DB_VERSION;
+        public const int ERR_ACTIVE_SERVERS_ON_DB = ReturnCodes.ERR_DB_IS_USED;
+        public const int ERR_DB_ALREADY_EXIST = ReturnCodes.ERR_DB_ALREADY_EXIST;
+        public const int ERR_PROFILE_VALIDATION_FAILED = ReturnCodes.ERR_INVALID_PROFILES;
+        public const int ERR_SCS_UPGRADE_CAN_NOT_BE_DONE = ReturnCodes.ERR_DB_IS_CORRUPTED_UPGRADE;
+        public const int ERR_SCS_UPGRADE_IN_PROGRESS = ReturnCodes.ERR_UPGRADE_IS_BLOCKED;
+        /// <summary>
+        /// What CheckLoginPermissions throws for a login with full rights.
+        /// </summary>
+        public const int ERR_ACCESS_SCS_DB = ReturnCodes.ERR_FULL_AUTHORIZED_USER;
+        public const int ERR_ACCESS_UPGRADE_DB_VERSION = ReturnCodes.ERR_USER_UNAUTHORISED_FOR_UPGRADE;
+
         public SCSException()
         {
 

@@ -9,6 +9,11 @@ namespace DatabaseUtils
     static class SqlUtils
     {
         /// <summary>
+        /// The major version number of SQL Server 2000, the oldest server the tool works with.
+        /// </summary>
+        public const int SQL_SERVER_2000_VERSION = 8;
+
+        /// <summary>
         /// dt stays null when the query returns no rows, so callers must check for null rather than
         /// for an empty table.
         /// </summary>

@@ -8,7 +8,6 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using SylaVex.Common.XMLConstants;
 using SylaVex.DatabaseObjects;
-using SylaVex.Gui;
 using SylaVex.Utils;
 
 namespace DatabaseUtils

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Security.Principal;
 using System.Xml;
 
 namespace SylaVex.Utils
@@ -11,6 +14,65 @@ namespace SylaVex.Utils
     /// </summary>
     public static class Utils
     {
+        private const int LOGON32_LOGON_INTERACTIVE = 2;
+        private const int LOGON32_PROVIDER_DEFAULT = 0;
+
+        [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool LogonUser(string userName, string domain, IntPtr password, int logonType, int logonProvider, out IntPtr token);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr handle);
+
+        /// <summary>
+        /// Logs on as the Windows account "DOMAIN\user" (or "user@domain", or a local "user") and
+        /// impersonates it on this thread until context is undone. False, with the reason in error,
+        /// when the logon fails.
+        /// </summary>
+        public static bool ImpersonateUser(string userName, SecureString password, out WindowsImpersonationContext context, out string error)
+        {
+            context = null;
+            error = string.Empty;
+            string domain = ".";
+            string user = userName ?? string.Empty;
+            int slash = user.IndexOf('\\');
+            if (slash >= 0)
+            {
+                domain = user.Substring(0, slash);
+                user = user.Substring(slash + 1);
+            }
+            else if (user.Contains("@"))
+            {
+                domain = null;
+            }
+
+            IntPtr token = IntPtr.Zero;
+            IntPtr plainPassword = IntPtr.Zero;
+            try
+            {
+                plainPassword = password == null ? IntPtr.Zero : Marshal.SecureStringToGlobalAllocUnicode(password);
+                if (!LogonUser(user, domain, plainPassword, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, out token))
+                {
+                    error = new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message;
+                    return false;
+                }
+                context = WindowsIdentity.Impersonate(token);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // Where Windows logon isn't there (no advapi32), the logon fails with its reason.
+                error = GetErrorMessage(ex);
+                return false;
+            }
+            finally
+            {
+                if (plainPassword != IntPtr.Zero)
+                    Marshal.ZeroFreeGlobalAllocUnicode(plainPassword);
+                if (token != IntPtr.Zero)
+                    CloseHandle(token);
+            }
+        }
+
         /// <summary>
         /// Compares two lists item by item with Equals; two nulls are equal, a null and a list are not.
         /// </summary>

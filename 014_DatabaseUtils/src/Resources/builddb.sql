@@ -1,0 +1,3 @@
+--# Creating database $(db_name)
+CREATE DATABASE [$(db_name)]
+GO
