@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Management;
 using SylaVex.Common.WMIConstants;
 using SylaVex.Controls;
@@ -33,6 +34,48 @@ namespace SylaVex.Model
                     return true;
                 }
                 return false;
+            }
+            catch (Exception ex)
+            {
+                bool rerun;
+                WMIManager.SystemsMeForStatus.HandleExcpetion(ex, ref error, out rerun);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// How many systems the filter (a WQL condition; empty for all) selects.
+        /// </summary>
+        public static bool GetPlatformsCount(string SQLFilter, out uint count)
+        {
+            return WMIManager.SystemsMe.GetCount(WMISCSClassesConstants.PLATFORM_MOF_OBJ, SQLFilter, WMIManager.WMIClasses.PLATFORM, out count);
+        }
+
+        /// <summary>
+        /// The systems that the filter selects, in the given order, each with its identifiers and
+        /// addresses.
+        /// </summary>
+        public static bool GetAllPlatformsIDs(ref ArrayList platforms, string SQLFilter, string SQLSort, out string error)
+        {
+            error = string.Empty;
+            try
+            {
+                int count;
+                ManagementObjectCollection systems = WMIManager.SystemsMe.GetEnumeration(WMISCSClassesConstants.PLATFORM_MOF_OBJ, out count, SQLFilter, SQLSort, 8, out error);
+                platforms.Clear();
+                if (systems == null)
+                    return count == 0;
+                foreach (ManagementObject system in systems)
+                {
+                    platforms.Add(new Platform
+                    {
+                        WMIID = (string)system[WMIPlatformConstants.INSTANCE_ID],
+                        UUID = (string)system[WMIPlatformConstants.UUID],
+                        AMTFQDN = (string)system[WMIPlatformConstants.AMT_FQDN],
+                        AMTIPv4 = (string)system[WMIPlatformConstants.AMT_IPV4]
+                    });
+                }
+                return true;
             }
             catch (Exception ex)
             {

@@ -1,0 +1,132 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using SylaVex.Common;
+using SylaVex.Controls;
+using SylaVex.DatabaseObjects;
+using SylaVex.Model;
+using Xunit;
+
+namespace SCS.Tests
+{
+    /// <summary>
+    /// The configuration service's stand-in with the systems of a data file that the fixture writes,
+    /// logged in to as the console does. Every test class that reaches WMI is in this collection, so
+    /// the file is named before the service starts.
+    /// </summary>
+    public sealed class WmiServiceFixture
+    {
+        public WmiServiceFixture()
+        {
+            string file = Path.Combine(ProgramRunner.NewTempDir(), "systems.xml");
+            File.WriteAllText(file,
+                "<Systems>" +
+                "<RCS_AMT amtID='1' Name='UUID-1' AMTFqdn='pc1.lab.example' AMTIPv4='10.0.0.1' AMTPassword='P@ss1' ConfigurationStatus='3' />" +
+                "<RCS_AMT amtID='2' Name='UUID-2' AMTFqdn='pc2.lab.example' AMTIPv4='10.0.0.2' ConfigurationStatus='3' />" +
+                "<RCS_AMT amtID='3' Name='UUID-3' AMTFqdn='srv.office.example' AMTIPv4='10.0.1.3' ConfigurationStatus='0' />" +
+                "</Systems>");
+            Environment.SetEnvironmentVariable("SCS_WMI_SYSTEMS", file);
+            WMIManager.FQDN = "localhost";
+        }
+    }
+
+    [CollectionDefinition("WMI")]
+    public class WmiCollection : ICollectionFixture<WmiServiceFixture>
+    {
+    }
+
+    [Collection("WMI")]
+    public class WmiServiceTests
+    {
+        private static void LogIn()
+        {
+            string error;
+            bool profiles, systems;
+            Assert.True(WMIManager.Login(out error, out profiles, out systems), error);
+            Assert.True(profiles && systems);
+        }
+
+        [Fact]
+        public void ConsoleLogsInToTheServiceOfItsOwnVersion()
+        {
+            string error;
+            Assert.True(WMIManager.EditorMeForStatus.Login(out error), error);
+            Assert.True(WMIManager.SystemsMeForStatus.Login(out error), error);
+            Assert.True(ProfileTableModel.Ping(out error), error);
+        }
+
+        [Fact]
+        public void AProfileStoredInTheServiceReadsBack()
+        {
+            LogIn();
+            var profile = new WMIProfile { Name = "Service profile", Description = "kept by the service", IdleTimeout = 17, TargetSolution = KnownSolutions.AMT };
+            string error = string.Empty;
+            Assert.True(ProfileWMITableModel.SetProfile(ref profile, ProfileTableModel.SetOperation.ADD, ref error), error);
+            Assert.NotEqual(0u, profile.Id);
+
+            var read = new WMIProfile { Id = profile.Id };
+            Assert.True(ProfileWMITableModel.GetProfile(ref read, true, out error), error);
+            Assert.Equal("Service profile", read.Name);
+            Assert.Equal(17, read.IdleTimeout);
+
+            read.IdleTimeout = 5;
+            Assert.True(ProfileWMITableModel.SetProfile(ref read, ProfileTableModel.SetOperation.EDIT, ref error), error);
+            var all = new BindingList<WMIProfile>();
+            Assert.True(ProfileWMITableModel.GetAllProfiles(all, out error), error);
+            Assert.Contains(all, p => p.Id == profile.Id && p.Name == "Service profile");
+
+            Assert.True(ProfileWMITableModel.DeleteProfile(read, ref error), error);
+            Assert.False(ProfileWMITableModel.GetProfile(ref read, false, out error));
+        }
+
+        [Fact]
+        public void AStartedJobRunsOnTheSystemsOfItsQuery()
+        {
+            LogIn();
+            var job = new Job { Name = "Maintain lab", SQLQuery = "AMTFqdn LIKE '%.lab.example'", op = Job.Operation.MAINTENANCE, type = Job.StartType.MANUAL, state = Job.State.IDLE };
+            string error;
+            Assert.True(JobsTableModel.CreateJob(job, out error), error);
+
+            var jobs = new BindingList<Job>();
+            Assert.True(JobsTableModel.GetAllJobs(ref jobs, out error), error);
+            Job stored = jobs.Single(j => j.Name == "Maintain lab");
+            Assert.Equal(Job.State.IDLE, stored.state);
+
+            Assert.True(JobsTableModel.StartJob(stored, out error), error);
+            Assert.True(JobsTableModel.ViewState(ref stored, out error), error);
+            Assert.Equal(2u, stored.AllSystemsCount);
+            Assert.Equal(2u, stored.InProgressCount);
+
+            Assert.True(JobsTableModel.Abort(stored, out error), error);
+            Assert.True(JobsTableModel.GetAllJobs(ref jobs, out error), error);
+            Assert.Equal(Job.State.ABORTED, jobs.Single(j => j.Name == "Maintain lab").state);
+        }
+
+        [Fact]
+        public void ACollectionSelectsTheSystemsOfItsFilter()
+        {
+            LogIn();
+            string error, id;
+            Assert.True(CollectionTableModel.CreateCollection(CollectionType.PLATFORM, "Lab", "AMTFqdn LIKE '%.lab.example' AND ConfigurationStatus = 3", out error, out id), error);
+
+            var filters = new ArrayList();
+            Assert.True(CollectionTableModel.GetCollectionsDefinitions(CollectionType.PLATFORM, ref filters, out error), error);
+            Filter lab = filters.Cast<Filter>().Single(f => f.WMIID == id);
+
+            uint count;
+            Assert.True(PlatformTableModel.GetPlatformsCount(lab.SQLFilter, out count));
+            Assert.Equal(2u, count);
+            var systems = new ArrayList();
+            Assert.True(PlatformTableModel.GetAllPlatformsIDs(ref systems, lab.SQLFilter, "AMTFqdn", out error), error);
+            Assert.Equal(new[] { "UUID-1", "UUID-2" }, systems.Cast<Platform>().Select(p => p.UUID).ToArray());
+
+            var platform = new Platform();
+            Assert.True(PlatformTableModel.GetPlatform("UUID-3", ref platform));
+            Assert.Equal("srv.office.example", platform.AMTFQDN);
+
+            Assert.True(CollectionTableModel.DeleteCollection(CollectionType.PLATFORM, id, out error), error);
+        }
+    }
+}
