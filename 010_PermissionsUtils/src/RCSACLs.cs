@@ -2,7 +2,6 @@ using System.Security;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Management;
-using System.Management.Instrumentation;
 
 namespace PermissionsUtils
 {

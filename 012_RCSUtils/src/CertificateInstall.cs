@@ -9,6 +9,7 @@ using System.Security.AccessControl;
 using System.Security;
 using System.Text;
 using PermissionsUtils;
+using SylaVex.Utils;
 using System.Security.Permissions;
 
 namespace RCSUtils

@@ -13,6 +13,7 @@ using TaskScheduler;
 using System.Xml;
 using Impersonate = RCSUtils.Impersonate;
 using System.Threading;
+using SylaVex.Utils;
 
 namespace RCSUtils
 {

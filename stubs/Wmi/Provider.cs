@@ -1,14 +1,14 @@
 // Stand-in for WMI and the configuration service behind it (a server that commands other
 // machines, not rebuilt here): a provider that keeps the service's objects in memory while the
 // process runs, in root\Intel_RCS_Editor and root\Intel_RCS_Systems on any host name, with
-// root\cimv2's Win32_Service RCSServer and __SystemSecurity for the service's namespaces. The
+// root\cimv2's Win32_Service RCSServer and __SystemSecurity for the service's namespaces (also
+// root\Intel_RCS and root\Intel_RCS_Master_Password, which hold nothing else here). The
 // managed systems are loaded, if given, from the XML file that SCS_WMI_SYSTEMS names.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Security.AccessControl;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Xml;
 
@@ -55,6 +55,8 @@ namespace System.Management
         private const string Editor = @"root\intel_rcs_editor";
         private const string Systems = @"root\intel_rcs_systems";
         private const string Cimv2 = @"root\cimv2";
+        private const string Client = @"root\intel_rcs";
+        private const string MasterPassword = @"root\intel_rcs_master_password";
         private const string PlaceholderId = "4294967295";
 
         private static readonly object Lock = new object();
@@ -133,7 +135,7 @@ namespace System.Management
             string lower = path.Replace('/', '\\').ToLowerInvariant();
             int root = lower.IndexOf(@"root\", StringComparison.Ordinal);
             string ns = root < 0 ? lower.TrimStart('\\') : lower.Substring(root);
-            if (ns != Editor && ns != Systems && ns != Cimv2)
+            if (ns != Editor && ns != Systems && ns != Cimv2 && ns != Client && ns != MasterPassword)
                 throw Error(ManagementStatus.InvalidNamespace, "Invalid namespace ");
             return ns;
         }
@@ -512,12 +514,13 @@ namespace System.Management
                 try
                 {
                     pfx = System.Convert.FromBase64String((string)a["Certificate"] ?? string.Empty);
-                    new X509Certificate2(pfx, (string)null, X509KeyStorageFlags.Exportable);
                 }
-                catch (Exception ex)
+                catch (FormatException ex)
                 {
                     throw ServiceError(0xC0000BC0u, "The certificate is not valid: " + ex.Message);
                 }
+                if (!IsPkcs12(pfx))
+                    throw ServiceError(0xC0000BC0u, "The certificate is not valid: it is not a PKCS#12 file.");
                 Certificates.Add(pfx);
             }, "Certificate", "string");
 
@@ -537,7 +540,7 @@ namespace System.Management
             service32.Method("ChangeStartMode", (i, a, o) => i["StartMode"] = a["StartMode"], "StartMode", "string");
             service32.Method("StopService", (i, a, o) => i["State"] = "Stopped");
 
-            ClassDef security = Add("__SystemSecurity", new[] { Editor, Systems, Cimv2 });
+            ClassDef security = Add("__SystemSecurity", new[] { Editor, Systems, Cimv2, Client, MasterPassword });
             security.Instances = null;
             security.Method("GetSD", (i, a, o) => o["SD"] = SecurityDescriptorOf(a)).Out["SD"] = "uint8[]";
             security.Method("SetSD", (i, a, o) =>
@@ -546,6 +549,19 @@ namespace System.Management
                 new RawSecurityDescriptor(sd, 0);
                 SecurityDescriptors[invokeNamespace] = sd;
             }, "SD", "uint8[]");
+        }
+
+        /// <summary>
+        /// A PKCS#12 file (PFX): a DER SEQUENCE that starts with the version INTEGER 3.
+        /// </summary>
+        private static bool IsPkcs12(byte[] data)
+        {
+            if (data.Length < 5 || data[0] != 0x30)
+                return false;
+            int offset = 2;
+            if ((data[1] & 0x80) != 0)
+                offset += data[1] & 0x7F;
+            return offset + 3 <= data.Length && data[offset] == 0x02 && data[offset + 1] == 0x01 && data[offset + 2] == 0x03;
         }
 
         private static void CountMethod(ClassDef classDef)

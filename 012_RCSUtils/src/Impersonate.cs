@@ -1,0 +1,139 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Security.Principal;
+
+namespace RCSUtils
+{
+    /// <summary>
+    /// Runs the tool's work as another Windows account (a given user, or the service's Network
+    /// Service account) until RevertToSelf.
+    /// </summary>
+    public class Impersonate
+    {
+        public class Credentials
+        {
+            public string UserName { get; set; }
+            public SecureString UserNamePassword { get; set; }
+            public string Sid { get; set; }
+        }
+
+        private const int LOGON32_LOGON_INTERACTIVE = 2;
+        private const int LOGON32_LOGON_SERVICE = 5;
+        private const int LOGON32_PROVIDER_DEFAULT = 0;
+
+        [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool LogonUser(string userName, string domain, IntPtr password, int logonType, int logonProvider, out IntPtr token);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr handle);
+
+        private readonly Credentials credentials;
+        private WindowsImpersonationContext context;
+
+        public Impersonate(Credentials credentials)
+        {
+            this.credentials = credentials;
+        }
+
+        public CmdLineParams.ReturnStatus ToNetworkService(out string message)
+        {
+            return LogOn("NETWORK SERVICE", "NT AUTHORITY", null, LOGON32_LOGON_SERVICE, out message);
+        }
+
+        public CmdLineParams.ReturnStatus ToDifferentUser(out string message)
+        {
+            string user = credentials.UserName ?? string.Empty;
+            string domain = ".";
+            int slash = user.IndexOf('\\');
+            if (slash >= 0)
+            {
+                domain = user.Substring(0, slash);
+                user = user.Substring(slash + 1);
+            }
+            return LogOn(user, domain, credentials.UserNamePassword, LOGON32_LOGON_INTERACTIVE, out message);
+        }
+
+        public void RevertToSelf()
+        {
+            if (context != null)
+            {
+                context.Undo();
+                context = null;
+            }
+        }
+
+        private CmdLineParams.ReturnStatus LogOn(string user, string domain, SecureString password, int logonType, out string message)
+        {
+            message = string.Empty;
+            IntPtr token = IntPtr.Zero;
+            IntPtr plainPassword = IntPtr.Zero;
+            try
+            {
+                plainPassword = password == null ? IntPtr.Zero : Marshal.SecureStringToGlobalAllocUnicode(password);
+                if (!LogonUser(user, domain, plainPassword, logonType, LOGON32_PROVIDER_DEFAULT, out token))
+                {
+                    message = new Win32Exception(Marshal.GetLastWin32Error()).Message;
+                    return CmdLineParams.ReturnStatus.FailedImpersonation;
+                }
+                context = WindowsIdentity.Impersonate(token);
+                return CmdLineParams.ReturnStatus.Success;
+            }
+            catch (Exception ex)
+            {
+                // Where Windows logon isn't there, the impersonation fails with its reason.
+                message = ex.Message;
+                return CmdLineParams.ReturnStatus.FailedImpersonation;
+            }
+            finally
+            {
+                if (plainPassword != IntPtr.Zero)
+                    Marshal.ZeroFreeGlobalAllocUnicode(plainPassword);
+                if (token != IntPtr.Zero)
+                    CloseHandle(token);
+            }
+        }
+
+        public static string GetCurrentUser()
+        {
+            return WindowsIdentity.GetCurrent().Name;
+        }
+
+        public static bool CheckNetworkServiceAccount(Credentials credentials)
+        {
+            return credentials != null && CheckNetworkServiceAccount(credentials.UserName);
+        }
+
+        /// <summary>
+        /// "NetworkService", "Network Service" or "NT AUTHORITY\NETWORK SERVICE", in any case.
+        /// </summary>
+        public static bool CheckNetworkServiceAccount(string userName)
+        {
+            string name = Account(userName);
+            return name == "networkservice" || name == "network service";
+        }
+
+        public static bool CheckSystemAccount(Credentials credentials)
+        {
+            return credentials != null && CheckSystemAccount(credentials.UserName);
+        }
+
+        /// <summary>
+        /// "SYSTEM", "LocalSystem" or "NT AUTHORITY\SYSTEM", in any case.
+        /// </summary>
+        public static bool CheckSystemAccount(string userName)
+        {
+            string name = Account(userName);
+            return name == "system" || name == "localsystem";
+        }
+
+        private static string Account(string userName)
+        {
+            if (string.IsNullOrEmpty(userName))
+                return string.Empty;
+            string name = userName.Trim().ToLowerInvariant();
+            return name.StartsWith(@"nt authority\") ? name.Substring(@"nt authority\".Length) : name;
+        }
+    }
+}
