@@ -9,7 +9,7 @@ namespace SCS.Tests
     /// </summary>
     internal static class ProgramRunner
     {
-        public static readonly string BinDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+        public static readonly string BinDir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ProgramRunner).Assembly.Location), ".."));
 
         public static int Run(string exe, out string output, string workDir, params string[] args)
         {

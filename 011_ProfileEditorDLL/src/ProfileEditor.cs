@@ -65,7 +65,10 @@ namespace ProfileEditorDLL
                 string recentFilesPath = Path.Combine(this.GetExecutingAssembly(), ProfileEditor.RecentFilesFile);
                 if (File.Exists(recentFilesPath))
                 {
-                    RecentFiles.Deserialize(new FileStream(recentFilesPath, FileMode.Open));
+                    using (FileStream stream = new FileStream(recentFilesPath, FileMode.Open))
+                    {
+                        RecentFiles.Deserialize(stream);
+                    }
                 }
                 // WPF allows only one Application per AppDomain, so ApplicationRun can succeed
                 // only once per process.
@@ -81,7 +84,10 @@ namespace ProfileEditorDLL
                 }
                 else
                 {
-                    memoryStream.WriteTo(new FileStream(recentFilesPath, FileMode.Create));
+                    using (FileStream stream = new FileStream(recentFilesPath, FileMode.Create))
+                    {
+                        memoryStream.WriteTo(stream);
+                    }
                 }
             }
             catch (Exception ex)

@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-using ProfileEditorDLL.Controllers;
 
 namespace ProfileEditorDLL.ViewModels
 {
