@@ -80,6 +80,11 @@ namespace Intel.SCS.WizardUX.ViewModel
             }
         }
 
+        protected void OnPostActionDone(bool res)
+        {
+            OnPostActionDone(res, string.Empty);
+        }
+
         private string _nextTooltipText;
         public string NextTooltipText
         {

@@ -21,6 +21,7 @@ using SCSInstallerWizard.Properties;
 using Intel.SCS.WizardUX.View;
 using SCSInstallerWizard.View.Infrastructure;
 using System.Diagnostics;
+using Intel.SCSUICommons.Commands;
 
 
 namespace SCSInstallerWizard.ViewModel

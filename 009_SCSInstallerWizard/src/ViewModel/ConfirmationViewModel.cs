@@ -18,6 +18,7 @@ using System.Windows.Input;
 using SCSInstaller;
 using SCSInstallerWizard.Model;
 using SCSInstallerWizard.Properties;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel
 {

@@ -1,6 +1,5 @@
 using CLIParser;
 using Intel.SCS.WizardUX.ViewModel;
-using SCSInstaller.Infrastructure;
 using SCSInstallerWizard.Model;
 using SCSInstallerWizard.Model.BLL;
 using SCSInstallerWizard.Model.DAL;
@@ -16,6 +15,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel
 {

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using SCSInstallerWizard.Properties;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel
 {

@@ -15,6 +15,7 @@ using SCSInstallerWizard.Properties;
 using System.Windows.Interop;
 using System.Diagnostics;
 using SCSInstallerWizard.Model;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel
 {

@@ -8,6 +8,7 @@ using Intel.SCSUICommons.Controls;
 using SCSInstallerWizard.Model;
 using SCSInstallerWizard.View;
 using System;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel
 {

@@ -1,6 +1,5 @@
 using Intel.SCS.WizardUX.Model;
 using Intel.SCS.WizardUX.ViewModel;
-using SCSInstaller.Infrastructure;
 using SCSInstallerWizard.Model;
 using SCSInstallerWizard.Model.DAL;
 using SCSInstallerWizard.View;

@@ -9,6 +9,7 @@ namespace SCSInstallerWizard.ViewModel
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Windows.Input;
+    using Intel.SCSUICommons.Commands;
 
     /// <summary>
     /// Step that splits the product's features into installed ones (offered for removal) and
@@ -71,7 +72,7 @@ namespace SCSInstallerWizard.ViewModel
                                 {
                                     f.SetRegVal = true;
                                 }
-                                DAL.Logger.Log(string.Format("Setting SetRegVal={0}", f.SetRegVal), DAL.LogSeverity.Info);
+                                Model.DAL.Logger.Log(string.Format("Setting SetRegVal={0}", f.SetRegVal), Model.DAL.LogSeverity.Info);
                             }
                         }
                         else

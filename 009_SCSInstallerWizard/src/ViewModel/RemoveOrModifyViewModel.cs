@@ -12,6 +12,7 @@ using SCSInstallerWizard.Model.DAL;
 using SCSInstallerWizard.Properties;
 using SCSInstallerWizard.View;
 using SCSInstallerWizard.View.Infrastructure;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel
 {

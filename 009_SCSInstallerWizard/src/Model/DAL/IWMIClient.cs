@@ -3,6 +3,7 @@ using System.Security;
 namespace SCSInstallerWizard.Model.DAL
 {
     /// <summary>
+    /// Supplies the encryption key as a SecureString and reports connection status.
     /// Lets ExtractStorageKey take another client; passing null there creates a WMIClient.
     /// </summary>
     public interface IWMIClient

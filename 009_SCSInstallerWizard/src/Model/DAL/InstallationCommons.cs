@@ -13,7 +13,7 @@ using System.Windows;
 using Intel.SCS.WizardUX.Model;
 using Intel.SCSUICommons.Controls;
 using Microsoft.Win32;
-using SCSInstaller.ProductFactory;
+using static SCSInstaller.ProductFactory;
 using SCSInstallerWizard.View.Infrastructure;
 using System.Diagnostics;
 using RalleNix;

@@ -3,7 +3,6 @@ using Intel.SCS.WizardUX.Model;
 using Intel.SCS.WizardUX.ViewModel;
 using SCSInstallerWizard.Model;
 using SCSInstallerWizard.Model.DAL;
-using SCSInstallerWizard.Presenter;
 using SCSInstallerWizard.Properties;
 using SCSInstallerWizard.ViewModel.DBCreator;
 using SCSInstallerWizard.ViewModel.DBCreator.States;

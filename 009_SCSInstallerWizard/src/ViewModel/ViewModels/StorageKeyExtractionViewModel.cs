@@ -11,6 +11,7 @@ using SCSInstallerWizard.Properties;
 using SCSInstallerWizard.View;
 using Microsoft.Win32;
 using Intel.SCSUICommons.Controls;
+using Intel.SCSUICommons.Commands;
 
 namespace SCSInstallerWizard.ViewModel.ViewModels
 {

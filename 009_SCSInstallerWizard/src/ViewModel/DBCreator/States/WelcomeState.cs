@@ -1,11 +1,9 @@
 using System.Windows.Forms;
-using Intel.SCS.InstallationFramework;
 using Intel.SCS.WizardUX.ViewModel;
 using SCSInstallerWizard.Model;
 using SCSInstallerWizard.Properties;
 using SCSInstallerWizard.View;
 using SCSInstallerWizard.View.Infrastructure;
-using SCSInstallerWizard.ViewModel.StateInfra;
 
 namespace SCSInstallerWizard.ViewModel.DBCreator.States
 {
