@@ -90,6 +90,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Close {
+            get {
+                return ResourceManager.GetString("Close", resourceCulture);
+            }
+        }
+        
         public static string Completed {
             get {
                 return ResourceManager.GetString("Completed", resourceCulture);
@@ -309,6 +315,12 @@ namespace ScsStrings.Properties {
         public static string NETWORK_SETTING_OK {
             get {
                 return ResourceManager.GetString("NETWORK_SETTING_OK", resourceCulture);
+            }
+        }
+        
+        public static string No {
+            get {
+                return ResourceManager.GetString("No", resourceCulture);
             }
         }
         
@@ -687,6 +699,12 @@ namespace ScsStrings.Properties {
         public static string XML_INVALID_DATA {
             get {
                 return ResourceManager.GetString("XML_INVALID_DATA", resourceCulture);
+            }
+        }
+        
+        public static string Yes {
+            get {
+                return ResourceManager.GetString("Yes", resourceCulture);
             }
         }
     }

@@ -29,13 +29,13 @@ namespace Gui.Forms
 		private void InitUI(bool nacEnabled, bool napEnabled)
 		{
 			// Anything short of both flags set disables NAC and Both and forces NAP.
-			_8021xProfile.ProtocolDesc.EACType protocol = 0;
+			Ieee8021xProfile.ProtocolDesc.EACType protocol = 0;
 			if (nacEnabled && napEnabled)
-				protocol = _8021xProfile.ProtocolDesc.EACType.Both;
+				protocol = Ieee8021xProfile.ProtocolDesc.EACType.Both;
 			else if (napEnabled)
-				protocol = _8021xProfile.ProtocolDesc.EACType.TNC;
+				protocol = Ieee8021xProfile.ProtocolDesc.EACType.TNC;
 
-			if (protocol != _8021xProfile.ProtocolDesc.EACType.Both)
+			if (protocol != Ieee8021xProfile.ProtocolDesc.EACType.Both)
 			{
 				this.rbNAC.Enabled = this.rbBothVendors.Enabled = false;
 				this.rbNAP.Checked = true;

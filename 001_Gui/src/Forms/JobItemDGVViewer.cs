@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using AMT_SW_GUI;
 using SylaVex.Common;
 using Gui.Utils;
-using Gui.Common;
-using Gui.Model;
 using SylaVex.DatabaseObjects;
 using SylaVex.Utils;
 using Platform = SylaVex.DatabaseObjects.Platform;

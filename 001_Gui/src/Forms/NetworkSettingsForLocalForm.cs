@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ScsControls;
 using SylaVex.Utils;
 using SylaVex.DatabaseObjects;
-using Gui.BaseClasses;
 
 
 namespace Gui.Forms

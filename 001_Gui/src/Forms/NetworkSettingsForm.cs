@@ -5,7 +5,6 @@ using SylaVex.DatabaseObjects;
 using AMT_SW_GUI;
 using Gui.Controls;
 using Gui.Utils;
-using Gui.Wizard.Utils;
 using Db = SylaVex.DatabaseObjects;
 using WizardLogic = SylaVex;
 using ScsStrings.Properties;

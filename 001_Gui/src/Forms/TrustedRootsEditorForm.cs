@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using System.Drawing;
 using Gui.Forms;
-using SylaVex.DatabaseMgr;
 using AMT_SW_GUI;
 
 namespace Gui.Forms

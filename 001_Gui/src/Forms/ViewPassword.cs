@@ -1,9 +1,6 @@
 using Gui.Properties;
-using Scs.Log;
-using Scs.Log.Model;
 using SylaVex;
 using SylaVex.DatabaseObjects;
-using SylaVex.Definitions;
 using ScsControls;
 using System;
 using System.Windows.Forms;

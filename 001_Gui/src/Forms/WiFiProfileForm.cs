@@ -146,7 +146,7 @@ namespace Gui.Forms
             // This clears any previous error on the list before it is refilled.
             this.infoProvider1.SetError(this._8021xProfilelList, "");
             _8021xProfilelList.Items.Clear();
-            foreach (_8021xProfile p in Program.WizardFlow.WIPProfile._802Profiles)
+            foreach (Ieee8021xProfile p in Program.WizardFlow.WIPProfile._802Profiles)
             {
                 _8021xProfilelList.Items.Add(p);
                 // Matching is by name, not by reference, so a replacement profile with the same
@@ -218,9 +218,9 @@ namespace Gui.Forms
             }
             else
             {
-                // Only an item of exactly type _8021xProfile is linked. Any other item links
+                // Only an item of exactly type Ieee8021xProfile is linked. Any other item links
                 // nothing.
-                newProfile.WiFi8021xProfile = _8021xProfilelList.SelectedItem.GetType() == typeof(_8021xProfile) ? (_8021xProfile)_8021xProfilelList.SelectedItem : null;
+                newProfile.WiFi8021xProfile = _8021xProfilelList.SelectedItem.GetType() == typeof(Ieee8021xProfile) ? (Ieee8021xProfile)_8021xProfilelList.SelectedItem : null;
             }
             // The passphrase is stored even when 802.1x is chosen.
             newProfile.PassPhrase = SecureStringUtil.String2SecureStr(txtPassphrase.Text);
@@ -301,8 +301,8 @@ namespace Gui.Forms
 
             //Special cornercase - 802.1x authentication is checked, but list of Profiles is Empty or 8021x profile is empty or profile has GTC protocol selected in list (but unchecked)
             if ((this._8021xProtocolRadio.Checked == true && this._8021xProfilelList.SelectedItem == null) || (this._8021xProfilelList.SelectedItem != null &&
-                (((_8021xProfile)this._8021xProfilelList.SelectedItem).Protocol == _8021xProfile.ProtocolType.Gtc ||
-                !((_8021xProfile)this._8021xProfilelList.SelectedItem).Valid)))
+                (((Ieee8021xProfile)this._8021xProfilelList.SelectedItem).Protocol == Ieee8021xProfile.ProtocolType.Gtc ||
+                !((Ieee8021xProfile)this._8021xProfilelList.SelectedItem).Valid)))
             {
                 // An invalid 802.1x choice turns red only after OK has been pressed once. Before
                 // that, the current colour is kept.
@@ -509,7 +509,7 @@ namespace Gui.Forms
                 if (!Database.Me.TLSUpdated)
                     return;
             }
-            using (_8021xProfileForm profileForm = new _8021xProfileForm(new _8021xProfile(), true, true))
+            using (_8021xProfileForm profileForm = new _8021xProfileForm(new Ieee8021xProfile(), true, true))
             {
                 if (profileForm.ShowDialog() == DialogResult.OK)
                 {
@@ -541,10 +541,10 @@ namespace Gui.Forms
             // Capture the position, the list index and the old name before the dialog opens,
             // because the dialog may rename the profile.
             int index = _8021xProfilelList.SelectedIndex;
-            int index_in_list = Program.WizardFlow.WIPProfile._802Profiles.IndexOf((_8021xProfile)_8021xProfilelList.SelectedItem);
-            string name = ((_8021xProfile)_8021xProfilelList.SelectedItem).Name;
+            int index_in_list = Program.WizardFlow.WIPProfile._802Profiles.IndexOf((Ieee8021xProfile)_8021xProfilelList.SelectedItem);
+            string name = ((Ieee8021xProfile)_8021xProfilelList.SelectedItem).Name;
 
-            using (_8021xProfileForm profileForm = new _8021xProfileForm((_8021xProfile)_8021xProfilelList.SelectedItem, false, true))
+            using (_8021xProfileForm profileForm = new _8021xProfileForm((Ieee8021xProfile)_8021xProfilelList.SelectedItem, false, true))
             {
                 if (profileForm.ShowDialog() == DialogResult.OK)
                 {

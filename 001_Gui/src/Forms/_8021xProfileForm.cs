@@ -14,7 +14,7 @@ namespace Gui.Forms
 {
     public partial class _8021xProfileForm : BaseForm
     {
-        _8021xProfile oldProfile;
+        Ieee8021xProfile oldProfile;
 
         bool valid;
         bool namebad;
@@ -26,11 +26,11 @@ namespace Gui.Forms
         /// <summary>
         /// Apply sets this to a new object; the profile passed in is not modified here.
         /// </summary>
-        private _8021xProfile m_profile;
+        private Ieee8021xProfile m_profile;
         //Flag to notify us if the user EVER made the attempt to save.
         private bool okPressedOnce;
 
-        public _8021xProfile Profile
+        public Ieee8021xProfile Profile
         {
             get { return m_profile; }
             set
@@ -39,7 +39,7 @@ namespace Gui.Forms
             }
         }
 
-        public _8021xProfileForm(_8021xProfile profile, bool isNew, bool usedByWifi)
+        public _8021xProfileForm(Ieee8021xProfile profile, bool isNew, bool usedByWifi)
         {
             InitializeComponent();
             HelpID = "5100";
@@ -59,7 +59,7 @@ namespace Gui.Forms
 
             ProtocolsList.DisplayMember = "Name";
             ProtocolsList.ValueMember = "";
-            ProtocolsList.DataSource = _8021xProfile.ProtocolDesc.AllProtocols;
+            ProtocolsList.DataSource = Ieee8021xProfile.ProtocolDesc.AllProtocols;
 
             // The list index is used as the ProtocolType value, and Apply casts it back, so
             // AllProtocols must stay in enum order.
@@ -78,9 +78,9 @@ namespace Gui.Forms
             // With no valid stored mode all three radios are cleared, which ValidateInput rejects.
             if (!profile.verificationValid)
                 RadiusNoVerRadio.Checked = RadiusFqdnRadio.Checked = RadiusSuffixRadio.Checked = false;
-            else if (profile.Verification == _8021xProfile.RADIUSVerification.NoVerification)
+            else if (profile.Verification == Ieee8021xProfile.RADIUSVerification.NoVerification)
                 RadiusNoVerRadio.Checked = true;
-            else if (profile.Verification == _8021xProfile.RADIUSVerification.VerifyFQDN)
+            else if (profile.Verification == Ieee8021xProfile.RADIUSVerification.VerifyFQDN)
             {
                 // Check the radio before filling the text: checking it raises RadioCheckChange,
                 // which empties both server text boxes.
@@ -161,10 +161,10 @@ namespace Gui.Forms
 
         bool Apply()
         {
-            var profile = new _8021xProfile();
+            var profile = new Ieee8021xProfile();
 
             profile.Name = ProfileName.Text;
-            profile.Protocol = (_8021xProfile.ProtocolType)ProtocolsList.SelectedIndex;
+            profile.Protocol = (Ieee8021xProfile.ProtocolType)ProtocolsList.SelectedIndex;
 
             profile.ClientCertGenProps = certGenPropsControl1.CertGenProps;
 
@@ -183,17 +183,17 @@ namespace Gui.Forms
 
             if (RadiusFqdnRadio.Checked)
             {
-                profile.Verification = _8021xProfile.RADIUSVerification.VerifyFQDN;
+                profile.Verification = Ieee8021xProfile.RADIUSVerification.VerifyFQDN;
                 profile.RadiusServerVerificationString = RadiusServerName.Text;
             }
             else if (RadiusSuffixRadio.Checked)
             {
-                profile.Verification = _8021xProfile.RADIUSVerification.VerifyDomainSuffix;
+                profile.Verification = Ieee8021xProfile.RADIUSVerification.VerifyDomainSuffix;
                 profile.RadiusServerVerificationString = RadiusServerSuffix.Text;
             }
             else
             {
-                profile.Verification = _8021xProfile.RADIUSVerification.NoVerification;
+                profile.Verification = Ieee8021xProfile.RADIUSVerification.NoVerification;
                 // No verification stores an empty string, not null.
                 profile.RadiusServerVerificationString = "";
             }
@@ -223,7 +223,7 @@ namespace Gui.Forms
 
         private void ProtocolsList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            _8021xProfile.ProtocolDesc desc = (_8021xProfile.ProtocolDesc)ProtocolsList.SelectedValue;
+            Ieee8021xProfile.ProtocolDesc desc = (Ieee8021xProfile.ProtocolDesc)ProtocolsList.SelectedValue;
             
             certGenPropsControl1.AllowNoCert = !desc.RequireClientCert;
             certGenPropsControl1.Enabled = RadiusFqdnRadio.Enabled = RadiusSuffixRadio.Enabled = desc.CertificateBased;
@@ -240,10 +240,10 @@ namespace Gui.Forms
 
             RoamingCheckbox.Enabled = desc.AllowRoamingIdentity;
 
-            label2.ForeColor = (wifiused && desc.Type == _8021xProfile.ProtocolType.EAP_FAST && okPressedOnce) ? Color.Red : SystemColors.ControlText;
+            label2.ForeColor = (wifiused && desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST && okPressedOnce) ? Color.Red : SystemColors.ControlText;
             // EAP_FAST is refused for a profile used by wireless settings. This line can only
             // clear valid, never set it.
-            valid = (valid && !(wifiused && (desc.Type == _8021xProfile.ProtocolType.EAP_FAST)));
+            valid = (valid && !(wifiused && (desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST)));
 
             bool rootMatch;
             CertsProtocolMatch(out rootMatch);
@@ -314,7 +314,7 @@ namespace Gui.Forms
         {
             root = true;
 
-            _8021xProfile.ProtocolDesc desc = (_8021xProfile.ProtocolDesc)ProtocolsList.SelectedValue;
+            Ieee8021xProfile.ProtocolDesc desc = (Ieee8021xProfile.ProtocolDesc)ProtocolsList.SelectedValue;
             // With no protocol chosen there is nothing to match, and root stays true.
             if (desc == null)
                 return true;

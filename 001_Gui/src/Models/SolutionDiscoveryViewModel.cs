@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using AMT_SW_GUI;
-using AMTReport;
-using AMTReport.Utils;
 using ScsStrings.Properties;
 using SylaVex.Model;
 using SylaVex.DatabaseObjects;
-using Common;
-using Gui.Components;
 using SylaVex.Common;
-using SylaVex.Device;
 using SylaVex.Utils;
 
 namespace Gui.Models

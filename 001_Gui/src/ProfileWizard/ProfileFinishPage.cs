@@ -7,8 +7,6 @@ using AMT_SW_GUI;
 using Gui.Utils;
 using ScsStrings.Properties;
 using SylaVex.DatabaseObjects;
-using SylaVex.EditorHelpers;
-using SylaVex.InstallationStages;
 using SylaVex.Utils;
 
 namespace Gui.ProfileWizard

@@ -3,10 +3,8 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Intel.Manageability.Apps.ProfileWizardForMicrosoft.Strings;
 using SylaVex.DatabaseObjects;
 using SylaVex.Utils;
-using Gui.RCS;
 using WexForms = Gui.Forms;
 
 namespace Gui.ProfileWizard

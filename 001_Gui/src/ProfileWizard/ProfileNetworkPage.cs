@@ -58,7 +58,7 @@ namespace Gui.ProfileWizard
 
         private bool _liveValidation;
 
-        public delegate void _802UpdaterFunc(string oldName, _8021xProfile p802);
+        public delegate void _802UpdaterFunc(string oldName, Ieee8021xProfile p802);
 
         /// <summary>
         /// True when any WiFi profile uses a passphrase.
@@ -196,7 +196,7 @@ namespace Gui.ProfileWizard
 
             label20.Enabled = _8021xProfilesList.Enabled = btn802Add.Enabled = btn802Advanced.Enabled = _8021xEnabled;
             // Edit needs an actual 802.1x profile object to be selected, not just any combo item.
-            btn802Edit.Enabled = _8021xEnabled && _8021xProfilesList.SelectedItem != null && _8021xProfilesList.SelectedItem.GetType() == typeof(_8021xProfile);
+            btn802Edit.Enabled = _8021xEnabled && _8021xProfilesList.SelectedItem != null && _8021xProfilesList.SelectedItem.GetType() == typeof(Ieee8021xProfile);
             scS_Lable2.Visible = !_8021xEnabled;
             lbl802EACComp.Text = "";
 
@@ -239,12 +239,12 @@ namespace Gui.ProfileWizard
             if (Program.WizardFlow.WIPProfile._8021xProfile != null && Program.WizardFlow.WIPProfile.EacEnabled)
             {
                 lbl802EACComp.Visible = true;
-                _8021xProfile.ProtocolDesc desc = new _8021xProfile.ProtocolDesc(Program.WizardFlow.WIPProfile._8021xProfile.Protocol);
-                if (desc.EACSupport == _8021xProfile.ProtocolDesc.EACType.NAP)
+                Ieee8021xProfile.ProtocolDesc desc = new Ieee8021xProfile.ProtocolDesc(Program.WizardFlow.WIPProfile._8021xProfile.Protocol);
+                if (desc.EACSupport == Ieee8021xProfile.ProtocolDesc.EACType.NAP)
                 {
                     lbl802EACComp.Text = String.Format(Localised.EAC_802_COMPATABILITY, Localised.EAC_COMPATABILITY_NAP);
                 }
-                else if (desc.EACSupport == _8021xProfile.ProtocolDesc.EACType.ALL)
+                else if (desc.EACSupport == Ieee8021xProfile.ProtocolDesc.EACType.ALL)
                 {
                     lbl802EACComp.Text = String.Format(Localised.EAC_802_COMPATABILITY, Localised.EAC_COMPATABILITY_ALL);
                 }
@@ -525,7 +525,7 @@ namespace Gui.ProfileWizard
             // A missing or invalid wired selection counts only when the Advanced button is
             // enabled, which SetPageFieldsEnabling ties to 802.1x being enabled and not third
             // party.
-            if (_8021xProfilesList.SelectedItem == null || !((_8021xProfile) _8021xProfilesList.SelectedItem).Valid)
+            if (_8021xProfilesList.SelectedItem == null || !((Ieee8021xProfile) _8021xProfilesList.SelectedItem).Valid)
             {
                 if (btn802Advanced.Enabled) //if we aren't valid, yet we are supposed to be, we need to flag an invalid page
                 {
@@ -634,12 +634,12 @@ namespace Gui.ProfileWizard
                     e.ToolTipText = Localised.EAC_COMPATABILITY_NONE;
                 else if(row.WiFi8021xProfile != null)
                 {
-                    _8021xProfile.ProtocolDesc desc = new _8021xProfile.ProtocolDesc(row.WiFi8021xProfile.Protocol);
-                    if (desc.EACSupport == _8021xProfile.ProtocolDesc.EACType.NAP)
+                    Ieee8021xProfile.ProtocolDesc desc = new Ieee8021xProfile.ProtocolDesc(row.WiFi8021xProfile.Protocol);
+                    if (desc.EACSupport == Ieee8021xProfile.ProtocolDesc.EACType.NAP)
                     {
                         e.ToolTipText = Localised.EAC_COMPATABILITY_NAP;
                     }
-                    else if (desc.EACSupport == _8021xProfile.ProtocolDesc.EACType.ALL)
+                    else if (desc.EACSupport == Ieee8021xProfile.ProtocolDesc.EACType.ALL)
                     {
                         e.ToolTipText = Localised.EAC_COMPATABILITY_ALL;
                     }
@@ -844,7 +844,7 @@ namespace Gui.ProfileWizard
             _8021xProfilesList.DisplayMember = "Name";
             _8021xProfilesList.Items.Clear();
 
-            foreach (_8021xProfile profile8021X in Program.WizardFlow.WIPProfile._802Profiles)
+            foreach (Ieee8021xProfile profile8021X in Program.WizardFlow.WIPProfile._802Profiles)
             {
                 _8021xProfilesList.Items.Add(profile8021X);
             }
@@ -855,7 +855,7 @@ namespace Gui.ProfileWizard
                 _8021xProfilesList.SelectedItem = Program.WizardFlow.WIPProfile._8021xProfile;
         }
 
-        private bool is802UsedByWiFi(_8021xProfile _802)
+        private bool is802UsedByWiFi(Ieee8021xProfile _802)
         {
             foreach (WiFiProfile wifi in _wifiITProfileList)
             {
@@ -884,7 +884,7 @@ namespace Gui.ProfileWizard
                     return;//user closed
             }
             // The new setup gets a default name made unique against the existing setups.
-            _8021xProfile prof = new _8021xProfile
+            Ieee8021xProfile prof = new Ieee8021xProfile
                                      {Name = SylaVex.Utils.Utils.GetNewName("802.1x Setup", Program.WizardFlow.WIPProfile._802Profiles)};
 
             using (_8021xProfileForm form = new _8021xProfileForm(prof, true, false))
@@ -916,11 +916,11 @@ namespace Gui.ProfileWizard
             int place = _8021xProfilesList.SelectedIndex;
             // The combo index and the stored list index are looked up separately and each slot is
             // replaced at its own position, so the two orders need not match.
-            int profileplace = Program.WizardFlow.WIPProfile._802Profiles.IndexOf((_8021xProfile) _8021xProfilesList.SelectedItem);
+            int profileplace = Program.WizardFlow.WIPProfile._802Profiles.IndexOf((Ieee8021xProfile) _8021xProfilesList.SelectedItem);
             // The old name is captured before editing because WiFi profiles find their setup by
             // name, and the edit may rename it.
-            string oldname = ((_8021xProfile)_8021xProfilesList.SelectedItem).Name;
-            using (_8021xProfileForm form = new _8021xProfileForm((_8021xProfile)_8021xProfilesList.SelectedItem, false, is802UsedByWiFi((_8021xProfile)_8021xProfilesList.SelectedItem)))
+            string oldname = ((Ieee8021xProfile)_8021xProfilesList.SelectedItem).Name;
+            using (_8021xProfileForm form = new _8021xProfileForm((Ieee8021xProfile)_8021xProfilesList.SelectedItem, false, is802UsedByWiFi((Ieee8021xProfile)_8021xProfilesList.SelectedItem)))
             {
                 if(form.ShowDialog() == DialogResult.OK)
                 {
@@ -942,7 +942,7 @@ namespace Gui.ProfileWizard
             Fill8021XComboBox();
         }
 
-        private void UpdateAllWiFisWith802(string oldName, _8021xProfile p802)
+        private void UpdateAllWiFisWith802(string oldName, Ieee8021xProfile p802)
         {
             // The chosen wired setup follows the rename too, but only if it was the one edited.
             if (Program.WizardFlow.WIPProfile._8021xProfile != null && Program.WizardFlow.WIPProfile._8021xProfile.Name == oldName)
@@ -987,9 +987,9 @@ namespace Gui.ProfileWizard
         {
             // The profile's wired choice changes only when 802.1x is enabled and a real setup is
             // selected.
-            btn802Edit.Enabled = Program.WizardFlow.WIPProfile._8021xEnabled && _8021xProfilesList.SelectedIndex != -1 && (_8021xProfilesList.SelectedItem.GetType() == typeof(_8021xProfile));
+            btn802Edit.Enabled = Program.WizardFlow.WIPProfile._8021xEnabled && _8021xProfilesList.SelectedIndex != -1 && (_8021xProfilesList.SelectedItem.GetType() == typeof(Ieee8021xProfile));
             if (btn802Edit.Enabled)
-                    Program.WizardFlow.WIPProfile._8021xProfile = (_8021xProfile) _8021xProfilesList.SelectedItem;
+                    Program.WizardFlow.WIPProfile._8021xProfile = (Ieee8021xProfile) _8021xProfilesList.SelectedItem;
             ValidateData();
             EACControlsEnabled();
         }

@@ -8,14 +8,11 @@ using SylaVex.DatabaseObjects;
 using SylaVex.Model;
 
 using AMT_SW_GUI;
-using Gui.MessageBoxes;
-using SylaVex.Xml;
 using System.IO;
 
 using ScsStrings.Properties;
 using Q = ScsStrings.Properties.Localised;
 using S = System.String;
-using Gui.Factories;
 
 namespace Gui.ProfileWizard
 {

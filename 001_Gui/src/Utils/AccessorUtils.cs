@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using AMT_SW_GUI;
-using AMTReport;
 using ScsStrings.Properties;
-using Prof.WiFi.Filters;
 using SylaVex.DatabaseObjects;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SylaVex.DatabaseObjects;
 using SylaVex.Model;
-using SylaVex.Rules;
 using System;
 using Gui.Forms;
 

@@ -725,28 +725,28 @@ namespace Gui.Utils
             richTxt.SelectionFont = regular;
         }
 
-        private static void Fill802ProfileText(_8021xProfile wp8p)
+        private static void Fill802ProfileText(Ieee8021xProfile wp8p)
         {
             richTxt.SelectedText = SPACES + ScsStrings.Properties.Localised._802_1x_setup__ + wp8p.Name;
-            richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Protocol_ + " " + new _8021xProfile.ProtocolDesc(wp8p.Protocol).Name;
+            richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Protocol_ + " " + new Ieee8021xProfile.ProtocolDesc(wp8p.Protocol).Name;
 
 
             if (wp8p.TrustedRootCert != null)
             {
                 richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Root_Certificate_Authority__ + wp8p.TrustedRootCert.DisplayName;
             }
-            if (wp8p.ClientCertGenProps != null && wp8p.Protocol != _8021xProfile.ProtocolType.PEAP_GenericToken)
+            if (wp8p.ClientCertGenProps != null && wp8p.Protocol != Ieee8021xProfile.ProtocolType.PEAP_GenericToken)
             {
                 FillCertGenText(wp8p.ClientCertGenProps);
             }
 
             richTxt.SelectedText = wp8p.RoamingId ? SPACES + "     " + ScsStrings.Properties.Localised.Allow_roaming_identity : SPACES + ScsStrings.Properties.Localised._____Do_not_allow_roaming_identity;
 
-            if (wp8p.Verification == _8021xProfile.RADIUSVerification.None)
+            if (wp8p.Verification == Ieee8021xProfile.RADIUSVerification.None)
             {
                 richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Do_not_verify_RADIUS_server_certificate_subject_name;
             }
-            else if (wp8p.Verification == _8021xProfile.RADIUSVerification.ServerName)
+            else if (wp8p.Verification == Ieee8021xProfile.RADIUSVerification.ServerName)
             {
                 richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Verify_RADIUS_server_s_FQDN__ + wp8p.RadiusServerVerificationString;
             }

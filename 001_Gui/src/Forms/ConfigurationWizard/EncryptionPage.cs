@@ -11,7 +11,6 @@ using Gui.Utils;
 using Gui.Forms;
 using SylaVex.DatabaseObjects;
 using Gui.Program;
-using SylaVex.Layout;
 
 
 namespace Gui.Forms.ConfigurationWizard

@@ -1,0 +1,43 @@
+using System.Windows.Forms;
+using ScsStrings.Properties;
+
+namespace AMT_SW_GUI
+{
+    /// <summary>
+    /// Shows the console's messages modally, over the given window or else the application's.
+    /// </summary>
+    public static class MessageManager
+    {
+        private static DialogResult Show(string message, string caption, MessageForm.MessageType type, MessageForm.MessageFormType formType, IWin32Window owner)
+        {
+            using (MessageForm form = new MessageForm(message, caption, type, formType, false,
+                Localised.Yes, Localised.No, Localised.Cancel, Localised.OK, false, Localised.Close, null))
+            {
+                return form.ShowDialog(owner ?? MessageForm.DefaultOwner);
+            }
+        }
+
+        public static DialogResult ShowErrorMessage(string message, string caption, IWin32Window owner = null)
+        {
+            return Show(message, caption, MessageForm.MessageType.error, MessageForm.MessageFormType.ok, owner);
+        }
+
+        public static DialogResult ShowWarningMessage(string message, string caption, IWin32Window owner = null)
+        {
+            return Show(message, caption, MessageForm.MessageType.warning, MessageForm.MessageFormType.ok, owner);
+        }
+
+        public static DialogResult ShowMessage(string message, string caption, IWin32Window owner = null)
+        {
+            return Show(message, caption, MessageForm.MessageType.info, MessageForm.MessageFormType.ok, owner);
+        }
+
+        /// <summary>
+        /// Yes or No.
+        /// </summary>
+        public static DialogResult ShowQuestionMessage(string message, string caption, IWin32Window owner = null)
+        {
+            return Show(message, caption, MessageForm.MessageType.question, MessageForm.MessageFormType.yesNo, owner);
+        }
+    }
+}
