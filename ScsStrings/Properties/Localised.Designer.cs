@@ -48,6 +48,114 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string _0__keys_sent_to_RCS_before_operation_failed_ {
+            get {
+                return ResourceManager.GetString("_0__keys_sent_to_RCS_before_operation_failed_", resourceCulture);
+            }
+        }
+        
+        public static string _0__keys_sent_to_RCS_before_operation_was_aborted_ {
+            get {
+                return ResourceManager.GetString("_0__keys_sent_to_RCS_before_operation_was_aborted_", resourceCulture);
+            }
+        }
+        
+        public static string _0__minutes {
+            get {
+                return ResourceManager.GetString("_0__minutes", resourceCulture);
+            }
+        }
+        
+        public static string _0__seconds {
+            get {
+                return ResourceManager.GetString("_0__seconds", resourceCulture);
+            }
+        }
+        
+        public static string _802_1x_setup__ {
+            get {
+                return ResourceManager.GetString("_802_1x_setup__", resourceCulture);
+            }
+        }
+        
+        public static string _____Do_not_allow_roaming_identity {
+            get {
+                return ResourceManager.GetString("_____Do_not_allow_roaming_identity", resourceCulture);
+            }
+        }
+        
+        public static string __last_discovery_time___0__ {
+            get {
+                return ResourceManager.GetString("__last_discovery_time___0__", resourceCulture);
+            }
+        }
+        
+        public static string __No_discovery_data_ {
+            get {
+                return ResourceManager.GetString("__No_discovery_data_", resourceCulture);
+            }
+        }
+        
+        public static string __Timeout_if_idle___0__minutes {
+            get {
+                return ResourceManager.GetString("__Timeout_if_idle___0__minutes", resourceCulture);
+            }
+        }
+        
+        public static string __via_BIOS_interface_only_ {
+            get {
+                return ResourceManager.GetString("__via_BIOS_interface_only_", resourceCulture);
+            }
+        }
+        
+        public static string __via_OS_interface_only_ {
+            get {
+                return ResourceManager.GetString("__via_OS_interface_only_", resourceCulture);
+            }
+        }
+        
+        public static string _Actions {
+            get {
+                return ResourceManager.GetString("_Actions", resourceCulture);
+            }
+        }
+        
+        public static string _via_BIOS_interface_only {
+            get {
+                return ResourceManager.GetString("_via_BIOS_interface_only", resourceCulture);
+            }
+        }
+        
+        public static string _via_OS_interface_only {
+            get {
+                return ResourceManager.GetString("_via_OS_interface_only", resourceCulture);
+            }
+        }
+        
+        public static string A_default_profile_will_be_used_instead__and_the_default_profile_will_overwrite_the_existing_file_ {
+            get {
+                return ResourceManager.GetString("A_default_profile_will_be_used_instead__and_the_default_profile_will_overwrite_the_existing_file_", resourceCulture);
+            }
+        }
+        
+        public static string A_Master_Password_has_been_defined_ {
+            get {
+                return ResourceManager.GetString("A_Master_Password_has_been_defined_", resourceCulture);
+            }
+        }
+        
+        public static string A_Master_Password_has_not_been_defined_ {
+            get {
+                return ResourceManager.GetString("A_Master_Password_has_not_been_defined_", resourceCulture);
+            }
+        }
+        
+        public static string Abort_Job {
+            get {
+                return ResourceManager.GetString("Abort_Job", resourceCulture);
+            }
+        }
+        
         public static string Aborted {
             get {
                 return ResourceManager.GetString("Aborted", resourceCulture);
@@ -60,9 +168,81 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string AbortingConfiguration {
+            get {
+                return ResourceManager.GetString("AbortingConfiguration", resourceCulture);
+            }
+        }
+        
         public static string ACTIVATOR_DLL_EXCEPTION {
             get {
                 return ResourceManager.GetString("ACTIVATOR_DLL_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        public static string Active_Directory_FQDN {
+            get {
+                return ResourceManager.GetString("Active_Directory_FQDN", resourceCulture);
+            }
+        }
+        
+        public static string Active_Directory_Integration {
+            get {
+                return ResourceManager.GetString("Active_Directory_Integration", resourceCulture);
+            }
+        }
+        
+        public static string Active_Directory_OU_ {
+            get {
+                return ResourceManager.GetString("Active_Directory_OU_", resourceCulture);
+            }
+        }
+        
+        public static string AD_could_not_be_reached {
+            get {
+                return ResourceManager.GetString("AD_could_not_be_reached", resourceCulture);
+            }
+        }
+        
+        public static string AD_Custom_Attributes_ {
+            get {
+                return ResourceManager.GetString("AD_Custom_Attributes_", resourceCulture);
+            }
+        }
+        
+        public static string AD_integration_cannot_be_defined_when_working_within_a_Workgroup {
+            get {
+                return ResourceManager.GetString("AD_integration_cannot_be_defined_when_working_within_a_Workgroup", resourceCulture);
+            }
+        }
+        
+        public static string ADD_CERT_ERROR {
+            get {
+                return ResourceManager.GetString("ADD_CERT_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string Administrator_Permissions_Required {
+            get {
+                return ResourceManager.GetString("Administrator_Permissions_Required", resourceCulture);
+            }
+        }
+        
+        public static string All_files {
+            get {
+                return ResourceManager.GetString("All_files", resourceCulture);
+            }
+        }
+        
+        public static string ALL_PLATFORMS {
+            get {
+                return ResourceManager.GetString("ALL_PLATFORMS", resourceCulture);
+            }
+        }
+        
+        public static string Allow_roaming_identity {
+            get {
+                return ResourceManager.GetString("Allow_roaming_identity", resourceCulture);
             }
         }
         
@@ -72,9 +252,69 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string AMTIsConfiguredOnThisSystem {
+            get {
+                return ResourceManager.GetString("AMTIsConfiguredOnThisSystem", resourceCulture);
+            }
+        }
+        
+        public static string AMTIsSupportedOnThisSystemAndSystemIsNotCo {
+            get {
+                return ResourceManager.GetString("AMTIsSupportedOnThisSystemAndSystemIsNotCo", resourceCulture);
+            }
+        }
+        
+        public static string Application_not_running_within_a_domain__cannot_locate_Active_Directory_ {
+            get {
+                return ResourceManager.GetString("Application_not_running_within_a_domain__cannot_locate_Active_Directory_", resourceCulture);
+            }
+        }
+        
+        public static string Are_you_sure_you_want_to_delete_the_profile_s__Deleting_a_profile_being_used_by_a_job_might_cause_the_job_to_fail_on_systems_defined_in_the_job_ {
+            get {
+                return ResourceManager.GetString("Are_you_sure_you_want_to_delete_the_profile_s__Deleting_a_profile_being_used_by_a_job_might_cause_the_job_to_fail_on_systems_defined_in_the_job_", resourceCulture);
+            }
+        }
+        
+        public static string Are_you_sure_you_want_to_delete_the_system_s__ {
+            get {
+                return ResourceManager.GetString("Are_you_sure_you_want_to_delete_the_system_s__", resourceCulture);
+            }
+        }
+        
         public static string Automatic_maintenance {
             get {
                 return ResourceManager.GetString("Automatic_maintenance", resourceCulture);
+            }
+        }
+        
+        public static string AVAILABLE_ONLY_WHEN_DOMAIN_LIST_CONTAINS_HOME_DOMAIN {
+            get {
+                return ResourceManager.GetString("AVAILABLE_ONLY_WHEN_DOMAIN_LIST_CONTAINS_HOME_DOMAIN", resourceCulture);
+            }
+        }
+        
+        public static string Below_are_the_trusted_root_certificates_used_in_this_profile_ {
+            get {
+                return ResourceManager.GetString("Below_are_the_trusted_root_certificates_used_in_this_profile_", resourceCulture);
+            }
+        }
+        
+        public static string bin_files {
+            get {
+                return ResourceManager.GetString("bin_files", resourceCulture);
+            }
+        }
+        
+        public static string BOTH {
+            get {
+                return ResourceManager.GetString("BOTH", resourceCulture);
+            }
+        }
+        
+        public static string CA_FORMAT {
+            get {
+                return ResourceManager.GetString("CA_FORMAT", resourceCulture);
             }
         }
         
@@ -84,9 +324,81 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string cancelled {
+            get {
+                return ResourceManager.GetString("cancelled", resourceCulture);
+            }
+        }
+        
+        public static string Cannot_Configure_Intel_AMT {
+            get {
+                return ResourceManager.GetString("Cannot_Configure_Intel_AMT", resourceCulture);
+            }
+        }
+        
+        public static string Cannot_jump_to_this_page__Please_make_sure_all_data_in_prior_pages_is_valid_and_complete_ {
+            get {
+                return ResourceManager.GetString("Cannot_jump_to_this_page__Please_make_sure_all_data_in_prior_pages_is_valid_and_complete_", resourceCulture);
+            }
+        }
+        
+        public static string Cannot_remove_the_selected_Management_Presence_Server_It_is_used_by_policy_ {
+            get {
+                return ResourceManager.GetString("Cannot_remove_the_selected_Management_Presence_Server_It_is_used_by_policy_", resourceCulture);
+            }
+        }
+        
+        public static string CANT_DISABLE_AD_DUE_TO_ACL {
+            get {
+                return ResourceManager.GetString("CANT_DISABLE_AD_DUE_TO_ACL", resourceCulture);
+            }
+        }
+        
         public static string CCMP {
             get {
                 return ResourceManager.GetString("CCMP", resourceCulture);
+            }
+        }
+        
+        public static string CERT_ALREADY_EXISTS {
+            get {
+                return ResourceManager.GetString("CERT_ALREADY_EXISTS", resourceCulture);
+            }
+        }
+        
+        public static string CERT_FILE_DLG_FILTER {
+            get {
+                return ResourceManager.GetString("CERT_FILE_DLG_FILTER", resourceCulture);
+            }
+        }
+        
+        public static string Certificate_Authority_ {
+            get {
+                return ResourceManager.GetString("Certificate_Authority_", resourceCulture);
+            }
+        }
+        
+        public static string Certificate_Files {
+            get {
+                return ResourceManager.GetString("Certificate_Files", resourceCulture);
+            }
+        }
+        
+        public static string Certificate_Info_ {
+            get {
+                return ResourceManager.GetString("Certificate_Info_", resourceCulture);
+            }
+        }
+        
+        public static string Certificate_Secure_Info_ {
+            get {
+                return ResourceManager.GetString("Certificate_Secure_Info_", resourceCulture);
+            }
+        }
+        
+        public static string Click_Finish_to_use_these_settings_for_system_configuration__ {
+            get {
+                return ResourceManager.GetString("Click_Finish_to_use_these_settings_for_system_configuration__", resourceCulture);
             }
         }
         
@@ -126,9 +438,75 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Configuration_Complete {
+            get {
+                return ResourceManager.GetString("Configuration_Complete", resourceCulture);
+            }
+        }
+        
+        public static string Configuration_of_Intel_AMT_on_this_system_has_completed_ {
+            get {
+                return ResourceManager.GetString("Configuration_of_Intel_AMT_on_this_system_has_completed_", resourceCulture);
+            }
+        }
+        
+        public static string Configuration_Options {
+            get {
+                return ResourceManager.GetString("Configuration_Options", resourceCulture);
+            }
+        }
+        
         public static string CONFIGURATION_SUCCEEDED {
             get {
                 return ResourceManager.GetString("CONFIGURATION_SUCCEEDED", resourceCulture);
+            }
+        }
+        
+        public static string Configuration_USB_Key_Created_Successfully {
+            get {
+                return ResourceManager.GetString("Configuration_USB_Key_Created_Successfully", resourceCulture);
+            }
+        }
+        
+        public static string Configuration_will_only_succeed_if_the_CA_is_a_Stand_Alone_CA_reachable_by_the_0__or_if_the_0_is_within_the_domain_ {
+            get {
+                return ResourceManager.GetString("Configuration_will_only_succeed_if_the_CA_is_a_Stand_Alone_CA_reachable_by_the_0__or_if_the_0_is_within_the_domain_", resourceCulture);
+            }
+        }
+        
+        public static string CONFIGURE {
+            get {
+                return ResourceManager.GetString("CONFIGURE", resourceCulture);
+            }
+        }
+        
+        public static string CONFIGURE_MENU_ITEM {
+            get {
+                return ResourceManager.GetString("CONFIGURE_MENU_ITEM", resourceCulture);
+            }
+        }
+        
+        public static string Configure_via_USB_Key {
+            get {
+                return ResourceManager.GetString("Configure_via_USB_Key", resourceCulture);
+            }
+        }
+        
+        public static string Configure_via_Windows {
+            get {
+                return ResourceManager.GetString("Configure_via_Windows", resourceCulture);
+            }
+        }
+        
+        public static string Configuring_the_System {
+            get {
+                return ResourceManager.GetString("Configuring_the_System", resourceCulture);
+            }
+        }
+        
+        public static string CONFIRMATION_REQUIRED {
+            get {
+                return ResourceManager.GetString("CONFIRMATION_REQUIRED", resourceCulture);
             }
         }
         
@@ -138,9 +516,153 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string CONNECT2SRV_DOTS {
+            get {
+                return ResourceManager.GetString("CONNECT2SRV_DOTS", resourceCulture);
+            }
+        }
+        
+        public static string Connect_to_other_service___ {
+            get {
+                return ResourceManager.GetString("Connect_to_other_service___", resourceCulture);
+            }
+        }
+        
+        public static string Connected_to_service_running_on__0__ {
+            get {
+                return ResourceManager.GetString("Connected_to_service_running_on__0__", resourceCulture);
+            }
+        }
+        
+        public static string Connected_to_service_running_on_local_machine_ {
+            get {
+                return ResourceManager.GetString("Connected_to_service_running_on_local_machine_", resourceCulture);
+            }
+        }
+        
+        public static string CONNECTION_RESTORED {
+            get {
+                return ResourceManager.GetString("CONNECTION_RESTORED", resourceCulture);
+            }
+        }
+        
+        public static string CONNECTION_RESTORED_CAP {
+            get {
+                return ResourceManager.GetString("CONNECTION_RESTORED_CAP", resourceCulture);
+            }
+        }
+        
+        public static string CONNECTION_STATUS {
+            get {
+                return ResourceManager.GetString("CONNECTION_STATUS", resourceCulture);
+            }
+        }
+        
         public static string CONNECTION_STATUS_UNKNOWN {
             get {
                 return ResourceManager.GetString("CONNECTION_STATUS_UNKNOWN", resourceCulture);
+            }
+        }
+        
+        public static string COPY_CONFIG_FILE_FAILED {
+            get {
+                return ResourceManager.GetString("COPY_CONFIG_FILE_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string COPY_FAILED {
+            get {
+                return ResourceManager.GetString("COPY_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string COPY_OF_Y {
+            get {
+                return ResourceManager.GetString("COPY_OF_Y", resourceCulture);
+            }
+        }
+        
+        public static string COPY_X_OF_Y {
+            get {
+                return ResourceManager.GetString("COPY_X_OF_Y", resourceCulture);
+            }
+        }
+        
+        public static string COPYING_BIN_UPDATE {
+            get {
+                return ResourceManager.GetString("COPYING_BIN_UPDATE", resourceCulture);
+            }
+        }
+        
+        public static string CORRUPT_CERT_FILE_ERROR {
+            get {
+                return ResourceManager.GetString("CORRUPT_CERT_FILE_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string CREATE_FILTER_ERROR {
+            get {
+                return ResourceManager.GetString("CREATE_FILTER_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string CRL_NOT_LEGAL_APPROVE {
+            get {
+                return ResourceManager.GetString("CRL_NOT_LEGAL_APPROVE", resourceCulture);
+            }
+        }
+        
+        public static string CRL_NOT_LEGAL_APPROVE1 {
+            get {
+                return ResourceManager.GetString("CRL_NOT_LEGAL_APPROVE1", resourceCulture);
+            }
+        }
+        
+        public static string Data_invalid_in_the_following_tabs_ {
+            get {
+                return ResourceManager.GetString("Data_invalid_in_the_following_tabs_", resourceCulture);
+            }
+        }
+        
+        public static string DELETE_CONFIRMATION {
+            get {
+                return ResourceManager.GetString("DELETE_CONFIRMATION", resourceCulture);
+            }
+        }
+        
+        public static string Delete_Item_from_List {
+            get {
+                return ResourceManager.GetString("Delete_Item_from_List", resourceCulture);
+            }
+        }
+        
+        public static string DELETE_JOBS_APPROVE {
+            get {
+                return ResourceManager.GetString("DELETE_JOBS_APPROVE", resourceCulture);
+            }
+        }
+        
+        public static string DELETE_POLICY_APPROVE {
+            get {
+                return ResourceManager.GetString("DELETE_POLICY_APPROVE", resourceCulture);
+            }
+        }
+        
+        public static string DELETE_PROFILES_APPROVE {
+            get {
+                return ResourceManager.GetString("DELETE_PROFILES_APPROVE", resourceCulture);
+            }
+        }
+        
+        public static string DELETE_VIEWS_APPROVE {
+            get {
+                return ResourceManager.GetString("DELETE_VIEWS_APPROVE", resourceCulture);
+            }
+        }
+        
+        public static string Delta_Configuration_Profile {
+            get {
+                return ResourceManager.GetString("Delta_Configuration_Profile", resourceCulture);
             }
         }
         
@@ -150,15 +672,207 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Disabling_Active_Directory_integration_is_not_allowed_if_there_are_CNs_defined_that_use_AD_objects {
+            get {
+                return ResourceManager.GetString("Disabling_Active_Directory_integration_is_not_allowed_if_there_are_CNs_defined_that_use_AD_objects", resourceCulture);
+            }
+        }
+        
+        public static string Disabling_Active_Directory_integration_is_not_allowed_when_802_1x_profiles_are_in_use {
+            get {
+                return ResourceManager.GetString("Disabling_Active_Directory_integration_is_not_allowed_when_802_1x_profiles_are_in_use", resourceCulture);
+            }
+        }
+        
+        public static string DNS_Look_Up_FQDN {
+            get {
+                return ResourceManager.GetString("DNS_Look_Up_FQDN", resourceCulture);
+            }
+        }
+        
+        public static string Do_not_enable_802_1x_for_AMT_even_if_host_is_not_authorized_for_802_1x {
+            get {
+                return ResourceManager.GetString("Do_not_enable_802_1x_for_AMT_even_if_host_is_not_authorized_for_802_1x", resourceCulture);
+            }
+        }
+        
+        public static string Do_not_enable_synchronization_of_Intel_AMT_with_host_platform_WiFi_profiles {
+            get {
+                return ResourceManager.GetString("Do_not_enable_synchronization_of_Intel_AMT_with_host_platform_WiFi_profiles", resourceCulture);
+            }
+        }
+        
+        public static string Do_not_verify_RADIUS_server_certificate_subject_name {
+            get {
+                return ResourceManager.GetString("Do_not_verify_RADIUS_server_certificate_subject_name", resourceCulture);
+            }
+        }
+        
+        public static string Do_you_wish_to_add_the_certificate_ {
+            get {
+                return ResourceManager.GetString("Do_you_wish_to_add_the_certificate_", resourceCulture);
+            }
+        }
+        
         public static string DoNotUseACertificate {
             get {
                 return ResourceManager.GetString("DoNotUseACertificate", resourceCulture);
             }
         }
         
+        public static string DRIVE_INFO_WILL_ERASE_WRNG {
+            get {
+                return ResourceManager.GetString("DRIVE_INFO_WILL_ERASE_WRNG", resourceCulture);
+            }
+        }
+        
+        public static string Duplicate_security_group {
+            get {
+                return ResourceManager.GetString("Duplicate_security_group", resourceCulture);
+            }
+        }
+        
+        public static string EAC_802_COMPATABILITY {
+            get {
+                return ResourceManager.GetString("EAC_802_COMPATABILITY", resourceCulture);
+            }
+        }
+        
+        public static string EAC_COMPATABILITY_ALL {
+            get {
+                return ResourceManager.GetString("EAC_COMPATABILITY_ALL", resourceCulture);
+            }
+        }
+        
+        public static string EAC_COMPATABILITY_NAP {
+            get {
+                return ResourceManager.GetString("EAC_COMPATABILITY_NAP", resourceCulture);
+            }
+        }
+        
+        public static string EAC_COMPATABILITY_NONE {
+            get {
+                return ResourceManager.GetString("EAC_COMPATABILITY_NONE", resourceCulture);
+            }
+        }
+        
+        public static string EAC_vendor_support__NAC {
+            get {
+                return ResourceManager.GetString("EAC_vendor_support__NAC", resourceCulture);
+            }
+        }
+        
+        public static string EAC_vendor_support__NAP_and_NAC {
+            get {
+                return ResourceManager.GetString("EAC_vendor_support__NAP_and_NAC", resourceCulture);
+            }
+        }
+        
+        public static string EAC_vendor_support__NAP_or_NAP_NAC_Hybrid {
+            get {
+                return ResourceManager.GetString("EAC_vendor_support__NAP_or_NAP_NAC_Hybrid", resourceCulture);
+            }
+        }
+        
+        public static string Enable_802_1x_for_AMT_even_if_host_is_not_authorized_for_802_1x {
+            get {
+                return ResourceManager.GetString("Enable_802_1x_for_AMT_even_if_host_is_not_authorized_for_802_1x", resourceCulture);
+            }
+        }
+        
+        public static string Enable_synchronization_of_Intel_AMT_with_host_platform_WiFi_profiles {
+            get {
+                return ResourceManager.GetString("Enable_synchronization_of_Intel_AMT_with_host_platform_WiFi_profiles", resourceCulture);
+            }
+        }
+        
+        public static string Enable_WiFi_connection_in_all_operating_system_power_states__S0_S5_ {
+            get {
+                return ResourceManager.GetString("Enable_WiFi_connection_in_all_operating_system_power_states__S0_S5_", resourceCulture);
+            }
+        }
+        
+        public static string Enabled_Management_Interfaces__ {
+            get {
+                return ResourceManager.GetString("Enabled_Management_Interfaces__", resourceCulture);
+            }
+        }
+        
+        public static string Encryption_Algorithm__ {
+            get {
+                return ResourceManager.GetString("Encryption_Algorithm__", resourceCulture);
+            }
+        }
+        
+        public static string End_Point_Access_Control__EAC_ {
+            get {
+                return ResourceManager.GetString("End_Point_Access_Control__EAC_", resourceCulture);
+            }
+        }
+        
+        public static string ENDS_WITH {
+            get {
+                return ResourceManager.GetString("ENDS_WITH", resourceCulture);
+            }
+        }
+        
+        public static string ENTER_NAME_FOR_FILTER_ERROR {
+            get {
+                return ResourceManager.GetString("ENTER_NAME_FOR_FILTER_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string Enter_Password {
+            get {
+                return ResourceManager.GetString("Enter_Password", resourceCulture);
+            }
+        }
+        
+        public static string Enter_the_password_with_which_the_XML_file_was_encrypted__or_choose_to_overwrite_the_existing_profile_with_a_profile_containing_default_values_ {
+            get {
+                return ResourceManager.GetString("Enter_the_password_with_which_the_XML_file_was_encrypted__or_choose_to_overwrite_the_existing_profile_with_a_profile_containing_default_values_", resourceCulture);
+            }
+        }
+        
+        public static string ERR_HELP_BROW_CAN_NOT_FIND_FILES {
+            get {
+                return ResourceManager.GetString("ERR_HELP_BROW_CAN_NOT_FIND_FILES", resourceCulture);
+            }
+        }
+        
+        public static string ERR_HELP_BROW_CAN_NOT_FIND_FILES_CAP {
+            get {
+                return ResourceManager.GetString("ERR_HELP_BROW_CAN_NOT_FIND_FILES_CAP", resourceCulture);
+            }
+        }
+        
+        public static string ERROR {
+            get {
+                return ResourceManager.GetString("ERROR", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_CILA_VS_CIRA {
+            get {
+                return ResourceManager.GetString("ERROR_CILA_VS_CIRA", resourceCulture);
+            }
+        }
+        
         public static string error_Deserializing__0_ {
             get {
                 return ResourceManager.GetString("error_Deserializing__0_", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_DUP_ACL_NAME {
+            get {
+                return ResourceManager.GetString("ERROR_DUP_ACL_NAME", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_DUP_DOMAINS {
+            get {
+                return ResourceManager.GetString("ERROR_DUP_DOMAINS", resourceCulture);
             }
         }
         
@@ -174,9 +888,99 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string ERROR_NO_802_OR_WIFI_NO_EAC {
+            get {
+                return ResourceManager.GetString("ERROR_NO_802_OR_WIFI_NO_EAC", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_NO_AD_FOR_USER {
+            get {
+                return ResourceManager.GetString("ERROR_NO_AD_FOR_USER", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_NO_AD_FOR_USER_CAP {
+            get {
+                return ResourceManager.GetString("ERROR_NO_AD_FOR_USER_CAP", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_NO_AD_NO_802 {
+            get {
+                return ResourceManager.GetString("ERROR_NO_AD_NO_802", resourceCulture);
+            }
+        }
+        
+        public static string EXCEPTION_CAP {
+            get {
+                return ResourceManager.GetString("EXCEPTION_CAP", resourceCulture);
+            }
+        }
+        
+        public static string Expand {
+            get {
+                return ResourceManager.GetString("Expand", resourceCulture);
+            }
+        }
+        
+        public static string Export_Not_Permitted {
+            get {
+                return ResourceManager.GetString("Export_Not_Permitted", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_STORAGE_ENCRYPTION_KEY_ERROR {
+            get {
+                return ResourceManager.GetString("EXPORT_STORAGE_ENCRYPTION_KEY_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_STORAGE_ENCRYPTION_KEY_FAILURE {
+            get {
+                return ResourceManager.GetString("EXPORT_STORAGE_ENCRYPTION_KEY_FAILURE", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_STORAGE_ENCRYPTION_KEY_TEXT {
+            get {
+                return ResourceManager.GetString("EXPORT_STORAGE_ENCRYPTION_KEY_TEXT", resourceCulture);
+            }
+        }
+        
+        public static string FAIL_DELETE_PROFILE_CAPTION {
+            get {
+                return ResourceManager.GetString("FAIL_DELETE_PROFILE_CAPTION", resourceCulture);
+            }
+        }
+        
+        public static string FAIL_PSK_IMPORT {
+            get {
+                return ResourceManager.GetString("FAIL_PSK_IMPORT", resourceCulture);
+            }
+        }
+        
+        public static string FAIL_PSK_IMPORT_CAPTION {
+            get {
+                return ResourceManager.GetString("FAIL_PSK_IMPORT_CAPTION", resourceCulture);
+            }
+        }
+        
         public static string Failed {
             get {
                 return ResourceManager.GetString("Failed", resourceCulture);
+            }
+        }
+        
+        public static string FAILED_CLONE_PROFILE_ {
+            get {
+                return ResourceManager.GetString("FAILED_CLONE_PROFILE_", resourceCulture);
+            }
+        }
+        
+        public static string FAILED_COLLECTION_CREATE {
+            get {
+                return ResourceManager.GetString("FAILED_COLLECTION_CREATE", resourceCulture);
             }
         }
         
@@ -186,15 +990,135 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string FAILED_COLLECTION_UPDATE {
+            get {
+                return ResourceManager.GetString("FAILED_COLLECTION_UPDATE", resourceCulture);
+            }
+        }
+        
         public static string FAILED_TO_CONNECT {
             get {
                 return ResourceManager.GetString("FAILED_TO_CONNECT", resourceCulture);
             }
         }
         
+        public static string Failed_to_create_job_ {
+            get {
+                return ResourceManager.GetString("Failed_to_create_job_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_Delete {
+            get {
+                return ResourceManager.GetString("Failed_to_Delete", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_delete_item {
+            get {
+                return ResourceManager.GetString("Failed_to_delete_item", resourceCulture);
+            }
+        }
+        
         public static string Failed_to_delete_job_from_the_database {
             get {
                 return ResourceManager.GetString("Failed_to_delete_job_from_the_database", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_edit_profile_detail__0__ {
+            get {
+                return ResourceManager.GetString("Failed_to_edit_profile_detail__0__", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_export_profile_to_XML_file_ {
+            get {
+                return ResourceManager.GetString("Failed_to_export_profile_to_XML_file_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_get_list_of__0__ {
+            get {
+                return ResourceManager.GetString("Failed_to_get_list_of__0__", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_get_list_of_systems_ {
+            get {
+                return ResourceManager.GetString("Failed_to_get_list_of_systems_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_get_profile_ {
+            get {
+                return ResourceManager.GetString("Failed_to_get_profile_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_get_service_settings_ {
+            get {
+                return ResourceManager.GetString("Failed_to_get_service_settings_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_get_service_settings_from_RCS {
+            get {
+                return ResourceManager.GetString("Failed_to_get_service_settings_from_RCS", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_get_storage_settings_from_RCS {
+            get {
+                return ResourceManager.GetString("Failed_to_get_storage_settings_from_RCS", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_move_system_to_Managed_state {
+            get {
+                return ResourceManager.GetString("Failed_to_move_system_to_Managed_state", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_retrieve_list_of_systems_ {
+            get {
+                return ResourceManager.GetString("Failed_to_retrieve_list_of_systems_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_retrieve_password {
+            get {
+                return ResourceManager.GetString("Failed_to_retrieve_password", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_send_PSK_to_RCS_ {
+            get {
+                return ResourceManager.GetString("Failed_to_send_PSK_to_RCS_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_set_service_settings_ {
+            get {
+                return ResourceManager.GetString("Failed_to_set_service_settings_", resourceCulture);
+            }
+        }
+        
+        public static string Failed_to_set_storage_settings_ {
+            get {
+                return ResourceManager.GetString("Failed_to_set_storage_settings_", resourceCulture);
+            }
+        }
+        
+        public static string FAILURE_LOGIN_NETWORK {
+            get {
+                return ResourceManager.GetString("FAILURE_LOGIN_NETWORK", resourceCulture);
+            }
+        }
+        
+        public static string FAILURE_LOGIN_NO_WMI {
+            get {
+                return ResourceManager.GetString("FAILURE_LOGIN_NO_WMI", resourceCulture);
             }
         }
         
@@ -210,9 +1134,87 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string FILE_FRAGMENTED {
+            get {
+                return ResourceManager.GetString("FILE_FRAGMENTED", resourceCulture);
+            }
+        }
+        
+        public static string FileName {
+            get {
+                return ResourceManager.GetString("FileName", resourceCulture);
+            }
+        }
+        
+        public static string FILTER_EXISTS_ERROR {
+            get {
+                return ResourceManager.GetString("FILTER_EXISTS_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string FILTER_NAME_ALREADY_EXISTS {
+            get {
+                return ResourceManager.GetString("FILTER_NAME_ALREADY_EXISTS", resourceCulture);
+            }
+        }
+        
+        public static string FINISH_ {
+            get {
+                return ResourceManager.GetString("FINISH_", resourceCulture);
+            }
+        }
+        
+        public static string FINISH_USB_FAILURE_HEADER {
+            get {
+                return ResourceManager.GetString("FINISH_USB_FAILURE_HEADER", resourceCulture);
+            }
+        }
+        
         public static string Fix_host_FQDN_mismatch {
             get {
                 return ResourceManager.GetString("Fix_host_FQDN_mismatch", resourceCulture);
+            }
+        }
+        
+        public static string FOLDER_ACCESS_DENIED {
+            get {
+                return ResourceManager.GetString("FOLDER_ACCESS_DENIED", resourceCulture);
+            }
+        }
+        
+        public static string FOLDER_NOT_EXIST {
+            get {
+                return ResourceManager.GetString("FOLDER_NOT_EXIST", resourceCulture);
+            }
+        }
+        
+        public static string FORMAT_FAILED {
+            get {
+                return ResourceManager.GetString("FORMAT_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string FORMATTING_DRIVE {
+            get {
+                return ResourceManager.GetString("FORMATTING_DRIVE", resourceCulture);
+            }
+        }
+        
+        public static string FORMATTING_DRIVE_UPDATE {
+            get {
+                return ResourceManager.GetString("FORMATTING_DRIVE_UPDATE", resourceCulture);
+            }
+        }
+        
+        public static string FQDN_will_be_the_same_as_the_ {
+            get {
+                return ResourceManager.GetString("FQDN_will_be_the_same_as_the_", resourceCulture);
+            }
+        }
+        
+        public static string FQDN_will_be_the_taken_from_a_network_settings_file {
+            get {
+                return ResourceManager.GetString("FQDN_will_be_the_taken_from_a_network_settings_file", resourceCulture);
             }
         }
         
@@ -222,9 +1224,33 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Get_Configured_Password {
+            get {
+                return ResourceManager.GetString("Get_Configured_Password", resourceCulture);
+            }
+        }
+        
         public static string Get_discovery_data {
             get {
                 return ResourceManager.GetString("Get_discovery_data", resourceCulture);
+            }
+        }
+        
+        public static string GETTING_SYSYTEM_DATA {
+            get {
+                return ResourceManager.GetString("GETTING_SYSYTEM_DATA", resourceCulture);
+            }
+        }
+        
+        public static string HAS_RANDOM_DONT_REMOVE_ACL {
+            get {
+                return ResourceManager.GetString("HAS_RANDOM_DONT_REMOVE_ACL", resourceCulture);
+            }
+        }
+        
+        public static string Highest_hash_algorithm_supported_by_authentication_server__ {
+            get {
+                return ResourceManager.GetString("Highest_hash_algorithm_supported_by_authentication_server__", resourceCulture);
             }
         }
         
@@ -234,9 +1260,93 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Host_Name {
+            get {
+                return ResourceManager.GetString("Host_Name", resourceCulture);
+            }
+        }
+        
+        public static string HOURS {
+            get {
+                return ResourceManager.GetString("HOURS", resourceCulture);
+            }
+        }
+        
+        public static string However__during_configuration_these_warnings_occurred_ {
+            get {
+                return ResourceManager.GetString("However__during_configuration_these_warnings_occurred_", resourceCulture);
+            }
+        }
+        
+        public static string IDE_Redirection {
+            get {
+                return ResourceManager.GetString("IDE_Redirection", resourceCulture);
+            }
+        }
+        
         public static string Idle {
             get {
                 return ResourceManager.GetString("Idle", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_COMPUTER_NAME {
+            get {
+                return ResourceManager.GetString("ILLEGAL_COMPUTER_NAME", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_DOMAIN {
+            get {
+                return ResourceManager.GetString("ILLEGAL_DOMAIN", resourceCulture);
+            }
+        }
+        
+        public static string illegal_format {
+            get {
+                return ResourceManager.GetString("illegal_format", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_FQDN {
+            get {
+                return ResourceManager.GetString("ILLEGAL_FQDN", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_IP_FORMAT {
+            get {
+                return ResourceManager.GetString("ILLEGAL_IP_FORMAT", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_QUERY {
+            get {
+                return ResourceManager.GetString("ILLEGAL_QUERY", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_QUERY_CAP {
+            get {
+                return ResourceManager.GetString("ILLEGAL_QUERY_CAP", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_QUERY_OPENING {
+            get {
+                return ResourceManager.GetString("ILLEGAL_QUERY_OPENING", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_SECONDARY_WITHOUT_PRIMARY_DNS {
+            get {
+                return ResourceManager.GetString("ILLEGAL_SECONDARY_WITHOUT_PRIMARY_DNS", resourceCulture);
+            }
+        }
+        
+        public static string ILLEGAL_SUBNET_FORMAT {
+            get {
+                return ResourceManager.GetString("ILLEGAL_SUBNET_FORMAT", resourceCulture);
             }
         }
         
@@ -246,9 +1356,63 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Import_PSK_Keys_from_File___ {
+            get {
+                return ResourceManager.GetString("Import_PSK_Keys_from_File___", resourceCulture);
+            }
+        }
+        
+        public static string IMPORT_STORAGE_ENCRYPTION_KEY_ERROR {
+            get {
+                return ResourceManager.GetString("IMPORT_STORAGE_ENCRYPTION_KEY_ERROR", resourceCulture);
+            }
+        }
+        
+        public static string IMPORT_STORAGE_ENCRYPTION_KEY_TEXT {
+            get {
+                return ResourceManager.GetString("IMPORT_STORAGE_ENCRYPTION_KEY_TEXT", resourceCulture);
+            }
+        }
+        
+        public static string Importing_PSK_keys {
+            get {
+                return ResourceManager.GetString("Importing_PSK_keys", resourceCulture);
+            }
+        }
+        
         public static string In_Progress {
             get {
                 return ResourceManager.GetString("In_Progress", resourceCulture);
+            }
+        }
+        
+        public static string INCOMPLETE {
+            get {
+                return ResourceManager.GetString("INCOMPLETE", resourceCulture);
+            }
+        }
+        
+        public static string INCOMPLETE_BACK {
+            get {
+                return ResourceManager.GetString("INCOMPLETE_BACK", resourceCulture);
+            }
+        }
+        
+        public static string INCOMPLETE_BACK_TITLE {
+            get {
+                return ResourceManager.GetString("INCOMPLETE_BACK_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string INCOMPLETE_OPTION {
+            get {
+                return ResourceManager.GetString("INCOMPLETE_OPTION", resourceCulture);
+            }
+        }
+        
+        public static string INCOMPLETE_TITLE {
+            get {
+                return ResourceManager.GetString("INCOMPLETE_TITLE", resourceCulture);
             }
         }
         
@@ -258,9 +1422,57 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Intel_AMT_set_to_respond_to_ping_requests {
+            get {
+                return ResourceManager.GetString("Intel_AMT_set_to_respond_to_ping_requests", resourceCulture);
+            }
+        }
+        
+        public static string Intel_AMT_will_not_respond_to_ping_requests {
+            get {
+                return ResourceManager.GetString("Intel_AMT_will_not_respond_to_ping_requests", resourceCulture);
+            }
+        }
+        
+        public static string Intel_R__Setup_and_Configuration_Console {
+            get {
+                return ResourceManager.GetString("Intel_R__Setup_and_Configuration_Console", resourceCulture);
+            }
+        }
+        
+        public static string Internal_Error {
+            get {
+                return ResourceManager.GetString("Internal_Error", resourceCulture);
+            }
+        }
+        
+        public static string Invalid_attribute_ {
+            get {
+                return ResourceManager.GetString("Invalid_attribute_", resourceCulture);
+            }
+        }
+        
         public static string Invalid_content {
             get {
                 return ResourceManager.GetString("Invalid_content", resourceCulture);
+            }
+        }
+        
+        public static string Invalid_input_on_line_ {
+            get {
+                return ResourceManager.GetString("Invalid_input_on_line_", resourceCulture);
+            }
+        }
+        
+        public static string Invalid_or_Incomplete_Data {
+            get {
+                return ResourceManager.GetString("Invalid_or_Incomplete_Data", resourceCulture);
+            }
+        }
+        
+        public static string INVALID_PASSWORD {
+            get {
+                return ResourceManager.GetString("INVALID_PASSWORD", resourceCulture);
             }
         }
         
@@ -276,15 +1488,141 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string IP_will_be_same_as_host__for_static_IP_only_ {
+            get {
+                return ResourceManager.GetString("IP_will_be_same_as_host__for_static_IP_only_", resourceCulture);
+            }
+        }
+        
+        public static string IP_will_be_taken_from_DHCP {
+            get {
+                return ResourceManager.GetString("IP_will_be_taken_from_DHCP", resourceCulture);
+            }
+        }
+        
+        public static string IP_will_be_taken_from_network_settings_file {
+            get {
+                return ResourceManager.GetString("IP_will_be_taken_from_network_settings_file", resourceCulture);
+            }
+        }
+        
         public static string Item_was_not_found_ {
             get {
                 return ResourceManager.GetString("Item_was_not_found_", resourceCulture);
             }
         }
         
+        public static string jobs {
+            get {
+                return ResourceManager.GetString("jobs", resourceCulture);
+            }
+        }
+        
+        public static string Keep_802_1x_session_after_boot_to_allow_PXE_boot_for__0__minutes {
+            get {
+                return ResourceManager.GetString("Keep_802_1x_session_after_boot_to_allow_PXE_boot_for__0__minutes", resourceCulture);
+            }
+        }
+        
+        public static string Key_Management_Protocol__ {
+            get {
+                return ResourceManager.GetString("Key_Management_Protocol__", resourceCulture);
+            }
+        }
+        
+        public static string KEYS_COPIED_WITH_ERRORS {
+            get {
+                return ResourceManager.GetString("KEYS_COPIED_WITH_ERRORS", resourceCulture);
+            }
+        }
+        
+        public static string KVM {
+            get {
+                return ResourceManager.GetString("KVM", resourceCulture);
+            }
+        }
+        
+        public static string LAST_ACTION {
+            get {
+                return ResourceManager.GetString("LAST_ACTION", resourceCulture);
+            }
+        }
+        
+        public static string LAST_CONFIG_TIME {
+            get {
+                return ResourceManager.GetString("LAST_CONFIG_TIME", resourceCulture);
+            }
+        }
+        
+        public static string LAST_CONNECTION_TIME {
+            get {
+                return ResourceManager.GetString("LAST_CONNECTION_TIME", resourceCulture);
+            }
+        }
+        
+        public static string LOADING_CA_LIST {
+            get {
+                return ResourceManager.GetString("LOADING_CA_LIST", resourceCulture);
+            }
+        }
+        
+        public static string LOADING_DOMAINS_DATA {
+            get {
+                return ResourceManager.GetString("LOADING_DOMAINS_DATA", resourceCulture);
+            }
+        }
+        
+        public static string Loading_Profile {
+            get {
+                return ResourceManager.GetString("Loading_Profile", resourceCulture);
+            }
+        }
+        
+        public static string LOADING_SECGROUPS_DATA {
+            get {
+                return ResourceManager.GetString("LOADING_SECGROUPS_DATA", resourceCulture);
+            }
+        }
+        
+        public static string LOADING_SQL_SERVER_LIST {
+            get {
+                return ResourceManager.GetString("LOADING_SQL_SERVER_LIST", resourceCulture);
+            }
+        }
+        
+        public static string LOCAL {
+            get {
+                return ResourceManager.GetString("LOCAL", resourceCulture);
+            }
+        }
+        
+        public static string local_configuration {
+            get {
+                return ResourceManager.GetString("local_configuration", resourceCulture);
+            }
+        }
+        
         public static string LOST_CONNECTION_TO_SERVICE {
             get {
                 return ResourceManager.GetString("LOST_CONNECTION_TO_SERVICE", resourceCulture);
+            }
+        }
+        
+        public static string LOST_CONNECTION_TO_SERVICE_CAP {
+            get {
+                return ResourceManager.GetString("LOST_CONNECTION_TO_SERVICE_CAP", resourceCulture);
+            }
+        }
+        
+        public static string Lost_connection_to_service_on_local_machine_ {
+            get {
+                return ResourceManager.GetString("Lost_connection_to_service_on_local_machine_", resourceCulture);
+            }
+        }
+        
+        public static string Lost_connection_to_service_running_on__0__ {
+            get {
+                return ResourceManager.GetString("Lost_connection_to_service_running_on__0__", resourceCulture);
             }
         }
         
@@ -306,6 +1644,144 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string MANAGED_STATE {
+            get {
+                return ResourceManager.GetString("MANAGED_STATE", resourceCulture);
+            }
+        }
+        
+        public static string MAX_WIFI {
+            get {
+                return ResourceManager.GetString("MAX_WIFI", resourceCulture);
+            }
+        }
+        
+        public static string MEDIATION_CA_CAP {
+            get {
+                return ResourceManager.GetString("MEDIATION_CA_CAP", resourceCulture);
+            }
+        }
+        
+        public static string MEDIATION_CA_FOUND_MESSAGE {
+            get {
+                return ResourceManager.GetString("MEDIATION_CA_FOUND_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string MEDIATION_CA_MISSING {
+            get {
+                return ResourceManager.GetString("MEDIATION_CA_MISSING", resourceCulture);
+            }
+        }
+        
+        public static string MEDIATION_CA_MISSING_EMPTY_MESSAGE {
+            get {
+                return ResourceManager.GetString("MEDIATION_CA_MISSING_EMPTY_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string MEDIATION_CA_MISSING_INFO {
+            get {
+                return ResourceManager.GetString("MEDIATION_CA_MISSING_INFO", resourceCulture);
+            }
+        }
+        
+        public static string Minutes {
+            get {
+                return ResourceManager.GetString("Minutes", resourceCulture);
+            }
+        }
+        
+        public static string Missing_WMI_permissions_for_the_Intel_RCS_Editor_namespace_ {
+            get {
+                return ResourceManager.GetString("Missing_WMI_permissions_for_the_Intel_RCS_Editor_namespace_", resourceCulture);
+            }
+        }
+        
+        public static string Missing_WMI_permissions_for_the_Intel_RCS_Systems_namespace__Cannot_display_data_correctly_ {
+            get {
+                return ResourceManager.GetString("Missing_WMI_permissions_for_the_Intel_RCS_Systems_namespace__Cannot_display_data_correctly_", resourceCulture);
+            }
+        }
+        
+        public static string Move_to_Managed_State {
+            get {
+                return ResourceManager.GetString("Move_to_Managed_State", resourceCulture);
+            }
+        }
+        
+        public static string MSG_ARG_LOGIN_FAILED_CAPTION {
+            get {
+                return ResourceManager.GetString("MSG_ARG_LOGIN_FAILED_CAPTION", resourceCulture);
+            }
+        }
+        
+        public static string MSG_DELETE_PROFILE_APPROVE_WARNING {
+            get {
+                return ResourceManager.GetString("MSG_DELETE_PROFILE_APPROVE_WARNING", resourceCulture);
+            }
+        }
+        
+        public static string MSG_EAC_GOOD {
+            get {
+                return ResourceManager.GetString("MSG_EAC_GOOD", resourceCulture);
+            }
+        }
+        
+        public static string MSG_EAC_NAC_NOT_POSSIBLE {
+            get {
+                return ResourceManager.GetString("MSG_EAC_NAC_NOT_POSSIBLE", resourceCulture);
+            }
+        }
+        
+        public static string MSG_EAC_NOT_POSSIBLE {
+            get {
+                return ResourceManager.GetString("MSG_EAC_NOT_POSSIBLE", resourceCulture);
+            }
+        }
+        
+        public static string MSG_EAC_NOT_SELECTED {
+            get {
+                return ResourceManager.GetString("MSG_EAC_NOT_SELECTED", resourceCulture);
+            }
+        }
+        
+        public static string MSG_EAC_NOT_SET {
+            get {
+                return ResourceManager.GetString("MSG_EAC_NOT_SET", resourceCulture);
+            }
+        }
+        
+        public static string MSG_FAILED_APPLY_CAHNGES {
+            get {
+                return ResourceManager.GetString("MSG_FAILED_APPLY_CAHNGES", resourceCulture);
+            }
+        }
+        
+        public static string MSG_FAILED_APPLY_CHANGES_DEFAULT {
+            get {
+                return ResourceManager.GetString("MSG_FAILED_APPLY_CHANGES_DEFAULT", resourceCulture);
+            }
+        }
+        
+        public static string MSG_INVALID_INPUT {
+            get {
+                return ResourceManager.GetString("MSG_INVALID_INPUT", resourceCulture);
+            }
+        }
+        
+        public static string MSG_OPERATION_SUCCEEDED {
+            get {
+                return ResourceManager.GetString("MSG_OPERATION_SUCCEEDED", resourceCulture);
+            }
+        }
+        
+        public static string NAME {
+            get {
+                return ResourceManager.GetString("NAME", resourceCulture);
+            }
+        }
+        
         public static string NETWORK_SETTING_MISMATCH {
             get {
                 return ResourceManager.GetString("NETWORK_SETTING_MISMATCH", resourceCulture);
@@ -318,15 +1794,141 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string NETWORK_SETTING_STATE {
+            get {
+                return ResourceManager.GetString("NETWORK_SETTING_STATE", resourceCulture);
+            }
+        }
+        
+        public static string Network_Settings {
+            get {
+                return ResourceManager.GetString("Network_Settings", resourceCulture);
+            }
+        }
+        
+        public static string Network_settings_incomplete {
+            get {
+                return ResourceManager.GetString("Network_settings_incomplete", resourceCulture);
+            }
+        }
+        
+        public static string New_password__mandatory__ {
+            get {
+                return ResourceManager.GetString("New_password__mandatory__", resourceCulture);
+            }
+        }
+        
+        public static string New_password__optional__ {
+            get {
+                return ResourceManager.GetString("New_password__optional__", resourceCulture);
+            }
+        }
+        
+        public static string Next {
+            get {
+                return ResourceManager.GetString("Next", resourceCulture);
+            }
+        }
+        
+        public static string NEXT_ {
+            get {
+                return ResourceManager.GetString("NEXT_", resourceCulture);
+            }
+        }
+        
         public static string No {
             get {
                 return ResourceManager.GetString("No", resourceCulture);
             }
         }
         
+        public static string NO_AD_USER {
+            get {
+                return ResourceManager.GetString("NO_AD_USER", resourceCulture);
+            }
+        }
+        
+        public static string No_available_CAs {
+            get {
+                return ResourceManager.GetString("No_available_CAs", resourceCulture);
+            }
+        }
+        
+        public static string No_Limit {
+            get {
+                return ResourceManager.GetString("No_Limit", resourceCulture);
+            }
+        }
+        
+        public static string No_management_interfaces_enabled {
+            get {
+                return ResourceManager.GetString("No_management_interfaces_enabled", resourceCulture);
+            }
+        }
+        
+        public static string No_permissions_to_save_files_to_this_folder {
+            get {
+                return ResourceManager.GetString("No_permissions_to_save_files_to_this_folder", resourceCulture);
+            }
+        }
+        
+        public static string non_profile_in_list_of_profiles {
+            get {
+                return ResourceManager.GetString("non_profile_in_list_of_profiles", resourceCulture);
+            }
+        }
+        
+        public static string NONE_HB_PLATFORM_UNSAPPORTED {
+            get {
+                return ResourceManager.GetString("NONE_HB_PLATFORM_UNSAPPORTED", resourceCulture);
+            }
+        }
+        
+        public static string Not_installed_or_failed_to_load_ {
+            get {
+                return ResourceManager.GetString("Not_installed_or_failed_to_load_", resourceCulture);
+            }
+        }
+        
+        public static string Note__These_details_describe_the_local_copy_of_the_XML_file_ {
+            get {
+                return ResourceManager.GetString("Note__These_details_describe_the_local_copy_of_the_XML_file_", resourceCulture);
+            }
+        }
+        
+        public static string Note__Too_many_results_found__only_first__0__items_displayed__Please_narrow_your_search_criteria_ {
+            get {
+                return ResourceManager.GetString("Note__Too_many_results_found__only_first__0__items_displayed__Please_narrow_your_search_criteria_", resourceCulture);
+            }
+        }
+        
         public static string OK {
             get {
                 return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        public static string Old_Password_parameter_is_only_relevant_if_system_is_already_configured {
+            get {
+                return ResourceManager.GetString("Old_Password_parameter_is_only_relevant_if_system_is_already_configured", resourceCulture);
+            }
+        }
+        
+        public static string On_board_LAN_connection_specific_DNS_FQDN {
+            get {
+                return ResourceManager.GetString("On_board_LAN_connection_specific_DNS_FQDN", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_ {
+            get {
+                return ResourceManager.GetString("OPERATION_", resourceCulture);
+            }
+        }
+        
+        public static string Operation_Aborted {
+            get {
+                return ResourceManager.GetString("Operation_Aborted", resourceCulture);
             }
         }
         
@@ -360,6 +1962,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string OPERATION_PLATFORM_DELETE {
+            get {
+                return ResourceManager.GetString("OPERATION_PLATFORM_DELETE", resourceCulture);
+            }
+        }
+        
         public static string OPERATION_PROCESS_HELLO {
             get {
                 return ResourceManager.GetString("OPERATION_PROCESS_HELLO", resourceCulture);
@@ -390,6 +1998,18 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string OPERATION_STATE_FAILED {
+            get {
+                return ResourceManager.GetString("OPERATION_STATE_FAILED", resourceCulture);
+            }
+        }
+        
+        public static string Operation_Succeeded_with_a_Warning {
+            get {
+                return ResourceManager.GetString("Operation_Succeeded_with_a_Warning", resourceCulture);
+            }
+        }
+        
         public static string OPERATION_TEST_CONNECTION {
             get {
                 return ResourceManager.GetString("OPERATION_TEST_CONNECTION", resourceCulture);
@@ -411,6 +2031,36 @@ namespace ScsStrings.Properties {
         public static string Partial_unconfiguration {
             get {
                 return ResourceManager.GetString("Partial_unconfiguration", resourceCulture);
+            }
+        }
+        
+        public static string PASSPHRASE {
+            get {
+                return ResourceManager.GetString("PASSPHRASE", resourceCulture);
+            }
+        }
+        
+        public static string PASSWORD_INFO {
+            get {
+                return ResourceManager.GetString("PASSWORD_INFO", resourceCulture);
+            }
+        }
+        
+        public static string PASSWORD_MISMATCH {
+            get {
+                return ResourceManager.GetString("PASSWORD_MISMATCH", resourceCulture);
+            }
+        }
+        
+        public static string Password_must_be_exactly_8_characters_long__must_have_at_least_1_digit__at_least_1_non_alphanumeric {
+            get {
+                return ResourceManager.GetString("Password_must_be_exactly_8_characters_long__must_have_at_least_1_digit__at_least_1_non_alphanumeric", resourceCulture);
+            }
+        }
+        
+        public static string Path_to_file_containing_path_of_Active_Directory_OU_ {
+            get {
+                return ResourceManager.GetString("Path_to_file_containing_path_of_Active_Directory_OU_", resourceCulture);
             }
         }
         
@@ -546,15 +2196,513 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Please_narrow_search_further_ {
+            get {
+                return ResourceManager.GetString("Please_narrow_search_further_", resourceCulture);
+            }
+        }
+        
+        public static string plugins_list_is_empty {
+            get {
+                return ResourceManager.GetString("plugins_list_is_empty", resourceCulture);
+            }
+        }
+        
+        public static string Power_Management_Settings__ {
+            get {
+                return ResourceManager.GetString("Power_Management_Settings__", resourceCulture);
+            }
+        }
+        
+        public static string Prepare_a_USB_Key_for_Manual_Configuration___ {
+            get {
+                return ResourceManager.GetString("Prepare_a_USB_Key_for_Manual_Configuration___", resourceCulture);
+            }
+        }
+        
         public static string Preparing_Job {
             get {
                 return ResourceManager.GetString("Preparing_Job", resourceCulture);
             }
         }
         
+        public static string Primary_DNS_FQDN {
+            get {
+                return ResourceManager.GetString("Primary_DNS_FQDN", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE {
+            get {
+                return ResourceManager.GetString("PROFILE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_ACL_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_ACL_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_CIRA_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_CIRA_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string Profile_defined_the_password_as_random__and_cannot_be_edited {
+            get {
+                return ResourceManager.GetString("Profile_defined_the_password_as_random__and_cannot_be_edited", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Details {
+            get {
+                return ResourceManager.GetString("Profile_Details", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_DOMAINS_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_DOMAINS_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Encryption {
+            get {
+                return ResourceManager.GetString("Profile_Encryption", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Export_Failed {
+            get {
+                return ResourceManager.GetString("Profile_Export_Failed", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_FINISH_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_FINISH_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_FOLDER {
+            get {
+                return ResourceManager.GetString("PROFILE_FOLDER", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_GS_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_GS_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_INVALID_NO_LINKS {
+            get {
+                return ResourceManager.GetString("PROFILE_INVALID_NO_LINKS", resourceCulture);
+            }
+        }
+        
+        public static string Profile_is_set_to_configure_a_random_Admin_password__You_must_add_a_user_to_ACL_before_exporting_ {
+            get {
+                return ResourceManager.GetString("Profile_is_set_to_configure_a_random_Admin_password__You_must_add_a_user_to_ACL_before_exporting_", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Name_ {
+            get {
+                return ResourceManager.GetString("Profile_Name_", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_NAME_IN_USE {
+            get {
+                return ResourceManager.GetString("PROFILE_NAME_IN_USE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_NETWORK_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_NETWORK_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_OPTIONAL_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_OPTIONAL_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_OPTIONAL_TITLE_HEADER {
+            get {
+                return ResourceManager.GetString("PROFILE_OPTIONAL_TITLE_HEADER", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_RA_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_RA_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Scope {
+            get {
+                return ResourceManager.GetString("Profile_Scope", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_SET {
+            get {
+                return ResourceManager.GetString("PROFILE_SET", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_START_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_START_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_TLS_TITLE {
+            get {
+                return ResourceManager.GetString("PROFILE_TLS_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Type_ {
+            get {
+                return ResourceManager.GetString("Profile_Type_", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VALIDATION_CAPTION {
+            get {
+                return ResourceManager.GetString("PROFILE_VALIDATION_CAPTION", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VALIDATION_ERROR_CERTGEN {
+            get {
+                return ResourceManager.GetString("PROFILE_VALIDATION_ERROR_CERTGEN", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VALIDATION_ERROR_TRUSTED_ROOTS {
+            get {
+                return ResourceManager.GetString("PROFILE_VALIDATION_ERROR_TRUSTED_ROOTS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_ACL {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_ACL", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_ACL_DISEST_USER {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_ACL_DISEST_USER", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_ACL_LOCAL_ACCESS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_ACL_LOCAL_ACCESS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_ACL_LOCAL_AND_REMOTE_ACCESS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_ACL_LOCAL_AND_REMOTE_ACCESS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_ACL_PERMISSION {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_ACL_PERMISSION", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_ACL_REMOTE_ACCESS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_ACL_REMOTE_ACCESS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_AD_USER {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_AD_USER", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_CILA {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_CILA", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_CILA_DISABLE {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_CILA_DISABLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_CILA_ENABLE {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_CILA_ENABLE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_DOMAIN {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_DOMAIN", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_DOMAIN_DISENABLE_VPN {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_DOMAIN_DISENABLE_VPN", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_DOMAIN_ENABLE_VPN {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_DOMAIN_ENABLE_VPN", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_GENERAL {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_GENERAL", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_MEDIATION_CERT_INFO {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_MEDIATION_CERT_INFO", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_MEDIATION_CNS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_MEDIATION_CNS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_MEDIATION_LOCATION {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_MEDIATION_LOCATION", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_ALTERNATIVE_SERVER {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_ALTERNATIVE_SERVER", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_LIMIT {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_LIMIT", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_MPS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_MPS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_PREFERRED_SERVER {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_PREFERRED_SERVER", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_TRIGGER_ALERTS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_TRIGGER_ALERTS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_TRIGGER_FAST_CALL_FOR_HELP {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_TRIGGER_FAST_CALL_FOR_HELP", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_RA_TRIGGER_SCHEDULED_MAINTENANCE {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_RA_TRIGGER_SCHEDULED_MAINTENANCE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_TLS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_TLS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_TLS1 {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_TLS1", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_TLS2 {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_TLS2", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_TLS_MUTUAL_REMOTE {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_TLS_MUTUAL_REMOTE", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_TLS_ROOT_CERTS {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_TLS_ROOT_CERTS", resourceCulture);
+            }
+        }
+        
+        public static string PROFILE_VIEW_TLS_SERVER_REMOTE {
+            get {
+                return ResourceManager.GetString("PROFILE_VIEW_TLS_SERVER_REMOTE", resourceCulture);
+            }
+        }
+        
+        public static string Profile_XML {
+            get {
+                return ResourceManager.GetString("Profile_XML", resourceCulture);
+            }
+        }
+        
+        public static string ProfileGeneralPage_WiFi_in_Sx {
+            get {
+                return ResourceManager.GetString("ProfileGeneralPage_WiFi_in_Sx", resourceCulture);
+            }
+        }
+        
+        public static string ProfileNetworkPage_Power_in_Sx {
+            get {
+                return ResourceManager.GetString("ProfileNetworkPage_Power_in_Sx", resourceCulture);
+            }
+        }
+        
+        public static string ProfilePreviewInRichtxt_FillProfileText_EnableSyncClockFalse {
+            get {
+                return ResourceManager.GetString("ProfilePreviewInRichtxt_FillProfileText_EnableSyncClockFalse", resourceCulture);
+            }
+        }
+        
+        public static string ProfilePreviewInRichtxt_FillProfileText_EnableSyncClockTrue {
+            get {
+                return ResourceManager.GetString("ProfilePreviewInRichtxt_FillProfileText_EnableSyncClockTrue", resourceCulture);
+            }
+        }
+        
+        public static string Profiles {
+            get {
+                return ResourceManager.GetString("Profiles", resourceCulture);
+            }
+        }
+        
+        public static string Protocol_ {
+            get {
+                return ResourceManager.GetString("Protocol_", resourceCulture);
+            }
+        }
+        
+        public static string Query_Change {
+            get {
+                return ResourceManager.GetString("Query_Change", resourceCulture);
+            }
+        }
+        
+        public static string RA_REQUIRES_HOME_DOMAIN {
+            get {
+                return ResourceManager.GetString("RA_REQUIRES_HOME_DOMAIN", resourceCulture);
+            }
+        }
+        
+        public static string Random_password {
+            get {
+                return ResourceManager.GetString("Random_password", resourceCulture);
+            }
+        }
+        
+        public static string RandomPassDisableNoUser {
+            get {
+                return ResourceManager.GetString("RandomPassDisableNoUser", resourceCulture);
+            }
+        }
+        
+        public static string RandomPassWarnNoAdmin {
+            get {
+                return ResourceManager.GetString("RandomPassWarnNoAdmin", resourceCulture);
+            }
+        }
+        
+        public static string RCS_has_rejected_all_of_the_imported_data {
+            get {
+                return ResourceManager.GetString("RCS_has_rejected_all_of_the_imported_data", resourceCulture);
+            }
+        }
+        
+        public static string RCS_has_rejected_some_of_the_imported_data {
+            get {
+                return ResourceManager.GetString("RCS_has_rejected_some_of_the_imported_data", resourceCulture);
+            }
+        }
+        
+        public static string RCS_Server {
+            get {
+                return ResourceManager.GetString("RCS_Server", resourceCulture);
+            }
+        }
+        
         public static string RCS_version_does_not_match_Console_version_ {
             get {
                 return ResourceManager.GetString("RCS_version_does_not_match_Console_version_", resourceCulture);
+            }
+        }
+        
+        public static string Reason__ {
+            get {
+                return ResourceManager.GetString("Reason__", resourceCulture);
+            }
+        }
+        
+        public static string Refine_Search {
+            get {
+                return ResourceManager.GetString("Refine_Search", resourceCulture);
+            }
+        }
+        
+        public static string REFRESH {
+            get {
+                return ResourceManager.GetString("REFRESH", resourceCulture);
+            }
+        }
+        
+        public static string REMOTE {
+            get {
+                return ResourceManager.GetString("REMOTE", resourceCulture);
             }
         }
         
@@ -567,6 +2715,36 @@ namespace ScsStrings.Properties {
         public static string RequestCertificateFromMediationCA {
             get {
                 return ResourceManager.GetString("RequestCertificateFromMediationCA", resourceCulture);
+            }
+        }
+        
+        public static string RETRY_IGNORE_MESSAGE {
+            get {
+                return ResourceManager.GetString("RETRY_IGNORE_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string RETRY_MESSAGE {
+            get {
+                return ResourceManager.GetString("RETRY_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string RFB_password_not_defined {
+            get {
+                return ResourceManager.GetString("RFB_password_not_defined", resourceCulture);
+            }
+        }
+        
+        public static string RFB_password_set {
+            get {
+                return ResourceManager.GetString("RFB_password_set", resourceCulture);
+            }
+        }
+        
+        public static string Root_Certificate_Authority__ {
+            get {
+                return ResourceManager.GetString("Root_Certificate_Authority__", resourceCulture);
             }
         }
         
@@ -588,6 +2766,84 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string SECONDS {
+            get {
+                return ResourceManager.GetString("SECONDS", resourceCulture);
+            }
+        }
+        
+        public static string Selected_USB_key_now_ready_to_be_used_for_configuration_ {
+            get {
+                return ResourceManager.GetString("Selected_USB_key_now_ready_to_be_used_for_configuration_", resourceCulture);
+            }
+        }
+        
+        public static string Serial_Over_LAN {
+            get {
+                return ResourceManager.GetString("Serial_Over_LAN", resourceCulture);
+            }
+        }
+        
+        public static string Server_Authentication_Certificate_Properties_ {
+            get {
+                return ResourceManager.GetString("Server_Authentication_Certificate_Properties_", resourceCulture);
+            }
+        }
+        
+        public static string Server_Certificate_Template_ {
+            get {
+                return ResourceManager.GetString("Server_Certificate_Template_", resourceCulture);
+            }
+        }
+        
+        public static string Set_a_Master_Password_ {
+            get {
+                return ResourceManager.GetString("Set_a_Master_Password_", resourceCulture);
+            }
+        }
+        
+        public static string Set_a_new_Master_Password_ {
+            get {
+                return ResourceManager.GetString("Set_a_new_Master_Password_", resourceCulture);
+            }
+        }
+        
+        public static string SET_STORAGE_SETTINGS_WARNING_CAPTION {
+            get {
+                return ResourceManager.GetString("SET_STORAGE_SETTINGS_WARNING_CAPTION", resourceCulture);
+            }
+        }
+        
+        public static string SET_STORAGE_SETTINGS_WARNING_TEXT {
+            get {
+                return ResourceManager.GetString("SET_STORAGE_SETTINGS_WARNING_TEXT", resourceCulture);
+            }
+        }
+        
+        public static string Settings___ {
+            get {
+                return ResourceManager.GetString("Settings___", resourceCulture);
+            }
+        }
+        
+        public static string Setup__0____1_ {
+            get {
+                return ResourceManager.GetString("Setup__0____1_", resourceCulture);
+            }
+        }
+        
+        public static string Show_Systems {
+            get {
+                return ResourceManager.GetString("Show_Systems", resourceCulture);
+            }
+        }
+        
+        public static string Show_Systems__this_column_only_ {
+            get {
+                return ResourceManager.GetString("Show_Systems__this_column_only_", resourceCulture);
+            }
+        }
+        
         public static string SKU_BASIC {
             get {
                 return ResourceManager.GetString("SKU_BASIC", resourceCulture);
@@ -606,9 +2862,27 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string SSID___0_ {
+            get {
+                return ResourceManager.GetString("SSID___0_", resourceCulture);
+            }
+        }
+        
         public static string Start {
             get {
                 return ResourceManager.GetString("Start", resourceCulture);
+            }
+        }
+        
+        public static string Start_Job {
+            get {
+                return ResourceManager.GetString("Start_Job", resourceCulture);
+            }
+        }
+        
+        public static string STARTS_WITH {
+            get {
+                return ResourceManager.GetString("STARTS_WITH", resourceCulture);
             }
         }
         
@@ -624,9 +2898,93 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string STR_EQUALS {
+            get {
+                return ResourceManager.GetString("STR_EQUALS", resourceCulture);
+            }
+        }
+        
         public static string Success {
             get {
                 return ResourceManager.GetString("Success", resourceCulture);
+            }
+        }
+        
+        public static string SUCCESSFULLY_IMPORTED_KEYS {
+            get {
+                return ResourceManager.GetString("SUCCESSFULLY_IMPORTED_KEYS", resourceCulture);
+            }
+        }
+        
+        public static string System_Collections {
+            get {
+                return ResourceManager.GetString("System_Collections", resourceCulture);
+            }
+        }
+        
+        public static string SYSTEMS {
+            get {
+                return ResourceManager.GetString("SYSTEMS", resourceCulture);
+            }
+        }
+        
+        public static string The_Intel_AMT_settings_were_successfully_applied_on_this_machine_ {
+            get {
+                return ResourceManager.GetString("The_Intel_AMT_settings_were_successfully_applied_on_this_machine_", resourceCulture);
+            }
+        }
+        
+        public static string The_Intel_AMT_settings_were_successfully_removed_from_this_computer_ {
+            get {
+                return ResourceManager.GetString("The_Intel_AMT_settings_were_successfully_removed_from_this_computer_", resourceCulture);
+            }
+        }
+        
+        public static string The_password_used_for_KVM_sessions__ {
+            get {
+                return ResourceManager.GetString("The_password_used_for_KVM_sessions__", resourceCulture);
+            }
+        }
+        
+        public static string the_path_must_be_reachable_by_the_AMT_configuration_utility {
+            get {
+                return ResourceManager.GetString("the_path_must_be_reachable_by_the_AMT_configuration_utility", resourceCulture);
+            }
+        }
+        
+        public static string The_profile_must_be_stored_within_the_folder_defined {
+            get {
+                return ResourceManager.GetString("The_profile_must_be_stored_within_the_folder_defined", resourceCulture);
+            }
+        }
+        
+        public static string This_may_change_the_meaning_of_the_query_ {
+            get {
+                return ResourceManager.GetString("This_may_change_the_meaning_of_the_query_", resourceCulture);
+            }
+        }
+        
+        public static string This_operation_may_take_a_few_minutes___ {
+            get {
+                return ResourceManager.GetString("This_operation_may_take_a_few_minutes___", resourceCulture);
+            }
+        }
+        
+        public static string This_option_requires_administrator_permissions_on_this_system {
+            get {
+                return ResourceManager.GetString("This_option_requires_administrator_permissions_on_this_system", resourceCulture);
+            }
+        }
+        
+        public static string This_trusted_root_certificate_is_used_by_a_802_1x_setup_and_cannot_be_removed_ {
+            get {
+                return ResourceManager.GetString("This_trusted_root_certificate_is_used_by_a_802_1x_setup_and_cannot_be_removed_", resourceCulture);
+            }
+        }
+        
+        public static string ThisSystemDoesNotSupportIntelAMTAndTherefo {
+            get {
+                return ResourceManager.GetString("ThisSystemDoesNotSupportIntelAMTAndTherefo", resourceCulture);
             }
         }
         
@@ -636,15 +2994,51 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Timeout_for_user_consent___0__minutes {
+            get {
+                return ResourceManager.GetString("Timeout_for_user_consent___0__minutes", resourceCulture);
+            }
+        }
+        
         public static string TKIP {
             get {
                 return ResourceManager.GetString("TKIP", resourceCulture);
             }
         }
         
+        public static string To_configure_this_system__enter_the_Admin_Password_and_click__0__ {
+            get {
+                return ResourceManager.GetString("To_configure_this_system__enter_the_Admin_Password_and_click__0__", resourceCulture);
+            }
+        }
+        
         public static string too_many_PSKs_sent_ {
             get {
                 return ResourceManager.GetString("too_many_PSKs_sent_", resourceCulture);
+            }
+        }
+        
+        public static string Tools {
+            get {
+                return ResourceManager.GetString("Tools", resourceCulture);
+            }
+        }
+        
+        public static string Trusted_root_certificate_removal {
+            get {
+                return ResourceManager.GetString("Trusted_root_certificate_removal", resourceCulture);
+            }
+        }
+        
+        public static string Trusted_Root_Certificates {
+            get {
+                return ResourceManager.GetString("Trusted_Root_Certificates", resourceCulture);
+            }
+        }
+        
+        public static string Unconfiguration_Complete {
+            get {
+                return ResourceManager.GetString("Unconfiguration_Complete", resourceCulture);
             }
         }
         
@@ -660,9 +3054,111 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string USB_CREATION_FAILURE_TITLE {
+            get {
+                return ResourceManager.GetString("USB_CREATION_FAILURE_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string USB_WARNING_TITLE {
+            get {
+                return ResourceManager.GetString("USB_WARNING_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string USB_WRONG_PLACE {
+            get {
+                return ResourceManager.GetString("USB_WRONG_PLACE", resourceCulture);
+            }
+        }
+        
         public static string UseCertificateFromAFile {
             get {
                 return ResourceManager.GetString("UseCertificateFromAFile", resourceCulture);
+            }
+        }
+        
+        public static string UUID {
+            get {
+                return ResourceManager.GetString("UUID", resourceCulture);
+            }
+        }
+        
+        public static string Valid_password__strong_ {
+            get {
+                return ResourceManager.GetString("Valid_password__strong_", resourceCulture);
+            }
+        }
+        
+        public static string Valid_password__weak_ {
+            get {
+                return ResourceManager.GetString("Valid_password__weak_", resourceCulture);
+            }
+        }
+        
+        public static string Value_in__0__FQDN_field_incorrect {
+            get {
+                return ResourceManager.GetString("Value_in__0__FQDN_field_incorrect", resourceCulture);
+            }
+        }
+        
+        public static string VALUE_IN_AND_BEFORE_PARENTHESIS {
+            get {
+                return ResourceManager.GetString("VALUE_IN_AND_BEFORE_PARENTHESIS", resourceCulture);
+            }
+        }
+        
+        public static string Value_in_Intel_AMT_IPv4_field_incorrect {
+            get {
+                return ResourceManager.GetString("Value_in_Intel_AMT_IPv4_field_incorrect", resourceCulture);
+            }
+        }
+        
+        public static string Value_in_Intel_AMT_Version_field_incorrect {
+            get {
+                return ResourceManager.GetString("Value_in_Intel_AMT_Version_field_incorrect", resourceCulture);
+            }
+        }
+        
+        public static string VALUE_IN_PARENTHESIS {
+            get {
+                return ResourceManager.GetString("VALUE_IN_PARENTHESIS", resourceCulture);
+            }
+        }
+        
+        public static string Value_in_UUID_field_incorrect {
+            get {
+                return ResourceManager.GetString("Value_in_UUID_field_incorrect", resourceCulture);
+            }
+        }
+        
+        public static string Verify_RADIUS_server_s_domain_suffix__ {
+            get {
+                return ResourceManager.GetString("Verify_RADIUS_server_s_domain_suffix__", resourceCulture);
+            }
+        }
+        
+        public static string Verify_RADIUS_server_s_FQDN__ {
+            get {
+                return ResourceManager.GetString("Verify_RADIUS_server_s_FQDN__", resourceCulture);
+            }
+        }
+        
+        public static string VERSION {
+            get {
+                return ResourceManager.GetString("VERSION", resourceCulture);
+            }
+        }
+        
+        public static string Version__0_ {
+            get {
+                return ResourceManager.GetString("Version__0_", resourceCulture);
+            }
+        }
+        
+        public static string VIEW_CERT_ERROR {
+            get {
+                return ResourceManager.GetString("VIEW_CERT_ERROR", resourceCulture);
             }
         }
         
@@ -672,15 +3168,123 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string Warning__The_following_will_override_defaults_ {
+            get {
+                return ResourceManager.GetString("Warning__The_following_will_override_defaults_", resourceCulture);
+            }
+        }
+        
+        public static string Warnings_Validating_Advanced_Attributes {
+            get {
+                return ResourceManager.GetString("Warnings_Validating_Advanced_Attributes", resourceCulture);
+            }
+        }
+        
+        public static string WEAK_PASSWORD {
+            get {
+                return ResourceManager.GetString("WEAK_PASSWORD", resourceCulture);
+            }
+        }
+        
+        public static string Weak_passwords_are_allowed__but_a_Strong_password__minimum_16_characters__is_recommended {
+            get {
+                return ResourceManager.GetString("Weak_passwords_are_allowed__but_a_Strong_password__minimum_16_characters__is_recommended", resourceCulture);
+            }
+        }
+        
+        public static string Web_UI {
+            get {
+                return ResourceManager.GetString("Web_UI", resourceCulture);
+            }
+        }
+        
+        public static string WiFi {
+            get {
+                return ResourceManager.GetString("WiFi", resourceCulture);
+            }
+        }
+        
+        public static string WIFI_INSTRUCTIONS {
+            get {
+                return ResourceManager.GetString("WIFI_INSTRUCTIONS", resourceCulture);
+            }
+        }
+        
+        public static string WIFI_INSTRUCTIONS_NO_AD {
+            get {
+                return ResourceManager.GetString("WIFI_INSTRUCTIONS_NO_AD", resourceCulture);
+            }
+        }
+        
+        public static string WIFI_WO_WIFI_PROFILE_REQUIRES_HOME_DOMAIN {
+            get {
+                return ResourceManager.GetString("WIFI_WO_WIFI_PROFILE_REQUIRES_HOME_DOMAIN", resourceCulture);
+            }
+        }
+        
+        public static string Wired_802_1x {
+            get {
+                return ResourceManager.GetString("Wired_802_1x", resourceCulture);
+            }
+        }
+        
         public static string Wireless_profile__missing_full_profile {
             get {
                 return ResourceManager.GetString("Wireless_profile__missing_full_profile", resourceCulture);
             }
         }
         
+        public static string working_within_workgroup_and_no_CAs_were_detected {
+            get {
+                return ResourceManager.GetString("working_within_workgroup_and_no_CAs_were_detected", resourceCulture);
+            }
+        }
+        
         public static string WPA {
             get {
                 return ResourceManager.GetString("WPA", resourceCulture);
+            }
+        }
+        
+        public static string WRN_ACL_SEC_AUDIT_LOG {
+            get {
+                return ResourceManager.GetString("WRN_ACL_SEC_AUDIT_LOG", resourceCulture);
+            }
+        }
+        
+        public static string WRN_ACL_SEC_AUDIT_LOG_CAP {
+            get {
+                return ResourceManager.GetString("WRN_ACL_SEC_AUDIT_LOG_CAP", resourceCulture);
+            }
+        }
+        
+        public static string WRN_LONG_OPERATION {
+            get {
+                return ResourceManager.GetString("WRN_LONG_OPERATION", resourceCulture);
+            }
+        }
+        
+        public static string WRN_NO_GTC_ALLOWED {
+            get {
+                return ResourceManager.GetString("WRN_NO_GTC_ALLOWED", resourceCulture);
+            }
+        }
+        
+        public static string WRN_WIFI_PROFILE_MAX_ME9 {
+            get {
+                return ResourceManager.GetString("WRN_WIFI_PROFILE_MAX_ME9", resourceCulture);
+            }
+        }
+        
+        public static string XML_FILE_EXISTS_WARNING {
+            get {
+                return ResourceManager.GetString("XML_FILE_EXISTS_WARNING", resourceCulture);
+            }
+        }
+        
+        public static string XML_FILE_EXISTS_WARNING_CAPTION {
+            get {
+                return ResourceManager.GetString("XML_FILE_EXISTS_WARNING_CAPTION", resourceCulture);
             }
         }
         
@@ -696,15 +3300,63 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string XML_filename_already_Exist {
+            get {
+                return ResourceManager.GetString("XML_filename_already_Exist", resourceCulture);
+            }
+        }
+        
+        public static string XML_Files {
+            get {
+                return ResourceManager.GetString("XML_Files", resourceCulture);
+            }
+        }
+        
         public static string XML_INVALID_DATA {
             get {
                 return ResourceManager.GetString("XML_INVALID_DATA", resourceCulture);
             }
         }
         
+        public static string XML_NO_PERMISSION {
+            get {
+                return ResourceManager.GetString("XML_NO_PERMISSION", resourceCulture);
+            }
+        }
+        
+        public static string XML_NO_READ_PERMISSIONS {
+            get {
+                return ResourceManager.GetString("XML_NO_READ_PERMISSIONS", resourceCulture);
+            }
+        }
+        
+        public static string XML_PASSWORD_BAD {
+            get {
+                return ResourceManager.GetString("XML_PASSWORD_BAD", resourceCulture);
+            }
+        }
+        
+        public static string XML_PASSWORD_BAD_CAP {
+            get {
+                return ResourceManager.GetString("XML_PASSWORD_BAD_CAP", resourceCulture);
+            }
+        }
+        
         public static string Yes {
             get {
                 return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+        
+        public static string You_are_currently_working_within_a_workgroup__no_AD_can_be_reached {
+            get {
+                return ResourceManager.GetString("You_are_currently_working_within_a_workgroup__no_AD_can_be_reached", resourceCulture);
+            }
+        }
+        
+        public static string You_must_not_use_the_following_characters_ {
+            get {
+                return ResourceManager.GetString("You_must_not_use_the_following_characters_", resourceCulture);
             }
         }
     }

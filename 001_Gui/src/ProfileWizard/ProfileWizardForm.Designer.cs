@@ -54,7 +54,7 @@ namespace Gui.ProfileWizard
         private AMT_SW_GUI.AMT_LinkLable lnklblModifyOptions;
         private AMT_SW_GUI.AMT_BlueLinkLable _3rdPartyLabel;
         private AMT_SW_GUI.AMT_BlueLinkLable ADLinkLable;
-        private ScsControls.HelpBtnUC helpBtnUC1;
+        private Gui.Controls.HelpBtnUC helpBtnUC1;
 
 		/// <summary>
 		/// Required method for Designer support - do not modify
@@ -67,7 +67,7 @@ namespace Gui.ProfileWizard
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProfileWizardForm));
 			this.PropertiesPanel = new System.Windows.Forms.Panel();
 			this.WizardControlPanel = new System.Windows.Forms.Panel();
-            this.helpBtnUC1 = new ScsControls.HelpBtnUC();
+            this.helpBtnUC1 = new Gui.Controls.HelpBtnUC();
             this.lnklblModifyOptions = new AMT_SW_GUI.AMT_LinkLable(this.components);
             this.WizardNext = new AMT_SW_GUI.AMT_OuterButton(this.components);
 			this.WizardBack = new AMT_SW_GUI.AMT_OuterButton(this.components);

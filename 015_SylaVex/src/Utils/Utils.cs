@@ -14,6 +14,15 @@ namespace SylaVex.Utils
     /// </summary>
     public static class Utils
     {
+        /// <summary>
+        /// Whether a dialog adds a new entry or modifies the one that it is given.
+        /// </summary>
+        public enum OperationType
+        {
+            Add,
+            Modify
+        }
+
         private const int LOGON32_LOGON_INTERACTIVE = 2;
         private const int LOGON32_PROVIDER_DEFAULT = 0;
 
