@@ -64,6 +64,22 @@ namespace AMT_SW_GUI
             }
         }
 
+        /// <summary>
+        /// Each box holds a number from 0 to 255; a subnet mask's bits are ones, then zeros.
+        /// </summary>
+        public bool IsValid()
+        {
+            uint value = 0;
+            foreach (TextBox octet in octets)
+            {
+                byte part;
+                if (!byte.TryParse(octet.Text.Trim(), out part))
+                    return false;
+                value = (value << 8) | part;
+            }
+            return !IsSubnet || (~value & (~value + 1)) == 0;
+        }
+
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);

@@ -27,6 +27,18 @@ namespace AMT_SW_GUI
             return Show(message, caption, MessageForm.MessageType.warning, MessageForm.MessageFormType.ok, owner);
         }
 
+        /// <summary>
+        /// A warning with the given buttons.
+        /// </summary>
+        public static DialogResult ShowWarningMessage(string message, string caption, MessageBoxButtons buttons, IWin32Window owner = null)
+        {
+            MessageForm.MessageFormType formType = buttons == MessageBoxButtons.OKCancel ? MessageForm.MessageFormType.okCancel
+                : buttons == MessageBoxButtons.YesNo ? MessageForm.MessageFormType.yesNo
+                : buttons == MessageBoxButtons.YesNoCancel ? MessageForm.MessageFormType.yesNoCancel
+                : MessageForm.MessageFormType.ok;
+            return Show(message, caption, MessageForm.MessageType.warning, formType, owner);
+        }
+
         public static DialogResult ShowMessage(string message, string caption, IWin32Window owner = null)
         {
             return Show(message, caption, MessageForm.MessageType.info, MessageForm.MessageFormType.ok, owner);

@@ -22,7 +22,7 @@ namespace ScsControls
 
     /// <summary>
     /// A panel drawn as a box: filled with FillColor, bordered with BorderColor, its corners rounded
-    /// when RoundCorners is set.
+    /// with the radius RoundCorners.
     /// </summary>
     public class InnerPane : Panel
     {
@@ -37,7 +37,7 @@ namespace ScsControls
 
         public Color FillColor { get; set; }
 
-        public bool RoundCorners { get; set; }
+        public int RoundCorners { get; set; }
 
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -45,7 +45,7 @@ namespace ScsControls
             Rectangle box = new Rectangle(0, 0, Width - 1, Height - 1);
             using (GraphicsPath path = new GraphicsPath())
             {
-                int radius = RoundCorners ? 8 : 0;
+                int radius = RoundCorners * 2;
                 if (radius > 0)
                 {
                     path.AddArc(box.X, box.Y, radius, radius, 180, 90);

@@ -2928,6 +2928,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string The_certificate_expires_on__0_ {
+            get {
+                return ResourceManager.GetString("The_certificate_expires_on__0_", resourceCulture);
+            }
+        }
+        
         public static string The_Intel_AMT_settings_were_successfully_applied_on_this_machine_ {
             get {
                 return ResourceManager.GetString("The_Intel_AMT_settings_were_successfully_applied_on_this_machine_", resourceCulture);

@@ -65,7 +65,7 @@ namespace Gui.Forms
             // Records whether the entry already holds Access Monitor, so the audit warning appears
             // only when that realm is newly checked. On Add the passed entry's realms are never
             // read.
-            auditorselected = OperationType != SylaVex.Utils.Utils.OperationType.Add && currentAclEntry.Realms.Contains(new RealmDesc(RealmType.AccessMonitor));
+            auditorselected = OperationType != SylaVex.Utils.Utils.OperationType.Add && currentAclEntry.Realms.Contains(new RealmDesc(RealmType.REALM_SECURITY_AUDIT_LOG));
 
             // Directory users are offered only outside a workgroup and when the profile enables
             // either integration mode.
@@ -229,13 +229,13 @@ namespace Gui.Forms
             string s = "";
             switch (AclEntry.Access)
             {
-                case AccessType.Remote:
+                case AccessType.ACCESS_REMOTE:
                     s = Localised.REMOTE;
                     break;
-                case AccessType.Local:
+                case AccessType.ACCESS_LOCAL:
                     s = Localised.LOCAL;
                     break;
-                case AccessType.Both:
+                case AccessType.ACCESS_BOTH:
                     s = Localised.BOTH;
                     break;
             }
@@ -316,13 +316,13 @@ namespace Gui.Forms
                 }
             }
             // Stays Remote when the selection matches none of the three localised strings.
-            var at = AccessType.Remote;
+            var at = AccessType.ACCESS_REMOTE;
             if (ACL_AccessTypeComboBox.SelectedItem.Equals(Localised.REMOTE))
-                at = AccessType.Remote;
+                at = AccessType.ACCESS_REMOTE;
             if (ACL_AccessTypeComboBox.SelectedItem.Equals(Localised.LOCAL))
-                at = AccessType.Local;
+                at = AccessType.ACCESS_LOCAL;
             if (ACL_AccessTypeComboBox.SelectedItem.Equals(Localised.BOTH))
-                at = AccessType.Both;
+                at = AccessType.ACCESS_BOTH;
             AclEntry.Access = at;
             AclToView();
         }

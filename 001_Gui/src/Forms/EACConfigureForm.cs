@@ -31,11 +31,11 @@ namespace Gui.Forms
 			// Anything short of both flags set disables NAC and Both and forces NAP.
 			Ieee8021xProfile.ProtocolDesc.EACType protocol = 0;
 			if (nacEnabled && napEnabled)
-				protocol = Ieee8021xProfile.ProtocolDesc.EACType.Both;
+				protocol = Ieee8021xProfile.ProtocolDesc.EACType.ALL;
 			else if (napEnabled)
-				protocol = Ieee8021xProfile.ProtocolDesc.EACType.TNC;
+				protocol = Ieee8021xProfile.ProtocolDesc.EACType.NAP;
 
-			if (protocol != Ieee8021xProfile.ProtocolDesc.EACType.Both)
+			if (protocol != Ieee8021xProfile.ProtocolDesc.EACType.ALL)
 			{
 				this.rbNAC.Enabled = this.rbBothVendors.Enabled = false;
 				this.rbNAP.Checked = true;

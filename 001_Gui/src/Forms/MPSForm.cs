@@ -73,7 +73,7 @@ namespace Gui.Forms
                 // && binds tighter than ||, so this reads (stored Certificate and not new) or (new
                 // and not Workgroup). A new entry defaults to certificate authentication unless
                 // Database.Me.Workgroup is set; an existing entry keeps its stored type.
-                rbtnCertificateAuth.Checked = mps.ClientAuthenticationType == MPS.AuthType.Certificate && !isNew || isNew && !Database.Me.Workgroup;
+                rbtnCertificateAuth.Checked = mps.ClientAuthenticationType == MPS.AuthType.CERTIFICATE && !isNew || isNew && !Database.Me.Workgroup;
                 rbtnDigest.Checked = !rbtnCertificateAuth.Checked;
 
                 /* populate */
@@ -83,7 +83,7 @@ namespace Gui.Forms
                 // Setting ServerName.Text above already ran FQDNIPChanged; this overrides it so a
                 // new entry starts with the CN box disabled even for an IP.
                 txbCN.Enabled = !isNew && Utils.ValidateIP(ServerName.Text);
-                if (oldMps.ClientAuthenticationType == MPS.AuthType.PreSharedKey)
+                if (oldMps.ClientAuthenticationType == MPS.AuthType.DIGEST)
                 {
                     txbPassword.Text = SecureStringUtil.SecureStr2String(oldMps.Password);
                     txbUsername.Text = oldMps.UserName;
@@ -94,7 +94,7 @@ namespace Gui.Forms
                 // CheckedChanged, and the enabling state must still be applied once.
                 rbtnCertificateAuth_CheckedChanged(null, null);
 
-                certGenPropsControl1.Init(mps.CertGenProps, clientUsage: false);
+                certGenPropsControl1.Init(mps.CertGenProps, allowStandAloneCA: false);
                 certGenPropsControl1.initializing = false;
                 certGenPropsControl1.SetPageFieldsEnabling(true, xmlProf == null);
                 // Subscribed only when an entry is passed in. With a null mps, validity changes in
@@ -119,7 +119,7 @@ namespace Gui.Forms
         private void FillServerCertsCombo()
         {
             lbxTrustRoots.Items.Clear();
-            foreach (TrustedRoot cert in Program.WizardFlow.WIPProfile.TrustedRootCertificates)
+            foreach (DisplayCertificate cert in Program.WizardFlow.WIPProfile.TrustedRootCertificates)
                 lbxTrustRoots.Items.Add(cert);
 
             // Items without a FileLocation property are shown with ToString.
@@ -280,7 +280,7 @@ namespace Gui.Forms
             mps.MPS_CN = txbCN.Text;
             // The designer bounds the value to 1–65535, so it fits a uint.
             mps.ListeningPort = Convert.ToUInt32(ServerPort.Value);
-            mps.ClientAuthenticationType = rbtnCertificateAuth.Checked ? MPS.AuthType.Certificate : MPS.AuthType.PreSharedKey;
+            mps.ClientAuthenticationType = rbtnCertificateAuth.Checked ? MPS.AuthType.CERTIFICATE : MPS.AuthType.DIGEST;
             if (rbtnCertificateAuth.Checked)
             {
                 // Only the fields for the chosen authentication type are set; the others keep MPS

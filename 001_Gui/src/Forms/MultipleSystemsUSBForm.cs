@@ -7,6 +7,7 @@ using SylaVex.Common;
 using SylaVex.DatabaseObjects;
 using SylaVex.Model;
 using SylaVex.Utils;
+using AMT_SW_GUI;
 
 using Gui.Utils;
 
@@ -56,7 +57,7 @@ namespace Gui.Forms
             // Set before validating so failed fields turn red, and from now on OK stays disabled
             // while anything is invalid.
             NextButtonClicked = true;
-            if (ValidateData() && Apply() == AccessorUtils.OP_STATUS.OK)
+            if (ValidateData() && Apply() == AccessorUtils.OP_STATUS.SUCCESS)
             {
                 MessageManager.ShowMessage(Localised.Selected_USB_key_now_ready_to_be_used_for_configuration_, 
                                            Localised.Configuration_USB_Key_Created_Successfully, this);
@@ -76,15 +77,15 @@ namespace Gui.Forms
             // together; otherwise it covers IDER only.
             if (!this.chbxUserConsent.Checked)
             {
-                usbData.enableUserConsent = USBData.UserConsent.Disabled;
+                usbData.enableUserConsent = USBData.UserConsent.NONE;
             }
             else if (rbtnver7.Checked)
             {
-                usbData.enableUserConsent = USBData.UserConsent.EnabledKVM | USBData.UserConsent.EnabledSOL | USBData.UserConsent.EnabledIDER;
+                usbData.enableUserConsent = USBData.UserConsent.KVM | USBData.UserConsent.ALL | USBData.UserConsent.ALL;
             }
             else
             {
-                usbData.enableUserConsent = USBData.UserConsent.EnabledIDER;
+                usbData.enableUserConsent = USBData.UserConsent.ALL;
             }
 
             // Any answer but Yes returns CANCELED, so OKButton_Click leaves the dialog open.

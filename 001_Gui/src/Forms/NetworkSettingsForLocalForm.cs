@@ -62,13 +62,13 @@ namespace Gui.Forms
             get
             {
                 if (rbtnDNSDynamicUpdate.Checked)
-                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.EnableDynamicUpdates;
+                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSFullUpdate;
                 else if (rbtnDNSOnlyDHCPUpdate.Checked)
-                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.EnableDHCPUpdates;
+                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSOnlyDHCPUpdate;
                 else if (rbtnDNSNoUpdate.Checked)
-                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DisableDynamicUpdates;
+                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSNoUpdate;
                 else
-                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.Unknown;
+                    return SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSNotValide;
             }
         }
 
@@ -77,11 +77,11 @@ namespace Gui.Forms
 			get
 			{
 				if (rbtnSetFQDN.Checked)
-					return SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.UserDefined;
+					return SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.NameAMT;
 				else if (rbtnHostFQDN.Checked)
                     return (SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource)cmbxFQDNMethod.SelectedIndex;
                 else
-					return SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.LocalCheckEDITME;
+					return SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.NameHOST;
 			}
 		}
 
@@ -111,15 +111,15 @@ namespace Gui.Forms
 
 				this.txbFQDN.Text = p.Network.NewAMTFQDN ;
 
-				rbtnHostFQDN.Checked = p.Network.FQDNSource != SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.UserDefined;  
+				rbtnHostFQDN.Checked = p.Network.FQDNSource != SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.NameAMT;  
 				
 				chbxSharedFQDN.Checked = p.Network.SharedFQDN;
 
-                rbtnDNSNoUpdate.Checked = p.Network.DDNS == SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DisableDynamicUpdates;
-                rbtnDNSOnlyDHCPUpdate.Checked = p.Network.DDNS == SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.EnableDHCPUpdates;
+                rbtnDNSNoUpdate.Checked = p.Network.DDNS == SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSNoUpdate;
+                rbtnDNSOnlyDHCPUpdate.Checked = p.Network.DDNS == SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSOnlyDHCPUpdate;
                 // Dynamic updates is also the fallback, so exactly one DNS option stays checked
                 // when the stored value matches none of the three.
-                rbtnDNSDynamicUpdate.Checked = p.Network.DDNS == SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.EnableDynamicUpdates || (!rbtnDNSOnlyDHCPUpdate.Checked && !rbtnDNSNoUpdate.Checked);
+                rbtnDNSDynamicUpdate.Checked = p.Network.DDNS == SylaVex.DatabaseObjects.NetworkSettings.DNSUpdateOptions.DNSFullUpdate || (!rbtnDNSOnlyDHCPUpdate.Checked && !rbtnDNSNoUpdate.Checked);
 
 				// Source values of 10 and above are not list positions, so no item is picked and
 				// validation fails until the user chooses one.
@@ -130,11 +130,11 @@ namespace Gui.Forms
 				// whichever the profile asked for.
 				rbtnSetFQDN.Checked = !rbtnHostFQDN.Checked;
 
-				rbtnUseStatic.Checked = p.Network.IPSource == SylaVex.DatabaseObjects.NetworkSettings.IPNameSource.SyncWithHost ;
+				rbtnUseStatic.Checked = p.Network.IPSource == SylaVex.DatabaseObjects.NetworkSettings.IPNameSource.HostStaticIP ;
 				
-				rbtnDHCP.Checked = p.Network.IPSource == SylaVex.DatabaseObjects.NetworkSettings.IPNameSource.BasedOnDHCP;  
+				rbtnDHCP.Checked = p.Network.IPSource == SylaVex.DatabaseObjects.NetworkSettings.IPNameSource.DHCP;  
 				
-				rbtnSetIP.Checked = p.Network.IPSource == SylaVex.DatabaseObjects.NetworkSettings.IPNameSource.UserDefined;  
+				rbtnSetIP.Checked = p.Network.IPSource == SylaVex.DatabaseObjects.NetworkSettings.IPNameSource.IPAMT;  
 			}
 			// Called by hand because no CheckedChanged fires when the loaded state equals the
 			// designer default, which would leave the address and name fields enabled or disabled

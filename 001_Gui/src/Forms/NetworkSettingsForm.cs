@@ -30,14 +30,14 @@ namespace Gui.Forms
             // with no combo item selected. OK is refused until a method is picked.
             if(settings != null)
             { 
-                rbtnSharedMethod.Checked = settings.FQDNSource != Db.NetworkSettings.AMTNameSource.File;
+                rbtnSharedMethod.Checked = settings.FQDNSource != Db.NetworkSettings.AMTNameSource.NameFILE;
                 chbxSharedFQDN.Checked = settings.SharedFQDN;
 
-                rbtnDNSNoUpdate.Checked = (settings.DDNS == Db.NetworkSettings.DNSUpdateOptions.NoUpdates);
-                rbtnDNSOnlyDHCPUpdate.Checked = (settings.DDNS == Db.NetworkSettings.DNSUpdateOptions.OnlyClient);
+                rbtnDNSNoUpdate.Checked = (settings.DDNS == Db.NetworkSettings.DNSUpdateOptions.DNSNoUpdate);
+                rbtnDNSOnlyDHCPUpdate.Checked = (settings.DDNS == Db.NetworkSettings.DNSUpdateOptions.DNSOnlyDHCPUpdate);
                 // Dynamic update is also the fallback when DDNS matches none of the three known
                 // options, so one DNS button is always checked.
-                rbtnDNSDynamicUpdate.Checked = (settings.DDNS == Db.NetworkSettings.DNSUpdateOptions.Client)
+                rbtnDNSDynamicUpdate.Checked = (settings.DDNS == Db.NetworkSettings.DNSUpdateOptions.DNSFullUpdate)
                     || (!rbtnDNSOnlyDHCPUpdate.Checked && !rbtnDNSNoUpdate.Checked);
 
                 // The enum value is used directly as the combo index, so the AMTNameSource order
@@ -53,9 +53,9 @@ namespace Gui.Forms
 
                 // If IPSource matches none of these, all three buttons end up unchecked, and OK
                 // then maps that state to InputFile.
-                rbtnUseStatic.Checked = (settings.IPSource == Db.NetworkSettings.IPNameSource.Static);
-                rbtnFile.Checked = (settings.IPSource == Db.NetworkSettings.IPNameSource.InputFile);
-                rbtnDHCP.Checked = (settings.IPSource == Db.NetworkSettings.IPNameSource._DHCP_);
+                rbtnUseStatic.Checked = (settings.IPSource == Db.NetworkSettings.IPNameSource.HostStaticIP);
+                rbtnFile.Checked = (settings.IPSource == Db.NetworkSettings.IPNameSource.IPFile);
+                rbtnDHCP.Checked = (settings.IPSource == Db.NetworkSettings.IPNameSource.DHCP);
             }
         }
 
@@ -102,31 +102,31 @@ namespace Gui.Forms
             // an undefined enum value; validateData then rejects it.
             this.FQDNSource = rbtnSharedMethod.Checked ? 
                 (Db.NetworkSettings.AMTNameSource)cmbxFQDNMethod.SelectedIndex
-                : Db.NetworkSettings.AMTNameSource.File;
+                : Db.NetworkSettings.AMTNameSource.NameFILE;
             if(rbtnDHCP.Checked)
             {
-                this.IPSource= Db.NetworkSettings.IPNameSource._DHCP_;
+                this.IPSource= Db.NetworkSettings.IPNameSource.DHCP;
             }
             else if(rbtnUseStatic.Checked)
             {
-                this.IPSource= Db.NetworkSettings.IPNameSource.Static;
+                this.IPSource= Db.NetworkSettings.IPNameSource.HostStaticIP;
             }
             else
             {
-                this.IPSource= Db.NetworkSettings.IPNameSource.InputFile;
+                this.IPSource= Db.NetworkSettings.IPNameSource.IPFile;
             }
 
             if (rbtnDNSOnlyDHCPUpdate.Checked)
             {
-                this.DDNS = Db.NetworkSettings.DNSUpdateOptions.OnlyClient;
+                this.DDNS = Db.NetworkSettings.DNSUpdateOptions.DNSOnlyDHCPUpdate;
             }
             else if (rbtnDNSNoUpdate.Checked)
             {
-                this.DDNS = Db.NetworkSettings.DNSUpdateOptions.NoUpdates;
+                this.DDNS = Db.NetworkSettings.DNSUpdateOptions.DNSNoUpdate;
             }
             else
             {
-                this.DDNS = Db.NetworkSettings.DNSUpdateOptions.Client;
+                this.DDNS = Db.NetworkSettings.DNSUpdateOptions.DNSFullUpdate;
             }
 
             // data validation

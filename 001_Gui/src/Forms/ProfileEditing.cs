@@ -31,6 +31,7 @@ using Microsoft.Win32;
 using System.Diagnostics.Tracing;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
+using Version = System.Version;
 
 namespace Gui.Forms
 {
@@ -597,7 +598,7 @@ namespace Gui.Forms
             int PSK_WRITE_CHUNK = WMIManager.RemoteDomain ? 1000 : 250;
             // FAILURE stops the whole import at once. 'sent' is the index of the failing batch, so
             // sent times the batch size is the number of keys in the batches before it.
-            if (res == SecurityKeysTableModel.PSKStatus.FAILURE)
+            if (res == SecurityKeysTableModel.PSKStatus.ALL_BAD)
             {
                 if (!string.IsNullOrEmpty(error))
                 {
@@ -613,8 +614,8 @@ namespace Gui.Forms
                 // Any status other than SUCCESS counts as a rejection. SUCCESS and PARTIAL_SUCCESS
                 // both count as accepted, so a single PARTIAL_SUCCESS batch sets both flags and
                 // ends as a warning.
-                hasBad = hasBad || (res != SecurityKeysTableModel.PSKStatus.SUCCESS);
-                hasGood = hasGood || (res == SecurityKeysTableModel.PSKStatus.SUCCESS || res == SecurityKeysTableModel.PSKStatus.PARTIAL_SUCCESS);
+                hasBad = hasBad || (res != SecurityKeysTableModel.PSKStatus.ALL_GOOD);
+                hasGood = hasGood || (res == SecurityKeysTableModel.PSKStatus.ALL_GOOD || res == SecurityKeysTableModel.PSKStatus.SOME_GOOD);
             }
         }
 

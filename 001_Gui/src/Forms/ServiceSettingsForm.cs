@@ -521,8 +521,8 @@ namespace Gui.Forms
 
             try
             {
-                var inParams = WMIManager.EditorMe.GetInParams(WMIManager.WMIClasses.WMIClass_ServiceFuncs, WMIPSKKeysConstants.ServiceFuncs.GET_STORAGE_SETTINGS);
-                ManagementBaseObject result = WMIManager.EditorMe.InvokeMethod(WMIManager.WMIClasses.WMIClass_ServiceFuncs, WMIPSKKeysConstants.ServiceFuncs.GET_STORAGE_SETTINGS, inParams, 8, out error);
+                var inParams = WMIManager.EditorMe.GetInParams(WMIManager.WMIClasses.GENERAL, WMIPSKKeysConstants.ServiceFuncs.GET_STORAGE_SETTINGS);
+                ManagementBaseObject result = WMIManager.EditorMe.InvokeMethod(WMIManager.WMIClasses.GENERAL, WMIPSKKeysConstants.ServiceFuncs.GET_STORAGE_SETTINGS, inParams, 8, out error);
 
                 if (result == null)
                 {
@@ -610,7 +610,7 @@ namespace Gui.Forms
             string error = "";
             try
             {
-                var inParams = WMIManager.EditorMe.GetInParams(WMIManager.WMIClasses.WMIClass_ServiceFuncs, WMIPSKKeysConstants.ServiceFuncs.SET_STORAGE_SETTINGS);
+                var inParams = WMIManager.EditorMe.GetInParams(WMIManager.WMIClasses.GENERAL, WMIPSKKeysConstants.ServiceFuncs.SET_STORAGE_SETTINGS);
                 if (inParams == null)
                 {
                     throw new Exception(Localised.LOST_CONNECTION_TO_SERVICE);
@@ -618,7 +618,7 @@ namespace Gui.Forms
 
                 this._RCSStorageSettings.UpdateParamsForSetCommand(inParams);
 
-                if (WMIManager.EditorMe.InvokeMethod(WMIManager.WMIClasses.WMIClass_ServiceFuncs, WMIPSKKeysConstants.ServiceFuncs.SET_STORAGE_SETTINGS, inParams, 8, out error) == null)
+                if (WMIManager.EditorMe.InvokeMethod(WMIManager.WMIClasses.GENERAL, WMIPSKKeysConstants.ServiceFuncs.SET_STORAGE_SETTINGS, inParams, 8, out error) == null)
                 {
                     throw new Exception(Localised.LOST_CONNECTION_TO_SERVICE);
                 }

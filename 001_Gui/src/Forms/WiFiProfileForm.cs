@@ -301,7 +301,7 @@ namespace Gui.Forms
 
             //Special cornercase - 802.1x authentication is checked, but list of Profiles is Empty or 8021x profile is empty or profile has GTC protocol selected in list (but unchecked)
             if ((this._8021xProtocolRadio.Checked == true && this._8021xProfilelList.SelectedItem == null) || (this._8021xProfilelList.SelectedItem != null &&
-                (((Ieee8021xProfile)this._8021xProfilelList.SelectedItem).Protocol == Ieee8021xProfile.ProtocolType.Gtc ||
+                (((Ieee8021xProfile)this._8021xProfilelList.SelectedItem).Protocol == Ieee8021xProfile.ProtocolType.EAP_GTC ||
                 !((Ieee8021xProfile)this._8021xProfilelList.SelectedItem).Valid)))
             {
                 // An invalid 802.1x choice turns red only after OK has been pressed once. Before

@@ -78,9 +78,9 @@ namespace Gui.Forms
             // With no valid stored mode all three radios are cleared, which ValidateInput rejects.
             if (!profile.verificationValid)
                 RadiusNoVerRadio.Checked = RadiusFqdnRadio.Checked = RadiusSuffixRadio.Checked = false;
-            else if (profile.Verification == Ieee8021xProfile.RADIUSVerification.NoVerification)
+            else if (profile.Verification == Ieee8021xProfile.RADIUSVerification.NONE)
                 RadiusNoVerRadio.Checked = true;
-            else if (profile.Verification == Ieee8021xProfile.RADIUSVerification.VerifyFQDN)
+            else if (profile.Verification == Ieee8021xProfile.RADIUSVerification.FQDN)
             {
                 // Check the radio before filling the text: checking it raises RadioCheckChange,
                 // which empties both server text boxes.
@@ -183,17 +183,17 @@ namespace Gui.Forms
 
             if (RadiusFqdnRadio.Checked)
             {
-                profile.Verification = Ieee8021xProfile.RADIUSVerification.VerifyFQDN;
+                profile.Verification = Ieee8021xProfile.RADIUSVerification.FQDN;
                 profile.RadiusServerVerificationString = RadiusServerName.Text;
             }
             else if (RadiusSuffixRadio.Checked)
             {
-                profile.Verification = Ieee8021xProfile.RADIUSVerification.VerifyDomainSuffix;
+                profile.Verification = Ieee8021xProfile.RADIUSVerification.SUFFIX;
                 profile.RadiusServerVerificationString = RadiusServerSuffix.Text;
             }
             else
             {
-                profile.Verification = Ieee8021xProfile.RADIUSVerification.NoVerification;
+                profile.Verification = Ieee8021xProfile.RADIUSVerification.NONE;
                 // No verification stores an empty string, not null.
                 profile.RadiusServerVerificationString = "";
             }
@@ -240,10 +240,10 @@ namespace Gui.Forms
 
             RoamingCheckbox.Enabled = desc.AllowRoamingIdentity;
 
-            label2.ForeColor = (wifiused && desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST && okPressedOnce) ? Color.Red : SystemColors.ControlText;
+            label2.ForeColor = (wifiused && desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_MSCHAP && okPressedOnce) ? Color.Red : SystemColors.ControlText;
             // EAP_FAST is refused for a profile used by wireless settings. This line can only
             // clear valid, never set it.
-            valid = (valid && !(wifiused && (desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST)));
+            valid = (valid && !(wifiused && (desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_MSCHAP)));
 
             bool rootMatch;
             CertsProtocolMatch(out rootMatch);

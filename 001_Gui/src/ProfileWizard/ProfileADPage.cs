@@ -18,6 +18,7 @@ using ScsStrings.Properties;
 using SylaVex;
 using SylaVex.Controls;
 using SylaVex.DatabaseObjects;
+using SylaVex.Utils;
 
 using Localised = ScsStrings.Properties.Localised;
 using NonLocalised = ScsStrings.Properties.NonLocalised;

@@ -181,7 +181,7 @@ namespace Gui.ProfileWizard
             if(Program.WizardFlow.WIPProfile.WiFiEnabled && !Program.WizardFlow.WIPProfile.WiFi3rdParty && Program.WizardFlow.WIPProfile.WiFiEnabledInSx 
                 && PowerPolicyList != null)
             {
-                ((PowerPolicyType)PowerPolicyList.SelectedItem).policy = PlatformPowerState.powerOn;
+                ((PowerPolicyType)PowerPolicyList.SelectedItem).policy = PlatformPowerState.ALWAYS_ON;
                 PowerPolicyList.Enabled = false;
                 infoProvider.SetError(PowerPolicyList, ScsStrings.Properties.Localised.ProfileGeneralPage_WiFi_in_Sx);
             }
@@ -193,7 +193,7 @@ namespace Gui.ProfileWizard
                 }
                 else
                 {
-                    PowerPolicyList.SelectedItem = new PowerPolicyType(PlatformPowerState.powerOn);
+                    PowerPolicyList.SelectedItem = new PowerPolicyType(PlatformPowerState.ALWAYS_ON);
                 }
 
                 PowerPolicyList.Enabled = true;
@@ -272,7 +272,7 @@ namespace Gui.ProfileWizard
             }
             else
             {
-                PowerPolicyList.SelectedItem = new PowerPolicyType(PlatformPowerState.powerOn);
+                PowerPolicyList.SelectedItem = new PowerPolicyType(PlatformPowerState.ALWAYS_ON);
             }
 
             // An idle timeout of zero means wake-on-LAN is off; the spinner is only loaded when it
@@ -282,7 +282,7 @@ namespace Gui.ProfileWizard
             if(Program.WizardFlow.WIPProfile.WiFiEnabled && !Program.WizardFlow.WIPProfile.WiFi3rdParty &&
                 Program.WizardFlow.WIPProfile.WiFiEnabledInSx)
             {
-                ((PowerPolicyType)PowerPolicyList.SelectedItem).policy = PlatformPowerState.powerOn;
+                ((PowerPolicyType)PowerPolicyList.SelectedItem).policy = PlatformPowerState.ALWAYS_ON;
                 PowerPolicyList.Enabled = false;
                 infoProvider.SetError(PowerPolicyList, ScsStrings.Properties.Localised.ProfileGeneralPage_WiFi_in_Sx);
             }

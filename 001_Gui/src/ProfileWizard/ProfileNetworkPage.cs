@@ -162,7 +162,7 @@ namespace Gui.ProfileWizard
             chbxWifiSync.Enabled = wifiEnabled;
             // Waking wireless in Sx is allowed unless a non-third-party power policy is explicitly
             // OFF. A missing policy allows it.
-            chbxEnableWirelessInSx.Enabled = wifiEnabled && (Program.WizardFlow.WIPProfile.Power3rdParty || Program.WizardFlow.WIPProfile.PowerPolicy == null || Program.WizardFlow.WIPProfile.PowerPolicy.policy != (int)ProfilePowerOption.PowerPolicy.OFF);
+            chbxEnableWirelessInSx.Enabled = wifiEnabled && (Program.WizardFlow.WIPProfile.Power3rdParty || Program.WizardFlow.WIPProfile.PowerPolicy == null || Program.WizardFlow.WIPProfile.PowerPolicy.policy != (int)PlatformPowerState.S0_ONLY);
 
             btnWiFiAdd.Enabled
                 = btnWiFiDelete.Enabled
@@ -296,7 +296,7 @@ namespace Gui.ProfileWizard
             rbtnProfilessWifi.Checked = Program.WizardFlow.WIPProfile.WiFiConnectionless && rbtnProfilessWifi.Enabled;
             chbxWifiSync.Checked = Program.WizardFlow.WIPProfile.SynchWiFi;
 
-            chbxEnableWirelessInSx.Enabled = wifiEnabled && (Program.WizardFlow.WIPProfile.Power3rdParty || Program.WizardFlow.WIPProfile.PowerPolicy == null || Program.WizardFlow.WIPProfile.PowerPolicy.policy != (int)ProfilePowerOption.PowerPolicy.OFF);
+            chbxEnableWirelessInSx.Enabled = wifiEnabled && (Program.WizardFlow.WIPProfile.Power3rdParty || Program.WizardFlow.WIPProfile.PowerPolicy == null || Program.WizardFlow.WIPProfile.PowerPolicy.policy != (int)PlatformPowerState.S0_ONLY);
 
             chbxEnableWirelessInSx.Checked = chbxEnableWirelessInSx.Enabled && Program.WizardFlow.WIPProfile.WiFiEnabledInSx;
             NetworkNotifications.SetError(chbxEnableWirelessInSx, !chbxEnableWirelessInSx.Enabled && wifiEnabled ? Localised.ProfileNetworkPage_Power_in_Sx : string.Empty);

@@ -272,11 +272,11 @@ namespace Gui.ProfileWizard
             // configured is kept.
             if (TlsCheckBox.Checked)
             {
-                if (Program.WizardFlow.WIPProfile.TLSData.Type == TLS.TLS_TYPE.SILENT_NOT_CONFIGURED)
-                    Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.SILENT_CONFIGURED;
+                if (Program.WizardFlow.WIPProfile.TLSData.Type == TLS.TLS_TYPE.NONE)
+                    Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.SERVER;
             }
             else
-                Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.SILENT_NOT_CONFIGURED;
+                Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.NONE;
             return true;
         }
 
@@ -385,12 +385,12 @@ namespace Gui.ProfileWizard
                     ((ProfileWizardForm)(Parent.Parent)).AddPage(page);
                     ((ProfileWizardForm)(Parent.Parent)).EnableTLSLink(TlsCheckBox.Checked);
                 }
-                if (Program.WizardFlow.WIPProfile.TLSData.Type == TLS.TLS_TYPE.SILENT_NOT_CONFIGURED)
-                    Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.SILENT_CONFIGURED;
+                if (Program.WizardFlow.WIPProfile.TLSData.Type == TLS.TLS_TYPE.NONE)
+                    Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.SERVER;
             }
             else
             {
-                Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.SILENT_NOT_CONFIGURED;
+                Program.WizardFlow.WIPProfile.TLSData.Type = TLS.TLS_TYPE.NONE;
                 if (Parent != null) ((ProfileWizardForm)(Parent.Parent)).EnableTLSLink(TlsCheckBox.Checked);
             }
             if (Parent != null && !init)

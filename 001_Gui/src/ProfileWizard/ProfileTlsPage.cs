@@ -116,7 +116,7 @@ namespace Gui.ProfileWizard
             certGenPropsControl1.Init(Program.WizardFlow.WIPProfile.TLSData.CertGenProps, true);
             FillClientCertsListBox(Program.WizardFlow.WIPProfile);
             lbxTrustRoots.DisplayMember = "FileLocation";
-            chbxTLSMutualRemote.Checked = Program.WizardFlow.WIPProfile.TLSData.Type == TLS.TLS_TYPE.CAManagedMutualAuthentication;
+            chbxTLSMutualRemote.Checked = Program.WizardFlow.WIPProfile.TLSData.Type == TLS.TLS_TYPE.MUTUAL;
             advanceProfile = Program.WizardFlow.WIPProfile;
         }
 
@@ -139,7 +139,7 @@ namespace Gui.ProfileWizard
 
             Program.WizardFlow.WIPProfile.TLSData.CertGenProps = certGenPropsControl1.CertGenProps;
 
-            Program.WizardFlow.WIPProfile.TLSData.Type = chbxTLSMutualRemote.Checked ? TLS.TLS_TYPE.CAManagedMutualAuthentication : TLS.TLS_TYPE.CAManaged;
+            Program.WizardFlow.WIPProfile.TLSData.Type = chbxTLSMutualRemote.Checked ? TLS.TLS_TYPE.MUTUAL : TLS.TLS_TYPE.SERVER;
 
             return true;
         }

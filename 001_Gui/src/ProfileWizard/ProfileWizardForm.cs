@@ -692,9 +692,9 @@ namespace Gui.ProfileWizard
                 //determine the modification type for setting the profile in RCS SQL server
                 ProfileTableModel.SetOperation modification;
                 if (edit)
-                    modification = ProfileTableModel.SetOperation.modify;// User clicked Next on last page which is actually edit a profile
+                    modification = ProfileTableModel.SetOperation.EDIT;// User clicked Next on last page which is actually edit a profile
                 else
-                    modification = ProfileTableModel.SetOperation.add; //User clicked preview for new profile
+                    modification = ProfileTableModel.SetOperation.ADD; //User clicked preview for new profile
 
                 //cast the profile to the new WMI profile type (which has new fields) if this is a WMI profile.
                 WMIProfile WIPProfile = (Program.WizardFlow.WIPProfile) as WMIProfile;
@@ -718,7 +718,7 @@ namespace Gui.ProfileWizard
                 // A missing mediation CA only produces a warning. The apply still succeeds.
                 if (!Database.Me.serviceSettings.CAMediation)
                 {
-                    if (Program.WizardFlow.WIPProfile.CertGensInProfile.Exists(cert => cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.Mediation))
+                    if (Program.WizardFlow.WIPProfile.CertGensInProfile.Exists(cert => cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA))
                         AMT_SW_GUI.MessageManager.ShowWarningMessage(Q.MEDIATION_CA_MISSING, Q.MEDIATION_CA_CAP, System.Windows.Forms.MessageBoxButtons.OK); 
                 }
             }

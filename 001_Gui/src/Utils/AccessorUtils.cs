@@ -122,7 +122,7 @@ namespace Gui.Utils
                         result = USBFormating.ValidateBin(letter + "Setup.bin", driveNeededFat32);
                         // Path or create-data problems count as a failure. Cluster-start and
                         // fragmentation results only raise a warning further down.
-                        if ((result & USBFormating.BinFileStatus.BinPathProblem) != 0 || (result & USBFormating.BinFileStatus.BinCreateDataProblem) != 0)
+                        if ((result & USBFormating.BinFileStatus.NotFound) != 0 || (result & USBFormating.BinFileStatus.UnknownProblem) != 0)
                         {
                             warningMsg = Localised.COPY_FAILED;
                             worker.ReportProgress(100);
@@ -148,16 +148,16 @@ namespace Gui.Utils
                         }
 
                     }
-                    else if ((result & USBFormating.BinFileStatus.BinNotClusterBegining) != 0 || (result & USBFormating.BinFileStatus.BinFragmented) != 0)
+                    else if ((result & USBFormating.BinFileStatus.NotAtLBA0) != 0 || (result & USBFormating.BinFileStatus.Fragmented) != 0)
                     {
                         // Reached only when the copy succeeded but the file is misplaced or
                         // fragmented. Choosing Ignore keeps SUCCESS, and Abort reports CANCELED.
                         errMsg = Localised.KEYS_COPIED_WITH_ERRORS;
-                        if ((result & USBFormating.BinFileStatus.BinNotClusterBegining) != 0)
+                        if ((result & USBFormating.BinFileStatus.NotAtLBA0) != 0)
                         {
                             errMsg += warningMsg = Localised.USB_WRONG_PLACE;
                         }
-                        if ((result & USBFormating.BinFileStatus.BinFragmented) != 0)
+                        if ((result & USBFormating.BinFileStatus.Fragmented) != 0)
                         {
                             warningMsg += Localised.FILE_FRAGMENTED;
                             errMsg += Localised.FILE_FRAGMENTED;

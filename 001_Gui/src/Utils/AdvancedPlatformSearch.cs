@@ -765,22 +765,22 @@ namespace Gui.Utils
             fieldItems.Add(new FieldItem(FieldType.FIELDTYPE_DATETIME, Localised.LAST_CONFIG_TIME));
             fieldItems.Add(new FieldItem(FieldType.FIELDTYPE_DATETIME, Localised.LAST_CONNECTION_TIME));
             FieldItem lastAction = new FieldItem(FieldType.FIELDTYPE_SELECTION, Localised.LAST_ACTION);
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_AUTH_STATUS_ADMIN_PASSWORD_CHANGED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_AUTH_STATUS_ADMIN_PASSWORD_CHANGE_FAILED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_DISABLED_BY_IPP));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_FORCED_ADMIN_PASSWORD_CHANGE_SCHEDULED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_MANAGED_MODE));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_SEND_SCHEDULE_FAILED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_SEND_SCHEDULE_SUCCESSFUL));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_UNMANAGED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_INITIALISING));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_STATUS_INITIALISED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_STATUS_CONFIGURING));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_NOT_INITIALISED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_LOG_UPDATE_FAILED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_LOG_UPDATED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_DETECTED));
-            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PLATFORM_NOT_DETECTED));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.UNKNOWN));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.MISSING_DATA));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PENDING_CONFIG));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.CONFIGURED));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.FAILED_CONFIG));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.UNCONFIGURED));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PENDING_UNCONFIG));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.FAILED_UNCONFIG));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PENDING_RECONFIG));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.FAILED_RECONFIG));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.PENDING_HELLO));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.FQDN_IN_USE));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.MAINTENANCE_SUCCEEDED));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.MAINTENANCE_FAILED));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.CONN_CHECK_FAILED));
+            lastAction.PossibleValues.Add(Platform.GetConfigStatus(Platform.PlatformConfigurationStatus.CONFIG_SCRIPT_FAILED));
             fieldItems.Add(lastAction);
             fieldItems.Add(new FieldItem(FieldType.FIELDTYPE_TEXT, "Version"));
 
@@ -798,8 +798,8 @@ namespace Gui.Utils
             fieldItems.Add(initSelection);
 
             FieldItem authSelection = new FieldItem(FieldType.FIELDTYPE_SELECTION, Localised.NETWORK_SETTING_STATE);
-            authSelection.PossibleValues.Add(Platform.GetNetworkSettingsState(Platform.PlatformNetworkSettingsState.AUTHORISATED));
-            authSelection.PossibleValues.Add(Platform.GetNetworkSettingsState(Platform.PlatformNetworkSettingsState.UNAUTHORISATED));
+            authSelection.PossibleValues.Add(Platform.GetNetworkSettingsState(Platform.PlatformNetworkSettingsState.SYNCHRONIZED));
+            authSelection.PossibleValues.Add(Platform.GetNetworkSettingsState(Platform.PlatformNetworkSettingsState.MISMATCH));
             authSelection.PossibleValues.Add(Platform.GetNetworkSettingsState(Platform.PlatformNetworkSettingsState.UNKNOWN));
             fieldItems.Add(authSelection);
         }

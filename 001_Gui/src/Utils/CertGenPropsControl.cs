@@ -63,18 +63,18 @@ namespace Gui.Utils
             this.cmbxCertType.Items.Clear();
             // OTHER is always added first, so the checks for SelectedIndex == 0 elsewhere mean
             // CA-issued certificates.
-            this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.OTHER));
+            this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED));
             if (!RCS)
             {
-                this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.AMT));
+                this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.FILE_BASED));
             }
             else if (Database.Me.serviceSettings.CAMediation)
             {
-                this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.CAMediation));
+                this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA));
             }
             if (allowNoCert)
             {
-                this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.NoCert));
+                this.cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.NONE));
             }
             SetCertType(this.cgp);
             if (RCS)
@@ -130,11 +130,11 @@ namespace Gui.Utils
             set
             {
                 allowNoCert = value;
-                if (value && !ContainsCertType(CertificateGenProps.CertGenDesc.CertGenType.NoCert))
+                if (value && !ContainsCertType(CertificateGenProps.CertGenDesc.CertGenType.NONE))
                 {
-                    cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.NoCert));
+                    cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.NONE));
                 }
-                else if (!value && ContainsCertType(CertificateGenProps.CertGenDesc.CertGenType.NoCert))
+                else if (!value && ContainsCertType(CertificateGenProps.CertGenDesc.CertGenType.NONE))
                 {
                     // This relies on NoCert being the last item; both this setter and
                     // SetPageFieldsEnabling add it last.
@@ -194,7 +194,7 @@ namespace Gui.Utils
             rbtnStandAlone.Enabled = rbtnEnterprise.Enabled = !ss;
             if (CAsList.SelectedItem != null)
             {
-                rbtnStandAlone.Checked = ((CertificateAuthority)CAsList.SelectedItem).Ca_type == CertificateAuthority.CAType.stand_alone;
+                rbtnStandAlone.Checked = ((CertificateAuthority)CAsList.SelectedItem).Ca_type == CertificateAuthority.CAType.Standalone;
             }
             if (ss)
             {
@@ -287,7 +287,7 @@ namespace Gui.Utils
             CertificateGenProps.CertGenDesc.CertGenType certGenType = ((CertificateGenProps.CertGenDesc)this.cmbxCertType.SelectedItem).Type;
             // NoCert or a disabled control is always valid, and every label returns to the normal
             // color.
-            if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.NoCert || !enabled)
+            if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.NONE || !enabled)
             {
                 Color resetColor =
                     this.lblServerCertTemplet.ForeColor =
@@ -298,7 +298,7 @@ namespace Gui.Utils
                     SystemColors.ControlText;
                 return valid;
             }
-            if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.AMT)//ca path certificate authority
+            if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.FILE_BASED)//ca path certificate authority
             {
                 if (string.IsNullOrEmpty(txbPath.Text) || !File.Exists(txbPath.Text))
                 {
@@ -321,7 +321,7 @@ namespace Gui.Utils
                     lblPathToKey.ForeColor = SystemColors.ControlText;
                 }
             }
-            else if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.CAMediation)
+            else if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
             {
                 // In mediation mode the labels are reused. The secure-info error paints
                 // lblServerCertTemplet and the info error paints lblPathToKey, because
@@ -413,11 +413,11 @@ namespace Gui.Utils
                 }
                 // A cert type must be selected before this property is read.
                 this.cgp.CertGenType.Type = ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type;
-                if (this.cgp.CertGenType.Type != CertificateGenProps.CertGenDesc.CertGenType.NoCert)
+                if (this.cgp.CertGenType.Type != CertificateGenProps.CertGenDesc.CertGenType.NONE)
                 {
                     this.cgp.CertPath = this.txbPath.Text != null ? this.txbPath.Text : string.Empty;
                     this.cgp.PrivateKeyPath = this.txbPrivatePath.Text != null ? this.txbPrivatePath.Text : string.Empty;
-                    if (this.cgp.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.OTHER || this.cgp.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CAMediation)
+                    if (this.cgp.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED || this.cgp.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
                     {
                         if (rbtnClassicCN.Checked)
                         {
@@ -425,7 +425,7 @@ namespace Gui.Utils
                             // defaults on every read.
                             cgp.CNFields = CertificateGenProps.ConvertDefaultCNToArray();
                         }
-                        if (this.cgp.CertGenType.Type != CertificateGenProps.CertGenDesc.CertGenType.CAMediation)
+                        if (this.cgp.CertGenType.Type != CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
                         {
                             // A typed CA name or an unselected template is stored as text. cgp.CA
                             // may be an entry of Database.Me.CertificateAuthorities (see SetData),
@@ -437,14 +437,14 @@ namespace Gui.Utils
                                     this.cgp.CA = new CertificateAuthority();
                                 }
                                 this.cgp.CA.NameForDB = this.CAsList.Text;
-                                this.cgp.CA.Ca_type = this.rbtnEnterprise.Checked ? CertificateAuthority.CAType.enterprise : CertificateAuthority.CAType.stand_alone;//we don't really have a place where to ask it
+                                this.cgp.CA.Ca_type = this.rbtnEnterprise.Checked ? CertificateAuthority.CAType.Enterprise : CertificateAuthority.CAType.Standalone;//we don't really have a place where to ask it
                                 this.cgp.Template = this.CertTmpltList.Text;
                             }
                             else
                             {
                                 this.cgp.CA = this.CAsList.SelectedItem is CertificateAuthority ? (CertificateAuthority)this.CAsList.SelectedItem : null;
                                 this.cgp.Template = this.CertTmpltList.SelectedItem.ToString();
-                                this.cgp.CA.Ca_type = this.rbtnEnterprise.Checked ? CertificateAuthority.CAType.enterprise : CertificateAuthority.CAType.stand_alone;
+                                this.cgp.CA.Ca_type = this.rbtnEnterprise.Checked ? CertificateAuthority.CAType.Enterprise : CertificateAuthority.CAType.Standalone;
                             }
                         }
                         else
@@ -502,7 +502,7 @@ namespace Gui.Utils
                 rbtnClassicCN.Checked = CertificateGenProps.IsDefaultCN(CertGenProps.CNFields);
                 rbtnDefinedCN.Checked = !CertificateGenProps.IsDefaultCN(CertGenProps.CNFields);
             }
-            if (CertGenProps.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CAMediation)
+            if (CertGenProps.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
             {
                 txbJuri.Text = CertGenProps.CertificateInfo;
                 // Secure info is shown as plain text in the box; an empty secure string gives an
@@ -526,9 +526,9 @@ namespace Gui.Utils
             }
             // A stored mediation choice is kept even when the current settings do not offer it.
             // The entry is appended and selected.
-            if (!serachedAndFound && (CertificateGenProps.CertGenDesc.CertGenType.CAMediation == CertGenProps.CertGenType.Type))
+            if (!serachedAndFound && (CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA == CertGenProps.CertGenType.Type))
             {
-                cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.CAMediation));
+                cmbxCertType.Items.Add(new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA));
                 cmbxCertType.SelectedIndex = cmbxCertType.Items.Count - 1;
             }
             else if (!serachedAndFound && cmbxCertType.Items.Count > 0)
@@ -565,9 +565,9 @@ namespace Gui.Utils
                 {
                     // Enterprise CAs are always listed; stand-alone ones only when allowed.
                     if (
-                            (allowStandAlone && ((CertificateAuthority)item).Ca_type == CertificateAuthority.CAType.stand_alone)
+                            (allowStandAlone && ((CertificateAuthority)item).Ca_type == CertificateAuthority.CAType.Standalone)
                             ||
-                            ((CertificateAuthority)item).Ca_type == CertificateAuthority.CAType.enterprise
+                            ((CertificateAuthority)item).Ca_type == CertificateAuthority.CAType.Enterprise
                     )
                     {
                         this.CAsList.Items.Add(item);
@@ -583,13 +583,34 @@ namespace Gui.Utils
             if (this.CAsList.SelectedItem == null
                     && CertGenProps.CA != null
                     && CertGenProps.CA.NameForDB != null
-                    && CertGenProps.CertGenType.Type != CertificateGenProps.CertGenDesc.CertGenType.CAMediation)
+                    && CertGenProps.CertGenType.Type != CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
             {
                 this.CAsList.Items.Add(CertGenProps.CA);
                 this.CAsList.SelectedItem = CertGenProps.CA;
             }
             // This overrides the "FullName" set in SetData, so entries show NameForDB.
             this.CAsList.DisplayMember = "NameForDB";
+        }
+
+        /// <summary>
+        /// Lists the templates of the chosen CA and selects the profile's template, or shows it as
+        /// typed text when the CA doesn't list it.
+        /// </summary>
+        private void FillTemplateList(CertificateGenProps CertGenProps)
+        {
+            CertTmpltList.Items.Clear();
+            CertificateAuthority ca = CAsList.SelectedItem as CertificateAuthority;
+            if (ca != null)
+            {
+                foreach (CertificateAuthority.Template template in ca.Templates)
+                {
+                    CertTmpltList.Items.Add(template);
+                    if (template.name == CertGenProps.Template)
+                        CertTmpltList.SelectedItem = template;
+                }
+            }
+            if (CertTmpltList.SelectedItem == null && !string.IsNullOrEmpty(CertGenProps.Template))
+                CertTmpltList.Text = CertGenProps.Template;
         }
 
         private void resetTemplates()
@@ -610,7 +631,7 @@ namespace Gui.Utils
                 base.Enabled = true;
                 enabled = value;
                 this.TabStop = value;
-                scS_GroupBox1.Enabled = value && ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem == null || ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type != CertificateGenProps.CertGenDesc.CertGenType.NoCert);
+                scS_GroupBox1.Enabled = value && ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem == null || ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type != CertificateGenProps.CertGenDesc.CertGenType.NONE);
                 if (!rcs)
                 {
                     this.lblSelectMethod.Enabled = this.cmbxCertType.Enabled = value;
@@ -639,7 +660,7 @@ namespace Gui.Utils
         private void SetCertVisibility()
         {
             // A cert type must be selected before this runs.
-            this.scS_GroupBox1.Enabled = ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type != CertificateGenProps.CertGenDesc.CertGenType.NoCert && enabled;
+            this.scS_GroupBox1.Enabled = ((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type != CertificateGenProps.CertGenDesc.CertGenType.NONE && enabled;
             // CA controls show for CA issuance (index 0) and always in RCS mode. The mediation
             // branch below hides them again.
             this.lblServerCertTemplet.Visible =
@@ -655,7 +676,7 @@ namespace Gui.Utils
             txbPath.Visible =
                 this.lblPathToCert.Visible =
                 this.txbPrivatePath.Visible =
-                this.lblPathToKey.Visible = (((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type == CertificateGenProps.CertGenDesc.CertGenType.AMT);
+                this.lblPathToKey.Visible = (((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type == CertificateGenProps.CertGenDesc.CertGenType.FILE_BASED);
             if (lblPathToCert.Visible)
             {
                 infoProvider.SetError(lblPathToCert, ScsStrings.Properties.Localised.the_path_must_be_reachable_by_the_AMT_configuration_utility);
@@ -667,7 +688,7 @@ namespace Gui.Utils
                 infoProvider.SetError(lblPathToKey, "");
             }
             
-            if (((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type == CertificateGenProps.CertGenDesc.CertGenType.CAMediation)
+            if (((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
             {
                 this.lblPathToCert.Text = Localised.Certificate_Authority_;
                 this.lblPathToKey.Text = Localised.Certificate_Info_;
@@ -700,7 +721,7 @@ namespace Gui.Utils
             // This runs last, so it overrides the browse-button settings above. Browsing is
             // offered only for own files and never in designer mode.
             this.btnBrowseCert.Visible =
-                this.btnBrowseKey.Visible = (((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type == CertificateGenProps.CertGenDesc.CertGenType.AMT && (Program.WizardFlow.Mode != WizardState.WizardMode.DESIGNER));
+                this.btnBrowseKey.Visible = (((CertificateGenProps.CertGenDesc)cmbxCertType.SelectedItem).Type == CertificateGenProps.CertGenDesc.CertGenType.FILE_BASED && (Program.WizardFlow.Mode != WizardState.WizardMode.DESIGNER));
         }
 
         private void txbPath_TextChanged(object sender, EventArgs e)

@@ -121,7 +121,7 @@ namespace Gui.Utils {
         public bool allowAbort() {
             if (this.SelectedRows.Count != 1) return false;
             var job = (Job)this.SelectedRows[0].DataBoundItem;
-            return job.state == Job.State.Active;
+            return job.state == Job.State.INPROGRESS;
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Gui.Utils {
         public bool allowStart() {
             if (this.SelectedRows.Count != 1) return false;
             var job = (Job)this.SelectedRows[0].DataBoundItem;
-            return job.state == Job.State.Defined;
+            return job.state == Job.State.IDLE;
         }
 
         public bool allowEdit() {
@@ -149,7 +149,7 @@ namespace Gui.Utils {
             if (this.SelectedRows.Count < 1) return false;
             foreach (DataGridViewRow r in this.SelectedRows) {
                 var job = (Job)r.DataBoundItem;
-                if (job.state == Job.State.Active || job.state == Job.State.Aborting || job.state == Job.State.Starting) return false;
+                if (job.state == Job.State.INPROGRESS || job.state == Job.State.ABORTING || job.state == Job.State.LOADING) return false;
             }
             return true;
         }

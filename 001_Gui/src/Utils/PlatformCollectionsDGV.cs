@@ -355,7 +355,7 @@ namespace Gui.Utils
                     string wmiid, error;
                     // On failure nothing is refreshed and the error is shown; wmiid is set only on
                     // success.
-                    if (!CollectionTableModel.CreateCollection(CollectionType.Platforms, filterCreated.Name, filterCreated.SQLFilter, out error, out wmiid))
+                    if (!CollectionTableModel.CreateCollection(CollectionType.PLATFORM, filterCreated.Name, filterCreated.SQLFilter, out error, out wmiid))
                     {
                         MessageManager.ShowErrorMessage(error, Localised.FAILED_COLLECTION_CREATE);
                         return;
@@ -404,7 +404,7 @@ namespace Gui.Utils
                 PlatformCollectionView selRow = (PlatformCollectionView)row.DataBoundItem;
                 Filter platformFi = selRow.filter;
                 string error;
-                if (!CollectionTableModel.DeleteCollection(CollectionType.Platforms, platformFi.WMIID, out error))
+                if (!CollectionTableModel.DeleteCollection(CollectionType.PLATFORM, platformFi.WMIID, out error))
                 {
                     MessageManager.ShowErrorMessage(error, Localised.FAILED_COLLECTION_DELETE);
                 }
@@ -504,7 +504,7 @@ namespace Gui.Utils
                 var platformCollectionViews = new System.Collections.ArrayList();
                 // The list is rebuilt when the call succeeds, and also when it fails without an
                 // error text. Only a failure that reports an error empties the grid.
-                if (CollectionTableModel.GetCollectionsDefinitions(CollectionType.Platforms, ref platformCollections, out error) || string.IsNullOrEmpty(error))
+                if (CollectionTableModel.GetCollectionsDefinitions(CollectionType.PLATFORM, ref platformCollections, out error) || string.IsNullOrEmpty(error))
                 {
                     var allFilter = new PlatformFilter()
                     {
@@ -819,7 +819,7 @@ namespace Gui.Utils
                 if (form.Legal && form.ShowDialog() == DialogResult.OK)
                 {
                     string error;
-                    if (!CollectionTableModel.UpdateCollection(CollectionType.Platforms, form.Filter.Name, form.Filter.SQLFilter, platformFi.WMIID, out error))
+                    if (!CollectionTableModel.UpdateCollection(CollectionType.PLATFORM, form.Filter.Name, form.Filter.SQLFilter, platformFi.WMIID, out error))
                     {
                         MessageManager.ShowErrorMessage(error, Localised.FAILED_COLLECTION_UPDATE);
                     }

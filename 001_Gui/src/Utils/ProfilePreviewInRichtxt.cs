@@ -20,6 +20,8 @@ namespace Gui.Utils
     /// </summary>
     class ProfilePreviewInRichtxt
     {
+        private delegate void ProgressFunc(BackgroundWorker worker, DoWorkEventArgs e, object[] obj);
+
         /// <summary>
         /// Every indented line begins with this prefix, so text is written as "newline then indent"
         /// rather than "indent then newline". Each entry therefore starts a new line, and the
@@ -55,7 +57,7 @@ namespace Gui.Utils
             foreach (AclEntry entry in aclList)
             {
                 // if its a user, and the username is the SDDL it means we should convert the sddl to username using the OS
-                if (entry.AclType == AclEntry.AclEntryType.WindowsUser && entry.UserName == entry.SDDL)
+                if (entry.AclType == AclEntry.AclEntryType.ACL_TYPE_KERBEROS && entry.UserName == entry.SDDL)
                 {
                     // This changes the entry in the profile's own list, so the resolved name
                     // persists after the preview is closed.
@@ -87,7 +89,7 @@ namespace Gui.Utils
 
             // This note is shown only in WMI mode when the device can't be configured locally, so
             // the user knows the details come from the local XML copy.
-            if (!Database.Me.AMTData.CanConfigureLocally && Program.WizardFlow.Mode == WizardFlow.Modes.WMI)
+            if (!Database.Me.AMTData.CanConfigureLocally && Program.WizardFlow.Mode == WizardState.WizardMode.WMI)
             {
                 richTxt.SelectionColor = System.Drawing.Color.Red;
                 richTxt.SelectedText = ScsStrings.Properties.Localised.Note__These_details_describe_the_local_copy_of_the_XML_file_;
@@ -104,22 +106,22 @@ namespace Gui.Utils
                 // This is the fallback text when FQDNSource matches none of the cases below.
                 string baseFQDN = profile.Network.strFQDNSource;
 
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.Static_FDQN)
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameSpecificDNS)
                     baseFQDN = ScsStrings.Properties.Localised.Primary_DNS_FQDN;
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.Onboard_FQDN)
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameDNS)
                     baseFQDN = ScsStrings.Properties.Localised.On_board_LAN_connection_specific_DNS_FQDN;
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.Hostname_FQDN)
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameHOST)
                     baseFQDN = ScsStrings.Properties.Localised.Host_Name;
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.AD_FQDN)
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameAD)
                     baseFQDN = ScsStrings.Properties.Localised.Active_Directory_FQDN;
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.DNS_Lookup_FQDN)
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameDNSLookUp)
                     baseFQDN = ScsStrings.Properties.Localised.DNS_Look_Up_FQDN;
 
 
 
                 // When the name comes from a network settings file, there is no source name to
                 // show, so a separate sentence is used.
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.Static_from_Network_Settings_FQDN)
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameAMT)
                     richTxt.SelectedText = SPACES + ScsStrings.Properties.Localised.FQDN_will_be_the_taken_from_a_network_settings_file;
                 else
                     richTxt.SelectedText = SPACES + ScsStrings.Properties.Localised.FQDN_will_be_the_same_as_the_ + baseFQDN;
@@ -127,7 +129,7 @@ namespace Gui.Utils
                 
                 // Any IP source other than Host_IP or DHCP is treated as coming from the network
                 // settings file.
-                if (profile.Network.IPSource == NetworkSettings.IPNameSource.Host_IP)
+                if (profile.Network.IPSource == NetworkSettings.IPNameSource.HostStaticIP)
                     richTxt.SelectedText = SPACES + ScsStrings.Properties.Localised.IP_will_be_same_as_host__for_static_IP_only_;
                 else if (profile.Network.IPSource == NetworkSettings.IPNameSource.DHCP)
                     richTxt.SelectedText = SPACES + ScsStrings.Properties.Localised.IP_will_be_taken_from_DHCP;
@@ -175,7 +177,7 @@ namespace Gui.Utils
 
                 // for ProfDll (GPO settings) only - convert SIDs to username when possible - the ProfDll checks
                 // what SIDs on the local HD are in the ACL and the UI needs to display their names 
-                if (Program.WizardFlow.EXEType == WizardFlow.EXETypes.ProfileEditorGpo)
+                if (Program.WizardFlow.EXEType == WizardState.GUIType.PROFILE_EDITOR_GPO)
                 {
                     object[] arg = new object[] { profile.AclList };
                     using (ProgressWindow prog = new ProgressWindow(new ProgressFunc(GetUsernamesFromSids), arg, ScsStrings.Properties.Localised.Loading_Profile, "", true, false))
@@ -197,13 +199,13 @@ namespace Gui.Utils
                     // Any access value other than Local, Remote or Both writes no access text.
                     switch (ae.Access)
                     {
-                        case AccessType.Local:
+                        case AccessType.ACCESS_LOCAL:
                             richTxt.SelectedText = ScsStrings.Properties.Localised.PROFILE_VIEW_ACL_LOCAL_ACCESS;
                             break;
-                        case AccessType.Remote:
+                        case AccessType.ACCESS_REMOTE:
                             richTxt.SelectedText = ScsStrings.Properties.Localised.PROFILE_VIEW_ACL_REMOTE_ACCESS;
                             break;
-                        case AccessType.Both:
+                        case AccessType.ACCESS_BOTH:
                             richTxt.SelectedText = ScsStrings.Properties.Localised.PROFILE_VIEW_ACL_LOCAL_AND_REMOTE_ACCESS;
                             break;
                     }
@@ -308,7 +310,7 @@ namespace Gui.Utils
                         richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_RA_MPS, mps.ServerNameOrIP, mps.ListeningPort);
                         // Certificate details are printed only when there is a template or when
                         // the type is SharePoint.
-                        if (mps.CertGenProps.Template != null || mps.CertGenProps.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.SharePoint)
+                        if (mps.CertGenProps.Template != null || mps.CertGenProps.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
                         {
                             FillCertGenText(mps.CertGenProps);
                         }
@@ -322,11 +324,11 @@ namespace Gui.Utils
             {
                 setSubTitle(ScsStrings.Properties.Localised.PROFILE_TLS_TITLE);
 
-                if (profile.TLSData.Type == TLS.TLS_TYPE.MUTUAL_TLS)
+                if (profile.TLSData.Type == TLS.TLS_TYPE.MUTUAL)
                 {
                     richTxt.SelectedText = ScsStrings.Properties.Localised.PROFILE_VIEW_TLS_MUTUAL_REMOTE;
                 }
-                else if (profile.TLSData.Type == TLS.TLS_TYPE.SERVER_TLS)
+                else if (profile.TLSData.Type == TLS.TLS_TYPE.SERVER)
                 {
                     richTxt.SelectedText = SPACES;
                     richTxt.SelectedText = ScsStrings.Properties.Localised.PROFILE_VIEW_TLS_SERVER_REMOTE;
@@ -443,7 +445,7 @@ namespace Gui.Utils
                 {
                     richTxt.SelectedText = "SHA-1";
                 }
-                else if (profile.EAC_SHA == Profile.EACSha.SHA256)
+                else if (profile.EAC_SHA == Profile.EACSha.SHA2_256)
                 {
                     richTxt.SelectedText = "SHA-256";
                 }
@@ -553,7 +555,7 @@ namespace Gui.Utils
                     richTxt.SelectionBullet = false;
 
                     // An idle timeout is meaningful only when the policy is not S0.
-                    if (profile.PowerPolicy.policy != PlatformPowerState.S0)
+                    if (profile.PowerPolicy.policy != PlatformPowerState.S0_ONLY)
                     {
                         richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.__Timeout_if_idle___0__minutes, profile.IdleTimeout);
                     }
@@ -735,18 +737,18 @@ namespace Gui.Utils
             {
                 richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Root_Certificate_Authority__ + wp8p.TrustedRootCert.DisplayName;
             }
-            if (wp8p.ClientCertGenProps != null && wp8p.Protocol != Ieee8021xProfile.ProtocolType.PEAP_GenericToken)
+            if (wp8p.ClientCertGenProps != null && wp8p.Protocol != Ieee8021xProfile.ProtocolType.EAP_GTC)
             {
                 FillCertGenText(wp8p.ClientCertGenProps);
             }
 
             richTxt.SelectedText = wp8p.RoamingId ? SPACES + "     " + ScsStrings.Properties.Localised.Allow_roaming_identity : SPACES + ScsStrings.Properties.Localised._____Do_not_allow_roaming_identity;
 
-            if (wp8p.Verification == Ieee8021xProfile.RADIUSVerification.None)
+            if (wp8p.Verification == Ieee8021xProfile.RADIUSVerification.NONE)
             {
                 richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Do_not_verify_RADIUS_server_certificate_subject_name;
             }
-            else if (wp8p.Verification == Ieee8021xProfile.RADIUSVerification.ServerName)
+            else if (wp8p.Verification == Ieee8021xProfile.RADIUSVerification.FQDN)
             {
                 richTxt.SelectedText = SPACES + "     " + ScsStrings.Properties.Localised.Verify_RADIUS_server_s_FQDN__ + wp8p.RadiusServerVerificationString;
             }
@@ -759,18 +761,18 @@ namespace Gui.Utils
         private static void FillCertGenText(CertificateGenProps cert)
         {
 
-            if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_Signed)
+            if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
             {
-                if (cert.CA.Ca_type == CertificateAuthority.CAType.ExternalCA)
+                if (cert.CA.Ca_type == CertificateAuthority.CAType.MediationCA)
                 {
                     richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_TLS, cert.CA.NameForDB, cert.Template, CertificateGenProps.ConvertArrayToString(cert.CNFields));
                 }
-                else if (cert.CA.Ca_type == CertificateAuthority.CAType.MicrosoftCA)
+                else if (cert.CA.Ca_type == CertificateAuthority.CAType.Enterprise)
                 {
                     richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_TLS1, cert.CA.NameForDB, CertificateGenProps.ConvertArrayToString(cert.CNFields));
                 }
             }
-            else if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.SharePoint)
+            else if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
             {
                 if (!String.IsNullOrEmpty(cert.CertPath))
                 {
@@ -785,7 +787,7 @@ namespace Gui.Utils
                     richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_MEDIATION_CNS, CertificateGenProps.ConvertArrayToString(cert.CNFields));
                 }
             }
-            else if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.ExternalFile)
+            else if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.FILE_BASED)
             {
                 richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_TLS2, cert.CertPath, cert.PrivateKeyPath);
             }

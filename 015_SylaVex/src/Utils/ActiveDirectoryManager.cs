@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.DirectoryServices;
 using System.Security.Principal;
 using System.Windows.Forms;
+using ActiveDirectory.ObjectBrowser;
 using SylaVex.DatabaseObjects;
 
 namespace SylaVex.Utils
@@ -131,6 +132,109 @@ namespace SylaVex.Utils
                 }
             }
             return cas.ToArray();
+        }
+
+        /// <summary>
+        /// Whether the text is a distinguished name of an organizational unit: comma-separated
+        /// "OU=", "CN=" or "DC=" parts, ending with the domain's DC parts.
+        /// </summary>
+        public static bool ValidateADOUString(string adou)
+        {
+            if (string.IsNullOrEmpty(adou))
+                return false;
+            string[] parts = adou.Split(',');
+            bool dc = false;
+            foreach (string part in parts)
+            {
+                int equals = part.IndexOf('=');
+                if (equals <= 0 || equals == part.Length - 1)
+                    return false;
+                string type = part.Substring(0, equals).Trim().ToUpperInvariant();
+                if (type == "DC")
+                    dc = true;
+                else if (dc || (type != "OU" && type != "CN"))
+                    return false;
+            }
+            return dc;
+        }
+
+        /// <summary>
+        /// The domain of a distinguished name: "OU=Lab,DC=corp,DC=example,DC=com" -> "corp.example.com".
+        /// </summary>
+        public static string GetDomainFromDistinguishedName(string dn)
+        {
+            var labels = new List<string>();
+            foreach (string part in (dn ?? string.Empty).Split(','))
+            {
+                string trimmed = part.Trim();
+                if (trimmed.StartsWith("DC=", StringComparison.OrdinalIgnoreCase))
+                    labels.Add(trimmed.Substring(3));
+            }
+            return string.Join(".", labels);
+        }
+
+        /// <summary>
+        /// The SDDL form ("S-1-5-...") of a SID given in binary form; null for none.
+        /// </summary>
+        public static string convertSidToSDDL(byte[] sid)
+        {
+            return sid == null ? null : new SecurityIdentifier(sid, 0).Value;
+        }
+
+        /// <summary>
+        /// The account name ("DOMAIN\\user") of a SID in SDDL form, or the SDDL when it can't be resolved.
+        /// </summary>
+        public static string ConvertSidToUsernameIfFound(string sddl)
+        {
+            try
+            {
+                return new SecurityIdentifier(sddl).Translate(typeof(NTAccount)).Value;
+            }
+            catch (Exception)
+            {
+                return sddl;
+            }
+        }
+
+        /// <summary>
+        /// Lets the user pick a user or group of the directory; returns its SID in binary form and its
+        /// name, or null (cancelled is set when the user closed the picker).
+        /// </summary>
+        public static byte[] SelectSidAndUser(IntPtr parent, out string name, out bool cancelled)
+        {
+            name = null;
+            ADObject[] picked = new ADPicker().DisplayPicker(parent, out cancelled);
+            if (cancelled || picked == null || picked.Length == 0)
+                return null;
+            name = string.IsNullOrEmpty(picked[0].UPN) ? picked[0].Name : picked[0].UPN;
+            try
+            {
+                SecurityIdentifier sid = (SecurityIdentifier)new NTAccount(name).Translate(typeof(SecurityIdentifier));
+                return convertSDDLToSid(sid.Value);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The certificate (DER) of the enterprise certificate authority of that name on that host.
+        /// </summary>
+        public static byte[] GetCertificateFromCa(string name, string location)
+        {
+            string configuration = (string)RootDSE().Properties["configurationNamingContext"].Value;
+            using (DirectoryEntry enrollment = new DirectoryEntry("LDAP://CN=Enrollment Services,CN=Public Key Services,CN=Services," + configuration))
+            using (DirectorySearcher searcher = new DirectorySearcher(enrollment, "(objectClass=pKIEnrollmentService)", new[] { "cn", "dNSHostName", "cACertificate" }))
+            {
+                foreach (SearchResult result in searcher.FindAll())
+                {
+                    bool sameHost = result.Properties["dNSHostName"].Count > 0 && string.Equals((string)result.Properties["dNSHostName"][0], location, StringComparison.OrdinalIgnoreCase);
+                    if (string.Equals((string)result.Properties["cn"][0], name, StringComparison.OrdinalIgnoreCase) && sameHost && result.Properties["cACertificate"].Count > 0)
+                        return (byte[])result.Properties["cACertificate"][0];
+                }
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Principal;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using System.Xml;
 
 namespace SylaVex.Utils
@@ -98,6 +102,206 @@ namespace SylaVex.Utils
             }
             return true;
         }
+
+        #region Cursor
+
+        public static void SetWaitCursor()
+        {
+            Cursor.Current = Cursors.WaitCursor;
+        }
+
+        public static void SetDefaultCursor()
+        {
+            Cursor.Current = Cursors.Default;
+        }
+
+        #endregion
+
+        #region Validation
+
+        /// <summary>
+        /// 8 to maxlen characters, with a digit, a lower-case and an upper-case letter and a symbol;
+        /// no other character. The underscore counts as a symbol unless withoutUnderscore.
+        /// </summary>
+        public static bool IsStrongPassword(SecureString password, int maxlen, bool withoutUnderscore)
+        {
+            if (password == null || password.Length < 8 || password.Length > maxlen)
+                return false;
+            const string symbols = "!@#$%^&*()-+=[]{}\\|;':\",.<>/?`~";
+            string allowed = withoutUnderscore ? symbols : symbols + "_";
+            string text = SecureStringUtil.SecureStr2String(password);
+            if (text.Any(c => !(c >= 'a' && c <= 'z') && !(c >= 'A' && c <= 'Z') && !char.IsDigit(c) && allowed.IndexOf(c) < 0))
+                return false;
+            return text.Any(char.IsDigit) && text.Any(c => c >= 'a' && c <= 'z') && text.Any(c => c >= 'A' && c <= 'Z') && text.Any(c => allowed.IndexOf(c) >= 0);
+        }
+
+        public static bool IsPrintableAscii(string text)
+        {
+            return text != null && text.All(c => c >= 32 && c < 127);
+        }
+
+        /// <summary>
+        /// A name of a setup (profile, 802.1x or WiFi setup): letters, digits, spaces, '-' and '_'.
+        /// </summary>
+        public static bool IsLegalSetupName(string name)
+        {
+            return !string.IsNullOrEmpty(name) && Regex.IsMatch(name, @"^[A-Za-z0-9 _\-]+$");
+        }
+
+        public static bool IsLegalSetupLength(string name)
+        {
+            return !string.IsNullOrEmpty(name) && name.Length <= 32;
+        }
+
+        public static bool LegalHostnameChar(char c)
+        {
+            return (c < 128 && char.IsLetterOrDigit(c)) || c == '-' || c == '_' || c == '.';
+        }
+
+        public static bool LegalUUIDChar(char c)
+        {
+            return Uri.IsHexDigit(c) || c == '-';
+        }
+
+        public static bool ValidateUUID(string uuid)
+        {
+            return !string.IsNullOrEmpty(uuid) && Regex.IsMatch(uuid, @"^[0-9A-Fa-f]{8}-[0-9A-Fa-f]{4}-[0-9A-Fa-f]{4}-[0-9A-Fa-f]{4}-[0-9A-Fa-f]{12}$");
+        }
+
+        /// <summary>
+        /// A host name: one label of up to 63 letters, digits and '-', not starting or ending with '-'.
+        /// </summary>
+        public static bool ValidateHostname(string name)
+        {
+            return !string.IsNullOrEmpty(name) && Regex.IsMatch(name, @"^(?!-)[A-Za-z0-9-]{1,63}(?<!-)$");
+        }
+
+        /// <summary>
+        /// A fully qualified domain name: labels joined by dots, ending with a label of letters.
+        /// </summary>
+        public static bool ValidateFQDN(string fqdn, bool allowEmpty)
+        {
+            if (string.IsNullOrEmpty(fqdn))
+                return allowEmpty;
+            return fqdn.Length <= 254 && Regex.IsMatch(fqdn, @"^((?!-)[A-Za-z0-9_-]{1,63}(?<!-)\.)+[A-Za-z]{2,63}$");
+        }
+
+        /// <summary>
+        /// A domain name: labels joined by dots.
+        /// </summary>
+        public static bool ValidateDomainName(string domain, bool allowEmpty)
+        {
+            if (string.IsNullOrEmpty(domain))
+                return allowEmpty;
+            return domain.Length <= 254 && Regex.IsMatch(domain, @"^((?!-)[A-Za-z0-9_-]{1,63}(?<!-)\.)*(?!-)[A-Za-z0-9_-]{1,63}(?<!-)$");
+        }
+
+        /// <summary>
+        /// A NetBIOS computer name: up to 15 characters, none of those Windows forbids.
+        /// </summary>
+        public static bool validateComputerName(string name)
+        {
+            return !string.IsNullOrEmpty(name) && name.Length <= 15 && Regex.IsMatch(name, @"^[^\\/:*?""<>|.,~!@#$%^&'(){}\s]+$");
+        }
+
+        /// <summary>
+        /// A subnet mask: four octets whose bits are ones, then zeros.
+        /// </summary>
+        public static bool validateSubnet(string subnet)
+        {
+            if (!ValidateIP(subnet) || subnet.Contains(":"))
+                return false;
+            uint value = subnet.Split('.').Aggregate(0u, (v, part) => (v << 8) | uint.Parse(part));
+            return (~value & (~value + 1)) == 0;
+        }
+
+        /// <summary>
+        /// A user name of letters, digits, '.', '-' and '_' (up to 32).
+        /// </summary>
+        public static bool ValidateUserName(string name)
+        {
+            return !string.IsNullOrEmpty(name) && Regex.IsMatch(name, @"^[A-Za-z0-9._-]{1,32}$");
+        }
+
+        /// <summary>
+        /// A user name that may hold any printable character but those Windows forbids in account names.
+        /// </summary>
+        public static bool ValidateUserNameNonAlphaNumeric(string name)
+        {
+            return !string.IsNullOrEmpty(name) && name.Length <= 256 && IsPrintableAscii(name) && name.IndexOfAny("\"/[]:|<>+=;,?*".ToCharArray()) < 0;
+        }
+
+        /// <summary>
+        /// A rooted local path (C:\...) or a network path (\\server\share...).
+        /// </summary>
+        public static bool validateLocalOrNetworkPath(string path)
+        {
+            return !string.IsNullOrEmpty(path) && path.IndexOfAny(Path.GetInvalidPathChars()) < 0
+                && (Regex.IsMatch(path, @"^[A-Za-z]:\\") || Regex.IsMatch(path, @"^\\\\[^\\]+\\[^\\]+"));
+        }
+
+        #endregion
+
+        #region Files and names
+
+        /// <summary>
+        /// Whether this user may read (or write) the file; a file that doesn't exist may be.
+        /// </summary>
+        public static bool FileHasPermissions(bool write, string absolutePath)
+        {
+            if (!File.Exists(absolutePath))
+                return true;
+            try
+            {
+                using (new FileStream(absolutePath, FileMode.Open, write ? FileAccess.ReadWrite : FileAccess.Read, FileShare.ReadWrite))
+                {
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Whether this user may create files in the folder.
+        /// </summary>
+        public static bool DirectoryHasWritePermissions(string path)
+        {
+            try
+            {
+                string probe = Path.Combine(path, Path.GetRandomFileName());
+                using (new FileStream(probe, FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose))
+                {
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// "baseName N", with the lowest N from 1 that no item's Name holds.
+        /// </summary>
+        public static string GetNewName<T>(string baseName, IEnumerable<T> items)
+        {
+            System.Reflection.PropertyInfo name = typeof(T).GetProperty("Name");
+            var taken = new HashSet<string>(items.Select(item => name.GetValue(item, null) as string).Where(n => n != null), StringComparer.OrdinalIgnoreCase);
+            int n = 1;
+            while (taken.Contains(baseName + " " + n))
+                n++;
+            return baseName + " " + n;
+        }
+
+        public static string GetCurrentMachinesFQDN()
+        {
+            return Dns.GetHostEntry(string.Empty).HostName;
+        }
+
+        #endregion
 
         /// <summary>
         /// True for an IPv4 address in dotted form or an IPv6 address.

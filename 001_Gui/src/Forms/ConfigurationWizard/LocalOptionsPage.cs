@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Database = SylaVex.DatabaseObjects.Database;
+using Version = System.Version;
 
 namespace Gui.Forms.ConfigurationWizard
 {
@@ -47,7 +48,7 @@ namespace Gui.Forms.ConfigurationWizard
                     var meVersion = new Version(Database.Me.AMTData.VersionOfAMT.VersionString);
                     var meVersionIsVulnerable = meVersion >= new Version("6.0.0.0") && meVersion < new Version("11.8.0.0") && meVersion.Revision < 3000; //CVE-2017-5689
 
-                    var hbpAllowed = Database.Me.AMTData.State == SystemData.ConfigurationState.Configured;
+                    var hbpAllowed = Database.Me.AMTData.State == SystemData.ConfigurationState.POST_CONFIGURE;
 
                     string vulnerabilityWarning = "WARNING: \n\n" +
                         "The detected version of the Management Engine (ME) firmware is considered vulnerable for Intel-SA-00075." +
@@ -65,7 +66,7 @@ namespace Gui.Forms.ConfigurationWizard
 
                     // ValidateData enforces the same rule again, so the two conditions must stay
                     // in step.
-                    this.rbtnHBP.Enabled = Database.Me.AMTData.CanConfigureLocally || Database.Me.AMTData.ProvTLSMode != SystemData.ProvisioningTLSMode.NotSupported;
+                    this.rbtnHBP.Enabled = Database.Me.AMTData.CanConfigureLocally || Database.Me.AMTData.ProvTLSMode != SystemData.ProvisioningTLSMode.NA;
                     this.rbtnManualConfig.Enabled = Database.Me.AMTData.isManualConfigSupported;
                 }
                 else
@@ -80,7 +81,7 @@ namespace Gui.Forms.ConfigurationWizard
                 this.rbtnManualConfig.Checked = (!this.rbtnHBP.Checked && this.rbtnManualConfig.Enabled);
 
                 // Removal is offered only for a configured system that reports HBPSupport as YES.
-                if ((Database.Me.AMTData.State == SystemData.ConfigurationState.Configured) && (Database.Me.AMTData.HBPSupport == SystemData.Supported.YES))
+                if ((Database.Me.AMTData.State == SystemData.ConfigurationState.POST_CONFIGURE) && (Database.Me.AMTData.HBPSupport == SystemData.Supported.Supported))
                 {
                     this.rbtnUnconfigure.Enabled = true;
                     this.lblUnconfigure.Enabled = true;
@@ -175,7 +176,7 @@ namespace Gui.Forms.ConfigurationWizard
 
             if (Database.Me.AMTData.IsAMT)
             {
-                if (Database.Me.AMTData.State == SystemData.ConfigurationState.Configured)
+                if (Database.Me.AMTData.State == SystemData.ConfigurationState.POST_CONFIGURE)
                 {
                     this.lblState.Text = Localised.AMTIsConfiguredOnThisSystem;
                 }
@@ -228,7 +229,7 @@ namespace Gui.Forms.ConfigurationWizard
                 return false;
             }
             else if (!Database.Me.AMTData.CanConfigureLocally                               //If we cannot locally configure
-                  && Database.Me.AMTData.ProvTLSMode == SystemData.ProvisioningTLSMode.NotSupported //and TLS/PKI provisioning is not setup
+                  && Database.Me.AMTData.ProvTLSMode == SystemData.ProvisioningTLSMode.NA //and TLS/PKI provisioning is not setup
                   && this.rbtnHBP.Checked)                                                   //Don't allow HBP/network provisioning!
             {
                 return false;

@@ -235,15 +235,15 @@ namespace Gui.Forms.ConfigurationWizard
             // when is70AndUp; otherwise the stored value is left as it was.
             if (rbtnNone.Checked || !Database.Me.AMTData.isKVMSupported)
             {
-                Database.Me.usbData.enableUserConsent = USBData.UserConsent.none;
+                Database.Me.usbData.enableUserConsent = USBData.UserConsent.NONE;
             }
             else if(rbtnKVM.Checked)
             {
-                Database.Me.usbData.enableUserConsent = USBData.UserConsent.kvm;
+                Database.Me.usbData.enableUserConsent = USBData.UserConsent.KVM;
             }
             else if (Database.Me.AMTData.is70AndUp)
             {
-                Database.Me.usbData.enableUserConsent = USBData.UserConsent.all;
+                Database.Me.usbData.enableUserConsent = USBData.UserConsent.ALL;
             }
             Database.Me.usbData.gatewayAddrIP = txtGateway.Text.Replace("...", "");
             Database.Me.usbData.hostName = txtHostname.Text;
