@@ -77,3 +77,70 @@ namespace Gui.Program
         public static string ProfilesFolderPath { get; set; }
     }
 }
+
+namespace Gui
+{
+    using System;
+    using System.Linq;
+    using System.Windows.Forms;
+    using AMT_SW_GUI;
+    using Gui.Forms;
+    using Gui.Program;
+    using Gui.Utils;
+    using Gui.WizardState;
+    using ScsStrings.Properties;
+
+    /// <summary>
+    /// The console's start. Installed with the configuration service (the default), it opens
+    /// ProfileEditing, which logs in to the service. With /StandAlone it opens on WelcomeForm: the
+    /// configuration wizard of this computer, or ProfileEditing on a folder of profile files, whose
+    /// Back button comes back to WelcomeForm.
+    /// </summary>
+    public static class Startup
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            WizardFlow.EXEType = args.Any(a => string.Equals(a, "/StandAlone", StringComparison.OrdinalIgnoreCase)) ? GUIType.STAND_ALONE : GUIType.INSTALLED;
+            if (WizardFlow.EXEType == GUIType.INSTALLED)
+            {
+                RunProfileEditing();
+                return;
+            }
+            while (true)
+            {
+                using (var welcome = new WelcomeForm())
+                {
+                    if (welcome.ShowDialog() != DialogResult.OK)
+                        return;
+                }
+                if (WizardFlow.Mode == WizardMode.LOCAL)
+                {
+                    string error;
+                    if (!AccessorUtils.InitAMTData(out error) && !string.IsNullOrEmpty(error))
+                        MessageManager.ShowErrorMessage(error, Localised.GETTING_SYSYTEM_DATA);
+                    using (var wizard = new WizardForm())
+                    {
+                        wizard.ShowDialog();
+                    }
+                    return;
+                }
+                if (RunProfileEditing() != DialogResult.Retry)
+                    return;
+            }
+        }
+
+        /// <summary>
+        /// Shows ProfileEditing unless it had a problem while it was built.
+        /// </summary>
+        private static DialogResult RunProfileEditing()
+        {
+            using (var editing = new ProfileEditing())
+            {
+                return editing.hasProblem ? DialogResult.Abort : editing.ShowDialog();
+            }
+        }
+    }
+}

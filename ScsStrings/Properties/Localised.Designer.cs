@@ -216,6 +216,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string ADD {
+            get {
+                return ResourceManager.GetString("ADD", resourceCulture);
+            }
+        }
+        
         public static string ADD_CERT_ERROR {
             get {
                 return ResourceManager.GetString("ADD_CERT_ERROR", resourceCulture);
@@ -225,6 +231,12 @@ namespace ScsStrings.Properties {
         public static string Administrator_Permissions_Required {
             get {
                 return ResourceManager.GetString("Administrator_Permissions_Required", resourceCulture);
+            }
+        }
+        
+        public static string Advanced_Settings {
+            get {
+                return ResourceManager.GetString("Advanced_Settings", resourceCulture);
             }
         }
         
@@ -291,6 +303,12 @@ namespace ScsStrings.Properties {
         public static string AVAILABLE_ONLY_WHEN_DOMAIN_LIST_CONTAINS_HOME_DOMAIN {
             get {
                 return ResourceManager.GetString("AVAILABLE_ONLY_WHEN_DOMAIN_LIST_CONTAINS_HOME_DOMAIN", resourceCulture);
+            }
+        }
+        
+        public static string BACK {
+            get {
+                return ResourceManager.GetString("BACK", resourceCulture);
             }
         }
         
@@ -774,6 +792,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string EDIT {
+            get {
+                return ResourceManager.GetString("EDIT", resourceCulture);
+            }
+        }
+        
         public static string Enable_802_1x_for_AMT_even_if_host_is_not_authorized_for_802_1x {
             get {
                 return ResourceManager.GetString("Enable_802_1x_for_AMT_even_if_host_is_not_authorized_for_802_1x", resourceCulture);
@@ -924,9 +948,51 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string EXPORT_CCM {
+            get {
+                return ResourceManager.GetString("EXPORT_CCM", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_DOMAIN_PASSWORD {
+            get {
+                return ResourceManager.GetString("EXPORT_DOMAIN_PASSWORD", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_DOMAIN_USER {
+            get {
+                return ResourceManager.GetString("EXPORT_DOMAIN_USER", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_ENCRYPT_PASSWORD {
+            get {
+                return ResourceManager.GetString("EXPORT_ENCRYPT_PASSWORD", resourceCulture);
+            }
+        }
+        
         public static string Export_Not_Permitted {
             get {
                 return ResourceManager.GetString("Export_Not_Permitted", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_PASSWORD {
+            get {
+                return ResourceManager.GetString("EXPORT_PASSWORD", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_PATH {
+            get {
+                return ResourceManager.GetString("EXPORT_PATH", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_PROFILE {
+            get {
+                return ResourceManager.GetString("EXPORT_PROFILE", resourceCulture);
             }
         }
         
@@ -945,6 +1011,18 @@ namespace ScsStrings.Properties {
         public static string EXPORT_STORAGE_ENCRYPTION_KEY_TEXT {
             get {
                 return ResourceManager.GetString("EXPORT_STORAGE_ENCRYPTION_KEY_TEXT", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_USE_RCS_CREDENTIALS {
+            get {
+                return ResourceManager.GetString("EXPORT_USE_RCS_CREDENTIALS", resourceCulture);
+            }
+        }
+        
+        public static string EXPORT_USER {
+            get {
+                return ResourceManager.GetString("EXPORT_USER", resourceCulture);
             }
         }
         
@@ -1512,6 +1590,36 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string JOB_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("JOB_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        public static string JOB_NAME {
+            get {
+                return ResourceManager.GetString("JOB_NAME", resourceCulture);
+            }
+        }
+        
+        public static string JOB_OPERATION {
+            get {
+                return ResourceManager.GetString("JOB_OPERATION", resourceCulture);
+            }
+        }
+        
+        public static string JOB_START_AUTOMATICALLY {
+            get {
+                return ResourceManager.GetString("JOB_START_AUTOMATICALLY", resourceCulture);
+            }
+        }
+        
+        public static string JOB_SYSTEMS {
+            get {
+                return ResourceManager.GetString("JOB_SYSTEMS", resourceCulture);
+            }
+        }
+        
         public static string jobs {
             get {
                 return ResourceManager.GetString("jobs", resourceCulture);
@@ -1812,6 +1920,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string NEW_JOB {
+            get {
+                return ResourceManager.GetString("NEW_JOB", resourceCulture);
+            }
+        }
+        
         public static string New_password__mandatory__ {
             get {
                 return ResourceManager.GetString("New_password__mandatory__", resourceCulture);
@@ -1947,6 +2061,12 @@ namespace ScsStrings.Properties {
         public static string OPERATION_DELETE_AD_OBJECT {
             get {
                 return ResourceManager.GetString("OPERATION_DELETE_AD_OBJECT", resourceCulture);
+            }
+        }
+        
+        public static string OPERATION_LOG {
+            get {
+                return ResourceManager.GetString("OPERATION_LOG", resourceCulture);
             }
         }
         
@@ -2628,6 +2748,18 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string PXE_ENABLE {
+            get {
+                return ResourceManager.GetString("PXE_ENABLE", resourceCulture);
+            }
+        }
+        
+        public static string PXE_TIMEOUT {
+            get {
+                return ResourceManager.GetString("PXE_TIMEOUT", resourceCulture);
+            }
+        }
+        
         public static string Query_Change {
             get {
                 return ResourceManager.GetString("Query_Change", resourceCulture);
@@ -2706,6 +2838,12 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string REMOVE {
+            get {
+                return ResourceManager.GetString("REMOVE", resourceCulture);
+            }
+        }
+        
         public static string RequestCertificateFromCA {
             get {
                 return ResourceManager.GetString("RequestCertificateFromCA", resourceCulture);
@@ -2751,6 +2889,12 @@ namespace ScsStrings.Properties {
         public static string RSN {
             get {
                 return ResourceManager.GetString("RSN", resourceCulture);
+            }
+        }
+        
+        public static string S0_CONTROL {
+            get {
+                return ResourceManager.GetString("S0_CONTROL", resourceCulture);
             }
         }
         
@@ -2898,6 +3042,24 @@ namespace ScsStrings.Properties {
             }
         }
         
+        public static string STR_AFTER {
+            get {
+                return ResourceManager.GetString("STR_AFTER", resourceCulture);
+            }
+        }
+        
+        public static string STR_BEFORE {
+            get {
+                return ResourceManager.GetString("STR_BEFORE", resourceCulture);
+            }
+        }
+        
+        public static string STR_CONTAINS {
+            get {
+                return ResourceManager.GetString("STR_CONTAINS", resourceCulture);
+            }
+        }
+        
         public static string STR_EQUALS {
             get {
                 return ResourceManager.GetString("STR_EQUALS", resourceCulture);
@@ -2919,6 +3081,12 @@ namespace ScsStrings.Properties {
         public static string System_Collections {
             get {
                 return ResourceManager.GetString("System_Collections", resourceCulture);
+            }
+        }
+        
+        public static string SYSTEM_INFORMATION {
+            get {
+                return ResourceManager.GetString("SYSTEM_INFORMATION", resourceCulture);
             }
         }
         
