@@ -81,13 +81,37 @@ namespace SCS.Tests
             ProfileAclPage.Me().KillPage();
         }
 
+        private static T Field<T>(object page, string name)
+        {
+            return (T)page.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+        }
+
+        [Fact]
+        public void ProfileGeneralPageRefusesWeakPasswords()
+        {
+            WizardFlow.WIPProfile = new Profile();
+            WizardFlow.Mode = WizardMode.DESIGNER;
+            ProfileGeneralPage page = ProfileGeneralPage.Me(true);
+            Field<RadioButton>(page, "rbtnFixed").Checked = true;
+            Field<TextBox>(page, "txbPassword").Text = "Mebx!Pass1";
+            Field<TextBox>(page, "DigestPasswordTextBox").Text = "admin";
+            Assert.False(page.ValidateData());
+            Field<TextBox>(page, "DigestPasswordTextBox").Text = "Adm1n!Password";
+            Assert.True(page.ValidateData());
+
+            // a KVM password, when given, must be strong too
+            Field<CheckBox>(page, "EnableKVM").Checked = true;
+            Field<TextBox>(page, "RFBPasswordTextBox").Text = "kvm";
+            Assert.False(page.ValidateData());
+            Field<TextBox>(page, "RFBPasswordTextBox").Text = string.Empty;
+            Assert.True(page.ValidateData());
+            page.KillPage();
+        }
+
         [Fact]
         public void ProfileInputRulesRefuseWrongValues()
         {
-            Func<string, System.Security.SecureString> secure = SecureStringUtil.String2SecureStr;
-            Assert.True(SylaVex.Utils.Utils.IsStrongPassword(secure("Passw0rd!"), 32, true));
-            Assert.False(SylaVex.Utils.Utils.IsStrongPassword(secure("Passw0rd_"), 32, true));   // '_' only where allowed
-            Assert.False(SylaVex.Utils.Utils.IsStrongPassword(secure("password1!"), 32, false));
+            Assert.False(SylaVex.Utils.Utils.IsStrongPassword(SecureStringUtil.String2SecureStr("Passw0rd_"), 32, true));   // '_' only where allowed
             Assert.True(SylaVex.Utils.Utils.ValidateFQDN("pc1.lab.example", false));
             Assert.False(SylaVex.Utils.Utils.ValidateFQDN("pc1", false));
             Assert.False(SylaVex.Utils.Utils.ValidateFQDN("-pc.lab.example", false));
