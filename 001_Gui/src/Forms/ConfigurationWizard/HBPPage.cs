@@ -70,7 +70,7 @@ namespace Gui.Forms.ConfigurationWizard
             defaultFQDNSource = SylaVex.DatabaseObjects.Database.Me.Workgroup ? AMTNameSource.NameNone : AMTNameSource.NameDNS;
             
             FQDNSource = defaultFQDNSource;
-            IPSource = IPNameSource.IPAMT;
+            IPSource = IPNameSource.DHCP;
             FQDN = Subnet = IP = string.Empty;
             sharedFQDN = true;
             ddns = DNSUpdateOptions.DNSNotValide;
@@ -257,7 +257,7 @@ namespace Gui.Forms.ConfigurationWizard
                 // box is ticked only when a source differs from the default; a profile with
                 // default sources keeps it unticked even if IP or FQDN values are stored.
                 if (profile.Network.FQDNSource != defaultFQDNSource ||
-                    profile.Network.IPSource != IPNameSource.IPAMT)
+                    profile.Network.IPSource != IPNameSource.DHCP)
                 {
                     FQDNSource = profile.Network.FQDNSource;
                     IPSource = profile.Network.IPSource;
@@ -663,7 +663,7 @@ namespace Gui.Forms.ConfigurationWizard
             else
             {
                 profile.Network.FQDNSource = defaultFQDNSource;
-                profile.Network.IPSource = IPNameSource.IPAMT;
+                profile.Network.IPSource = IPNameSource.DHCP;
                 profile.Network.IP = string.Empty;
                 profile.Network.Subnet = string.Empty;
                 profile.Network.NewAMTFQDN = string.Empty;
@@ -693,7 +693,7 @@ namespace Gui.Forms.ConfigurationWizard
                     // which makes Action write NetworkSettings.xml.
                     if (string.IsNullOrEmpty(nsf.IP))
                     {
-                        IPSource = nsf.SyncStaticIP ? IPNameSource.HostStaticIP : IPNameSource.IPAMT;
+                        IPSource = nsf.SyncStaticIP ? IPNameSource.HostStaticIP : IPNameSource.DHCP;
                     }
                     else
                     {
