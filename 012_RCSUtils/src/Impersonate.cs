@@ -19,7 +19,6 @@ namespace RCSUtils
             public string Sid { get; set; }
         }
 
-        private const int LOGON32_LOGON_INTERACTIVE = 2;
         private const int LOGON32_LOGON_SERVICE = 5;
         private const int LOGON32_PROVIDER_DEFAULT = 0;
 
@@ -37,42 +36,16 @@ namespace RCSUtils
             this.credentials = credentials;
         }
 
+        /// <summary>
+        /// Logs on as the service's Network Service account (a service logon, no password).
+        /// </summary>
         public CmdLineParams.ReturnStatus ToNetworkService(out string message)
-        {
-            return LogOn("NETWORK SERVICE", "NT AUTHORITY", null, LOGON32_LOGON_SERVICE, out message);
-        }
-
-        public CmdLineParams.ReturnStatus ToDifferentUser(out string message)
-        {
-            string user = credentials.UserName ?? string.Empty;
-            string domain = ".";
-            int slash = user.IndexOf('\\');
-            if (slash >= 0)
-            {
-                domain = user.Substring(0, slash);
-                user = user.Substring(slash + 1);
-            }
-            return LogOn(user, domain, credentials.UserNamePassword, LOGON32_LOGON_INTERACTIVE, out message);
-        }
-
-        public void RevertToSelf()
-        {
-            if (context != null)
-            {
-                context.Undo();
-                context = null;
-            }
-        }
-
-        private CmdLineParams.ReturnStatus LogOn(string user, string domain, SecureString password, int logonType, out string message)
         {
             message = string.Empty;
             IntPtr token = IntPtr.Zero;
-            IntPtr plainPassword = IntPtr.Zero;
             try
             {
-                plainPassword = password == null ? IntPtr.Zero : Marshal.SecureStringToGlobalAllocUnicode(password);
-                if (!LogonUser(user, domain, plainPassword, logonType, LOGON32_PROVIDER_DEFAULT, out token))
+                if (!LogonUser("NETWORK SERVICE", "NT AUTHORITY", IntPtr.Zero, LOGON32_LOGON_SERVICE, LOGON32_PROVIDER_DEFAULT, out token))
                 {
                     message = new Win32Exception(Marshal.GetLastWin32Error()).Message;
                     return CmdLineParams.ReturnStatus.FailedImpersonation;
@@ -88,10 +61,24 @@ namespace RCSUtils
             }
             finally
             {
-                if (plainPassword != IntPtr.Zero)
-                    Marshal.ZeroFreeGlobalAllocUnicode(plainPassword);
                 if (token != IntPtr.Zero)
                     CloseHandle(token);
+            }
+        }
+
+        public CmdLineParams.ReturnStatus ToDifferentUser(out string message)
+        {
+            return SylaVex.Utils.Utils.ImpersonateUser(credentials.UserName, credentials.UserNamePassword, out context, out message)
+                ? CmdLineParams.ReturnStatus.Success
+                : CmdLineParams.ReturnStatus.FailedImpersonation;
+        }
+
+        public void RevertToSelf()
+        {
+            if (context != null)
+            {
+                context.Undo();
+                context = null;
             }
         }
 
