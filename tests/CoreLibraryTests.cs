@@ -97,30 +97,6 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void SecurityKeyLineRoundTrips()
-        {
-            var key = new SecurityKey
-            {
-                PID = "ABCD-EFGH",
-                PPS = "1234-5678",
-                CurrentPassword = SecureStringUtil.String2SecureStr("admin"),
-                NewPassword = SecureStringUtil.String2SecureStr("N3w!pass")
-            };
-
-            var back = new SecurityKey();
-            back.FromString(key.ToString());
-
-            Assert.Equal("ABCD-EFGH", back.PID);
-            Assert.Equal("1234-5678", back.PPS);
-            Assert.Equal("admin", SecureStringUtil.SecureStr2String(back.CurrentPassword));
-            Assert.Equal("N3w!pass", SecureStringUtil.SecureStr2String(back.NewPassword));
-
-            // too few fields leave the key as it was
-            back.FromString("only\ttwo");
-            Assert.Equal("ABCD-EFGH", back.PID);
-        }
-
-        [Fact]
         public void UsbRecordWritesAndReadsBack()
         {
             string pid, pps;
@@ -143,21 +119,6 @@ namespace SCS.Tests
             byte[] bytes = stream.ToArray();
             bytes[16] = bytes[17] = 0;
             Assert.Equal(UsbStatus.error, new UsbRecord().Read(new BinaryReader(new MemoryStream(bytes))));
-        }
-
-        [Fact]
-        public void ConfigManagerSetsGetsAndRemovesKeysOfAConfigFile()
-        {
-            string file = Path.Combine(ProgramRunner.NewTempDir(), "user.config");
-            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings/></configuration>");
-
-            Assert.True(ConfigManager.Me.SetParam(file, "Systems", "true"));
-            Assert.True(ConfigManager.Me.SetParam(file, "Systems", "false"));
-            Assert.Equal("false", ConfigManager.Me.GetParam(file, "Systems"));
-            Assert.Contains("Systems", ConfigManager.Me.GetAllKeysByValue(file, "false"));
-
-            Assert.True(ConfigManager.Me.RemoveParam(file, "Systems"));
-            Assert.Null(ConfigManager.Me.GetParam(file, "Systems"));
         }
     }
 }

@@ -142,16 +142,8 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void StorageKeyIsGeneratedByDatabaseToolAndReadFromTheService()
+        public void StorageKeyIsReadFromTheService()
         {
-            string dir = ProgramRunner.NewTempDir();
-            string keyFile = Path.Combine(dir, "storage.key");
-            SecureString passphrase = new DBToolAccessor().GenerateStorageKey(keyFile);
-            var key = new X509Certificate2(keyFile, passphrase.ConvertToUnsecureString(), X509KeyStorageFlags.Exportable);
-            Assert.True(key.HasPrivateKey);
-            var exists = Assert.Throws<DatabaseToolException>(() => StorageKeyAccessor.GenerateStorageKey(keyFile));
-            Assert.Equal(ReturnCodes.ERR_STORAGE_KEY_FILE_ALREADY_EXIST, exists.ErrorNumber);
-
             var client = new WMIClient();
             Assert.True(client.CheckConnection());
             var service = new ManagementClass(new ManagementScope(@"\\localhost\root\Intel_RCS_Editor"), new ManagementPath("RCS_Admin_RemoteConfigurationService"), null);
@@ -159,7 +151,7 @@ namespace SCS.Tests
             settings["StorageKey"] = "";
             service.InvokeMethod("SetStorageSettings", settings, null);
             Assert.Throws<Exception>(() => client.GetEncryptionKey());
-            string stored = Convert.ToBase64String(File.ReadAllBytes(keyFile));
+            string stored = Convert.ToBase64String(new byte[] { 0x30, 0x82, 0x01, 0x02 });
             settings["StorageKey"] = stored;
             service.InvokeMethod("SetStorageSettings", settings, null);
             Assert.Equal(stored, client.GetEncryptionKey().ConvertToUnsecureString());

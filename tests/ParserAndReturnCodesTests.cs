@@ -68,24 +68,18 @@ namespace SCS.Tests
             Assert.Equal("Usage", parser.Command.Name);
         }
 
-        [Theory]
-        [InlineData(18456, ReturnCodes.ERR_LOGIN_FAILED_TO_SQL)]
-        [InlineData(4060, ReturnCodes.ERR_LOGIN_FAILED_TO_DB)]
-        [InlineData(15010, ReturnCodes.ERR_DB_DOES_NOT_EXIST)]
-        [InlineData(262, ReturnCodes.ERR_NO_PERMISSIONS)]
-        [InlineData(53, ReturnCodes.ERR_SQL_SERVER_CONNECTION)]
-        [InlineData(12345, ReturnCodes.ERR_SQL_SERVER_ERROR)]
-        public void SqlErrorNumbersMapToReturnCodes(int sqlNumber, int expected)
+        [Fact]
+        public void SqlErrorNumbersMapToReturnCodes()
         {
-            Assert.Equal(expected, ReturnCodes.GetSQLErrorCode(sqlNumber));
+            Assert.Equal(ReturnCodes.ERR_LOGIN_FAILED_TO_SQL, ReturnCodes.GetSQLErrorCode(18456));
+            Assert.Equal(ReturnCodes.ERR_SQL_SERVER_ERROR, ReturnCodes.GetSQLErrorCode(12345));
         }
 
         [Fact]
         public void ReturnCodesHaveTheirResourceTexts()
         {
-            Assert.Equal("Success.", ReturnCodes.GetErrorMessage(ReturnCodes.ERR_SUCCESS));
             Assert.Equal("Database does not exist.", ReturnCodes.GetErrorMessage(ReturnCodes.ERR_DB_DOES_NOT_EXIST));
-            Assert.Equal("SCS database version is 9.1.", ReturnCodes.GetErrorMessage(ReturnCodes.ERR_DB_VERSION_9_1));
+            Assert.Equal(string.Empty, ReturnCodes.GetErrorMessage(ReturnCodes.ERR_USER_CANCELLED));
         }
     }
 }

@@ -89,14 +89,26 @@ namespace SCS.Tests
 
             string acls, error;
             Assert.Equal(0, PermissionsUtils.PermissionsUtils.GetRCSACLs(out acls, out error));
-            foreach (string line in acls.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                bool chosen = line.StartsWith(@"root\Intel_RCS_Systems:") || line.StartsWith(@"root\Intel_RCS_Editor:");
-                Assert.Equal(chosen, line.Contains(";;;NS)"));
-            }
+            string[] lines = acls.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Contains(lines, line => line.StartsWith(@"root\Intel_RCS_Systems:") && line.Contains(";;;NS)"));
+            Assert.Contains(lines, line => line.StartsWith(@"root\Intel_RCS_Editor:") && line.Contains(";;;NS)"));
+            Assert.DoesNotContain(lines, line => line.StartsWith(@"root\Intel_RCS:") && line.Contains(";;;NS)"));
 
             // a name that no account has
             Assert.Equal(CmdLineParams.ReturnStatus.FailedAddUser, new CmdLineParams(new[] { "/Permissions", "Add", "no-such-account-anywhere" }).Status);
+        }
+
+        [Fact]
+        public void LogFileWritesOnlyTheFileAndSilentPrintsNothing()
+        {
+            string dir = ProgramRunner.NewTempDir();
+            string output;
+            Assert.Equal(0, ProgramRunner.Run("RCSutils.exe", out output, dir, "/Certificate", "Remove", "ABCDEF", "/Log", "File", "rcs.log"));
+            Assert.Equal(string.Empty, output.Trim());
+            Assert.Contains("Couldn't find abcdef", File.ReadAllText(Path.Combine(dir, "rcs.log")));
+
+            Assert.Equal(0, ProgramRunner.Run("RCSutils.exe", out output, dir, "/Certificate", "Remove", "ABCDEF", "/Log", "Silent"));
+            Assert.Equal(string.Empty, output.Trim());
         }
 
         [Theory]

@@ -55,6 +55,12 @@ namespace SCS.Tests
             Assert.Equal(2, ProgramRunner.Run("SCSEncryption.exe", out output, dir, "Encrypt", "missing.xml"));
             // Usage
             Assert.Equal(1, ProgramRunner.Run("SCSEncryption.exe", out output, dir));
+
+            // InvalidInputFile: a wrong password decrypts nothing
+            File.WriteAllText(Path.Combine(dir, "profile.xml"), "<Profile/>");
+            Assert.Equal(0, ProgramRunner.Run("SCSEncryption.exe", out output, dir, "Encrypt", "profile.xml", "P@ssw0rd1", "/Output", "profile.enc"));
+            Assert.Equal(8, ProgramRunner.Run("SCSEncryption.exe", out output, dir, "Decrypt", "profile.enc", "wrong", "/Output", "profile.dec"));
+            Assert.False(File.Exists(Path.Combine(dir, "profile.dec")));
         }
     }
 }

@@ -128,5 +128,45 @@ namespace SCS.Tests
 
             Assert.True(CollectionTableModel.DeleteCollection(CollectionType.PLATFORM, id, out error), error);
         }
+
+        [Fact]
+        public void TheSystemsOfAFilterExportToCsv()
+        {
+            LogIn();
+            string csv = Path.Combine(ProgramRunner.NewTempDir(), "systems.csv");
+            using (new Gui.Forms.PlatformsDGVViewer(new PlatformFilter { SQLFilter = "AMTFqdn LIKE '%.lab.example'" }, csv))
+            {
+            }
+
+            string text = File.ReadAllText(csv);
+            Assert.Contains("pc1.lab.example", text);
+            Assert.Contains("pc2.lab.example", text);
+            Assert.DoesNotContain("srv.office.example", text);
+        }
+
+        [Fact]
+        public void AServiceProfileExportsToAnEncryptedXmlFile()
+        {
+            LogIn();
+            var stored = new WMIProfile { Name = "Exported", IdleTimeout = 9, TargetSolution = KnownSolutions.AMT };
+            string error = string.Empty;
+            Assert.True(ProfileWMITableModel.SetProfile(ref stored, ProfileTableModel.SetOperation.ADD, ref error), error);
+
+            // as the console's export does with what ExportRCSToXML asked for
+            var profile = new WMIProfile { Id = stored.Id };
+            Assert.True(ProfileWMITableModel.GetProfile(ref profile, false, out error), error);
+            var xmlProfile = new XMLFileProfile();
+            xmlProfile.LoadProfile(profile);
+            xmlProfile.Path = Path.Combine(ProgramRunner.NewTempDir(), "Exported.xml");
+            xmlProfile.Passsword2EncryptFile = SylaVex.Utils.SecureStringUtil.String2SecureStr("Exp0rt!pass");
+            Assert.True(ProfileXMLTableModel.SetProfile(ref xmlProfile, ref error), error);
+
+            var back = new XMLFileProfile { Path = xmlProfile.Path };
+            string caption;
+            Assert.True(ProfileXMLTableModel.GetProfile(ref back, true, SylaVex.Utils.SecureStringUtil.String2SecureStr("Exp0rt!pass"), (p, o) => false, out error, out caption), error);
+            Assert.Equal("Exported", back.Name);
+            Assert.Equal(9, back.IdleTimeout);
+            ProfileWMITableModel.DeleteProfile(stored, ref error);
+        }
     }
 }

@@ -995,6 +995,7 @@ namespace RCSUtils
         /// </summary>
         private ReturnStatus VaildateAndExecuteLogArgs()
         {
+            Logging.InitConsoleLog(true, _log && _console);
             if (!_log)
             {
                 Logging.CloseLogFile();

@@ -11,14 +11,23 @@ namespace RCSUtils
         private static StreamWriter logFile;
         private static string logFileName;
         private static bool console = true;
+        private static bool configured;
 
         /// <summary>
-        /// Shows the messages on the console, whether the /Log switch chose it (configured) or a
-        /// message comes before the switches are read.
+        /// Once the /Log switches are applied (configured), the console shows messages only when
+        /// they chose it (on); before that, every message shows on the console.
         /// </summary>
-        public static void InitConsoleLog(bool configured)
+        public static void InitConsoleLog(bool configured, bool on = true)
         {
-            console = true;
+            if (configured)
+            {
+                Logging.configured = true;
+                console = on;
+            }
+            else if (!Logging.configured)
+            {
+                console = true;
+            }
         }
 
         /// <summary>
