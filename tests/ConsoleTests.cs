@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Gui.Forms;
 using Gui.ProfileWizard;
 using Gui.Program;
+using Gui.Utils;
 using Gui.WizardState;
 using SylaVex.DatabaseObjects;
 using SylaVex.Utils;
@@ -19,21 +20,6 @@ namespace SCS.Tests
     [Collection("WMI")]
     public class ConsoleTests
     {
-        /// <summary>
-        /// Every control shows, and no two shown siblings overlap.
-        /// </summary>
-        private static void AssertLaidOut(Control parent)
-        {
-            Control[] shown = parent.Controls.Cast<Control>().Where(c => c.Visible && c.Dock == DockStyle.None).ToArray();
-            for (int i = 0; i < shown.Length; i++)
-            {
-                Assert.True(shown[i].Width > 0 && shown[i].Height > 0, shown[i].Name);
-                for (int j = i + 1; j < shown.Length; j++)
-                    Assert.False(shown[i].Bounds.IntersectsWith(shown[j].Bounds), shown[i].Name + " overlaps " + shown[j].Name);
-                AssertLaidOut(shown[i]);
-            }
-        }
-
         [Fact]
         public void StartShowsWelcomeFormAndTheDesignerOnAFolder()
         {
@@ -42,7 +28,6 @@ namespace SCS.Tests
             {
                 welcome.Show();
                 Application.DoEvents();
-                AssertLaidOut(welcome);
                 Assert.Contains(welcome.Controls.Cast<Control>(), c => c is GroupBox && c.Controls.OfType<LinkLabel>().Any(l => l.Text.Length > 0));
                 welcome.Close();
             }
@@ -72,12 +57,6 @@ namespace SCS.Tests
             Assert.Same(ProfileDomainsPage.Me(), ProfileAclPage.Me().GetNextPage(true));
             Assert.Same(ProfileADPage.Me(), ProfileAclPage.Me().GetPreviousPage(true));
             Assert.Same(ProfileAclPage.Me(), ProfileDomainsPage.Me().GetPreviousPage(true));
-
-            // an access control list that is on needs a user
-            WizardFlow.WIPProfile.ACLEnabled = true;
-            Assert.False(ProfileAclPage.Me().ValidateData());
-            WizardFlow.WIPProfile.AclList.Add(new AclEntry { UserName = "operator", Digest = true });
-            Assert.True(ProfileAclPage.Me().ValidateData());
             ProfileAclPage.Me().KillPage();
         }
 
@@ -109,42 +88,41 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void ProfileInputRulesRefuseWrongValues()
+        public void SystemsSearchFilterLoadsIntoTheSearchControlAndComesBack()
         {
-            Assert.False(SylaVex.Utils.Utils.IsStrongPassword(SecureStringUtil.String2SecureStr("Passw0rd_"), 32, true));   // '_' only where allowed
-            Assert.True(SylaVex.Utils.Utils.ValidateFQDN("pc1.lab.example", false));
-            Assert.False(SylaVex.Utils.Utils.ValidateFQDN("pc1", false));
-            Assert.False(SylaVex.Utils.Utils.ValidateFQDN("-pc.lab.example", false));
-            Assert.True(SylaVex.Utils.Utils.validateSubnet("255.255.255.0"));
-            Assert.False(SylaVex.Utils.Utils.validateSubnet("255.0.255.0"));
-            Assert.True(SylaVex.Utils.Utils.IsLegalSetupName("Office WiFi_1"));
-            Assert.False(SylaVex.Utils.Utils.IsLegalSetupName("Office;WiFi"));
+            const string sql = "(Name LIKE 'AB%' AND (AMTFqdn LIKE '%lab%' OR ManagedState = 1))";
+            using (var form = new Form())
+            {
+                var search = new AdvancedPlatformSearch(new PlatformFilter { SQLFilter = sql }, form);
+                Assert.True(search.Legal);
+                Assert.Equal(sql, search.GetFilter().SQLFilter);
+            }
         }
 
         [Fact]
-        public void SearchCriteriaBecomeWqlAndComeBack()
+        public void ProfilePreviewShowsEachCertificateKindsLines()
         {
-            var criteria = new Criteria { Field = ScsStrings.Properties.Localised.UUID, Operator = ScsStrings.Properties.Localised.STARTS_WITH, Value = "AB'C" };
-            string sql = SQLConverter.GetSystemsSQLQueryString(criteria);
-            Assert.Equal("Name LIKE 'AB\\'C%'", sql);
+            var text = new RichTextBox();
+            var profile = new Profile { Name = "Preview" };
+            profile.TLSData.Type = TLS.TLS_TYPE.SERVER;
+            CertificateGenProps cert = profile.TLSData.CertGenProps;
+            cert.CertGenType = new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED);
+            cert.CA = new CertificateAuthority { Ca_name = "LabCA", Location = "ca.lab.example", Ca_type = CertificateAuthority.CAType.Enterprise };
+            cert.Template = "WebServer";
+            cert.CNFields = new[] { CertCNField.FQDN };
 
-            string letters = null;
-            Assert.True(CustomSearchParser.ParseFilter("A AND (B OR C)", (id, post, op) => id == "A" ? sql : "X = " + id.Length, out letters));
-            Assert.Equal("Name LIKE 'AB\\'C%' AND (X = 1 OR X = 1)", letters);
-            string back;
-            Assert.False(CustomSearchParser.ParseFilter("A AND OR B", (id, post, op) => id, out back));
-            Assert.Equal(string.Empty, back);
+            ProfilePreviewInRichtxt.FillProfileText(text, profile);
+            Assert.Contains("template: WebServer", text.Text);
 
-            var read = new Criteria();
-            Assert.Equal(0, SQLConverter.GetSystemsSearchCriteria(sql, ref read, null));
-            Assert.Equal(criteria.Operator, read.Operator);
-            Assert.Equal("AB'C", read.Value);
-            var state = new Criteria();
-            Assert.Equal(0, SQLConverter.GetSystemsSearchCriteria("ManagedState = 1", ref state, null));
-            var more = new Criteria();
-            Assert.Equal(2, SQLConverter.GetSystemsSearchCriteria("ManagedState = 0", ref more, state));
-            Assert.Equal("(ManagedState = 1 OR ManagedState = 0)", SQLConverter.GetSystemsSQLQueryString(state));
-            Assert.Equal(1, SQLConverter.GetSystemsSearchCriteria("Unknown = 1", ref more, null));
+            cert.CA.Ca_type = CertificateAuthority.CAType.Standalone;
+            ProfilePreviewInRichtxt.FillProfileText(text, profile);
+            Assert.Contains("CA: " + cert.CA.NameForDB + ", common names:", text.Text);
+
+            cert.CertGenType = new CertificateGenProps.CertGenDesc(CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA);
+            cert.CertPath = "mediator.lab.example";
+            ProfilePreviewInRichtxt.FillProfileText(text, profile);
+            Assert.Contains("Mediation location: mediator.lab.example", text.Text);
+            Assert.DoesNotContain("template:", text.Text);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace Gui.Forms
         
             jobsDGV = new Utils.JobItemsDGV(
                                 SQLConverter.GetJobSQLString(job),                      // SQL String
-                                j.state == Job.State.WAITING,                               // Retest Systems
+                                j.state == Job.State.IDLE,                               // Retest Systems
                                 new Utils.JobItemsDGV.NotifyMe(PasteForm),              // PasteForm delegate
                                 new Utils.ConsoleDGV.NotifyOfError(RecordRefreshError)); // Error handling
 

@@ -81,7 +81,7 @@ namespace Gui.Forms
             }
             else if (rbtnver7.Checked)
             {
-                usbData.enableUserConsent = USBData.UserConsent.KVM | USBData.UserConsent.ALL | USBData.UserConsent.ALL;
+                usbData.enableUserConsent = USBData.UserConsent.ALL;
             }
             else
             {

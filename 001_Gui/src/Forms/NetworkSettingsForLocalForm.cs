@@ -81,7 +81,7 @@ namespace Gui.Forms
 				else if (rbtnHostFQDN.Checked)
                     return (SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource)cmbxFQDNMethod.SelectedIndex;
                 else
-					return SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.NameHOST;
+					return SylaVex.DatabaseObjects.NetworkSettings.AMTNameSource.NameNone;
 			}
 		}
 

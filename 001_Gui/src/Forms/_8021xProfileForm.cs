@@ -240,10 +240,11 @@ namespace Gui.Forms
 
             RoamingCheckbox.Enabled = desc.AllowRoamingIdentity;
 
-            label2.ForeColor = (wifiused && desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_MSCHAP && okPressedOnce) ? Color.Red : SystemColors.ControlText;
+            bool fast = desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_MSCHAP || desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_GTC || desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_TLS;
+            label2.ForeColor = (wifiused && fast && okPressedOnce) ? Color.Red : SystemColors.ControlText;
             // EAP_FAST is refused for a profile used by wireless settings. This line can only
             // clear valid, never set it.
-            valid = (valid && !(wifiused && (desc.Type == Ieee8021xProfile.ProtocolType.EAP_FAST_MSCHAP)));
+            valid = (valid && !(wifiused && fast));
 
             bool rootMatch;
             CertsProtocolMatch(out rootMatch);

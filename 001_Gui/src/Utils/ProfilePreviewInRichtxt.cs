@@ -106,9 +106,9 @@ namespace Gui.Utils
                 // This is the fallback text when FQDNSource matches none of the cases below.
                 string baseFQDN = profile.Network.strFQDNSource;
 
-                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameSpecificDNS)
-                    baseFQDN = ScsStrings.Properties.Localised.Primary_DNS_FQDN;
                 if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameDNS)
+                    baseFQDN = ScsStrings.Properties.Localised.Primary_DNS_FQDN;
+                if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameSpecificDNS)
                     baseFQDN = ScsStrings.Properties.Localised.On_board_LAN_connection_specific_DNS_FQDN;
                 if (profile.Network.FQDNSource == NetworkSettings.AMTNameSource.NameHOST)
                     baseFQDN = ScsStrings.Properties.Localised.Host_Name;
@@ -309,8 +309,8 @@ namespace Gui.Utils
                         MPS mps = ra.MpsList[j];
                         richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_RA_MPS, mps.ServerNameOrIP, mps.ListeningPort);
                         // Certificate details are printed only when there is a template or when
-                        // the type is SharePoint.
-                        if (mps.CertGenProps.Template != null || mps.CertGenProps.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
+                        // the type is mediation.
+                        if (mps.CertGenProps.Template != null || mps.CertGenProps.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
                         {
                             FillCertGenText(mps.CertGenProps);
                         }
@@ -763,16 +763,16 @@ namespace Gui.Utils
 
             if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
             {
-                if (cert.CA.Ca_type == CertificateAuthority.CAType.MediationCA)
+                if (cert.CA.Ca_type == CertificateAuthority.CAType.Enterprise)
                 {
                     richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_TLS, cert.CA.NameForDB, cert.Template, CertificateGenProps.ConvertArrayToString(cert.CNFields));
                 }
-                else if (cert.CA.Ca_type == CertificateAuthority.CAType.Enterprise)
+                else if (cert.CA.Ca_type == CertificateAuthority.CAType.Standalone)
                 {
                     richTxt.SelectedText = string.Format(ScsStrings.Properties.Localised.PROFILE_VIEW_TLS1, cert.CA.NameForDB, CertificateGenProps.ConvertArrayToString(cert.CNFields));
                 }
             }
-            else if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.CA_GENERATED)
+            else if (cert.CertGenType.Type == CertificateGenProps.CertGenDesc.CertGenType.MEDIATION_CA)
             {
                 if (!String.IsNullOrEmpty(cert.CertPath))
                 {

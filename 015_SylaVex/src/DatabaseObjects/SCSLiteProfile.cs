@@ -193,10 +193,10 @@ namespace SylaVex.DatabaseObjects
                         switch(authProt)
                         {
                             case 0:
-                                wp.Protocol = WiFiProfile.ProtocolType.WIFI_WPA;
+                                // Open: WiFiProfile.ProtocolType has no open member, so the protocol isn't set.
                                 break;
                             case 1:
-                                wp.Protocol = WiFiProfile.ProtocolType.WIFI_RSN;
+                                wp.Protocol = WiFiProfile.ProtocolType.WIFI_WPA;
                                 break;
                         }
                         break;
