@@ -8,6 +8,7 @@ using Gui.Program;
 using Gui.Utils;
 using Gui.WizardState;
 using SylaVex.DatabaseObjects;
+using SylaVex.Model;
 using SylaVex.Utils;
 using Xunit;
 
@@ -21,7 +22,7 @@ namespace SCS.Tests
     public class ConsoleTests
     {
         [Fact]
-        public void StartShowsWelcomeFormAndTheDesignerOnAFolder()
+        public void StartShowsWelcomeFormWithItsTwoChoices()
         {
             WizardFlow.EXEType = GUIType.STAND_ALONE;
             using (var welcome = new WelcomeForm())
@@ -30,22 +31,6 @@ namespace SCS.Tests
                 Application.DoEvents();
                 Assert.Contains(welcome.Controls.Cast<Control>(), c => c is GroupBox && c.Controls.OfType<LinkLabel>().Any(l => l.Text.Length > 0));
                 welcome.Close();
-            }
-
-            // DESIGNER: ProfileEditing on the folder that the console last used
-            string folder = ProgramRunner.NewTempDir();
-            string settings = SylaVex.DatabaseObjects.Database.GetLocalUserAppPath();
-            Directory.CreateDirectory(Path.GetDirectoryName(settings));
-            Assert.True(ConfigManager.Me.SetParam(settings, "LastProfilesFolder", folder));
-            WizardFlow.Mode = WizardMode.DESIGNER;
-            using (var editing = new ProfileEditing())
-            {
-                Assert.False(editing.hasProblem);
-                editing.Show();
-                Application.DoEvents();
-                var txtFolder = (TextBox)typeof(ProfileEditing).GetField("txtFolder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editing);
-                Assert.Equal(folder, txtFolder.Text);
-                editing.Close();
             }
         }
 
@@ -123,6 +108,91 @@ namespace SCS.Tests
             ProfilePreviewInRichtxt.FillProfileText(text, profile);
             Assert.Contains("Mediation location: mediator.lab.example", text.Text);
             Assert.DoesNotContain("template:", text.Text);
+        }
+
+        /// <summary>
+        /// Closes the message boxes that the console shows while a test runs, keeping their texts.
+        /// </summary>
+        private static System.Collections.Generic.List<string> CloseMessages()
+        {
+            var texts = new System.Collections.Generic.List<string>();
+            var timer = new Timer { Interval = 200, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var message in Application.OpenForms.OfType<AMT_SW_GUI.MessageForm>().ToArray())
+                {
+                    texts.Add(string.Join(" ", AllControls(message).Select(c => c.Text)));
+                    message.Close();
+                }
+            };
+            return texts;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        }
+
+        private static ProfileEditing StandAloneOn(string folder)
+        {
+            WizardFlow.EXEType = GUIType.STAND_ALONE;
+            WizardFlow.Mode = WizardMode.DESIGNER;
+            string settings = SylaVex.DatabaseObjects.Database.GetLocalUserAppPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(settings));
+            Assert.True(ConfigManager.Me.SetParam(settings, "LastProfilesFolder", folder));
+            // a new process: the profile behaviors keep the first ProfileEditing that they are given
+            typeof(ProfileEditing).GetNestedType("XMLProfilesBehavior", System.Reflection.BindingFlags.NonPublic).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            var editing = new ProfileEditing();
+            Assert.False(editing.hasProblem);
+            editing.Show();
+            Application.DoEvents();
+            return editing;
+        }
+
+        [Fact]
+        public void StandAloneListsXmlProfilesOfBothSpellingsAndDuplicatesBesideThem()
+        {
+            string folder = ProgramRunner.NewTempDir();
+            foreach (string name in new[] { "lab.xml", "office.XML" })
+            {
+                var profile = new XMLFileProfile { Path = Path.Combine(folder, name), Name = name, TargetSolution = SylaVex.Common.KnownSolutions.AMT };
+                string message = string.Empty;
+                Assert.True(ProfileXMLTableModel.SaveProfileAsXML(ref profile, SecureStringUtil.String2SecureStr(string.Empty), ref message), message);
+            }
+
+            using (var editing = StandAloneOn(folder))
+            {
+                Assert.Equal(folder, Field<TextBox>(editing, "txtFolder").Text);
+                Assert.Contains(SylaVex.Common.KnownSolutions.AMT, editing.Plugins);
+                var list = Field<ListBox>(editing, "listBoxProfiles");
+                var profiles = list.Items.OfType<XMLFileProfile>().ToList();
+                Assert.Equal(new[] { "lab.xml", "office.XML" }, profiles.Select(p => Path.GetFileName(p.Path)).OrderBy(n => n).ToArray());
+
+                list.SelectedItem = profiles.Single(p => p.Path.EndsWith("lab.xml"));
+                Field<Button>(editing, "btnDuplicate").PerformClick();
+                Assert.True(File.Exists(Path.Combine(folder, "Copy of lab.xml")));
+                editing.Close();
+            }
+        }
+
+        [Fact]
+        public void AWrongPasswordIsSaidAndTheRightOneOpensTheFile()
+        {
+            string path = Path.Combine(ProgramRunner.NewTempDir(), "secret.xml");
+            var profile = new XMLFileProfile { Path = path, Name = "secret", TargetSolution = SylaVex.Common.KnownSolutions.AMT };
+            string message = string.Empty;
+            Assert.True(ProfileXMLTableModel.SaveProfileAsXML(ref profile, SecureStringUtil.String2SecureStr("Enc!Pass12"), ref message), message);
+
+            using (var dialog = new EnterPassword(path, false))
+            {
+                var texts = CloseMessages();
+                Field<TextBox>(dialog, "txtPassword").Text = "wrong";
+                Assert.False(dialog.Apply());
+                Assert.Contains(texts, t => t.Contains(ScsStrings.Properties.Localised.XML_PASSWORD_BAD));
+
+                Field<TextBox>(dialog, "txtPassword").Text = "Enc!Pass12";
+                Assert.True(dialog.Apply());
+            }
         }
     }
 }

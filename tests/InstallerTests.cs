@@ -146,6 +146,8 @@ namespace SCS.Tests
         {
             var client = new WMIClient();
             Assert.True(client.CheckConnection());
+            // the service object is read from its path, as the installer reads it
+            Assert.False(InstallationCommons.IsRCSServiceDisabled());
             var service = new ManagementClass(new ManagementScope(@"\\localhost\root\Intel_RCS_Editor"), new ManagementPath("RCS_Admin_RemoteConfigurationService"), null);
             ManagementBaseObject settings = service.GetMethodParameters("SetStorageSettings");
             settings["StorageKey"] = "";

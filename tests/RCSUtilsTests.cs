@@ -60,18 +60,17 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void CertificateViewValidateAndRemoveWorkOnTheUsersStore()
+        public void ACertificateAddedInOneRunIsViewedValidatedAndRemovedInTheNext()
         {
-            string password;
-            var certificate = new X509Certificate2(MakePfx(ProgramRunner.NewTempDir(), out password), password, X509KeyStorageFlags.Exportable);
-            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-            store.Open(OpenFlags.ReadWrite);
-            store.Add(certificate);
-            store.Close();
-            string output;
+            string password, output;
+            string dir = ProgramRunner.NewTempDir();
+            var certificate = new X509Certificate2(MakePfx(dir, out password), password);
+            Assert.Equal(0, ProgramRunner.Run("RCSutils.exe", out output, dir, "/Certificate", "Add", "cert.pfx", password));
 
+            // each in a run of its own
             Assert.Equal(0, Tool(out output, "/Certificate", "View"));
-            Assert.Contains(certificate.Thumbprint, output);
+            Assert.Contains("Thumbprint: " + certificate.Thumbprint + ", Contains private key: Yes", output);
+            Assert.Equal(0, Tool(out output, "/Certificate", "Validate", certificate.Thumbprint));
 
             Assert.Equal(0, Tool(out output, "/Certificate", "Remove", certificate.Thumbprint));
             Tool(out output, "/Certificate", "View");

@@ -3,6 +3,8 @@ using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
+using SylaVex.Utils;
 using SylaVex.Common;
 using SylaVex.Controls;
 using SylaVex.DatabaseObjects;
@@ -82,10 +84,11 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void AStartedJobRunsOnTheSystemsOfItsQuery()
+        public void ANewJobIsPreparedThenStartedAbortedAndDeleted()
         {
             LogIn();
-            var job = new Job { Name = "Maintain lab", SQLQuery = "AMTFqdn LIKE '%.lab.example'", op = Job.Operation.MAINTENANCE, type = Job.StartType.MANUAL, state = Job.State.IDLE };
+            // written as the job form writes it, in its first state
+            var job = new Job { Name = "Maintain lab", SQLQuery = "AMTFqdn LIKE '%.lab.example'", op = Job.Operation.MAINTENANCE, type = Job.StartType.MANUAL };
             string error;
             Assert.True(JobsTableModel.CreateJob(job, out error), error);
 
@@ -93,6 +96,9 @@ namespace SCS.Tests
             Assert.True(JobsTableModel.GetAllJobs(ref jobs, out error), error);
             Job stored = jobs.Single(j => j.Name == "Maintain lab");
             Assert.Equal(Job.State.IDLE, stored.state);
+            var items = new List<JobItem>();
+            Assert.True(JobsTableModel.GetJobItems(ref items, SQLConverter.GetJobSQLString(stored), out error), error);
+            Assert.Equal(2, items.Count);
 
             Assert.True(JobsTableModel.StartJob(stored, out error), error);
             Assert.True(JobsTableModel.ViewState(ref stored, out error), error);
@@ -102,6 +108,34 @@ namespace SCS.Tests
             Assert.True(JobsTableModel.Abort(stored, out error), error);
             Assert.True(JobsTableModel.GetAllJobs(ref jobs, out error), error);
             Assert.Equal(Job.State.ABORTED, jobs.Single(j => j.Name == "Maintain lab").state);
+
+            // a scheduled job waits for its time
+            var scheduled = new Job { Name = "Nightly", SQLQuery = "AMTFqdn LIKE '%.lab.example'", op = Job.Operation.MAINTENANCE, type = Job.StartType.AUTOMATIC };
+            Assert.True(JobsTableModel.CreateJob(scheduled, out error), error);
+            Assert.True(JobsTableModel.DeleteJob(stored, out error), error);
+            Assert.True(JobsTableModel.GetAllJobs(ref jobs, out error), error);
+            Assert.DoesNotContain(jobs, j => j.Name == "Maintain lab");
+            Assert.Equal(Job.State.SCHEDULED, jobs.Single(j => j.Name == "Nightly").state);
+            Assert.True(JobsTableModel.DeleteJob(jobs.Single(j => j.Name == "Nightly"), out error), error);
+        }
+
+        [Fact]
+        public void ASystemsPasswordIsReadAndTheSystemMovesToManaged()
+        {
+            LogIn();
+            var platform = new Platform();
+            Assert.True(PlatformTableModel.GetPlatform("UUID-1", ref platform));
+            System.Security.SecureString password;
+            string error;
+            Assert.True(PlatformTableModel.GetAdminPassword(platform, out password, out error), error);
+            Assert.Equal("P@ss1", SylaVex.Utils.SecureStringUtil.SecureStr2String(password));
+
+            Assert.True(PlatformTableModel.MovePlatformToManaged("UUID-3", out error), error);
+            Assert.True(PlatformTableModel.GetPlatform("UUID-3", ref platform));
+            Assert.Equal(Platform.GetManagedState(Platform.PlatformManagedState.MANAGED), platform.ManagedState);
+
+            // a system that the service doesn't know
+            Assert.False(PlatformTableModel.MovePlatformToManaged("UUID-9", out error));
         }
 
         [Fact]

@@ -106,6 +106,8 @@ namespace Gui
             WizardFlow.EXEType = args.Any(a => string.Equals(a, "/StandAlone", StringComparison.OrdinalIgnoreCase)) ? GUIType.STAND_ALONE : GUIType.INSTALLED;
             if (WizardFlow.EXEType == GUIType.INSTALLED)
             {
+                // the service's profiles are designed as the profile pages design them
+                WizardFlow.Mode = WizardMode.DESIGNER;
                 RunProfileEditing();
                 return;
             }
@@ -121,6 +123,8 @@ namespace Gui
                     string error;
                     if (!AccessorUtils.InitAMTData(out error) && !string.IsNullOrEmpty(error))
                         MessageManager.ShowErrorMessage(error, Localised.GETTING_SYSYTEM_DATA);
+                    // the profile of the local configuration: profile.xml beside the program
+                    WizardFlow.FilePath = "profile.xml";
                     using (var wizard = new WizardForm())
                     {
                         wizard.ShowDialog();
@@ -133,14 +137,18 @@ namespace Gui
         }
 
         /// <summary>
+        /// The one ProfileEditing of the process: its behaviors keep the first form that they are
+        /// given, so Back and a new choice show the same form again.
+        /// </summary>
+        private static ProfileEditing editing;
+
+        /// <summary>
         /// Shows ProfileEditing unless it had a problem while it was built.
         /// </summary>
         private static DialogResult RunProfileEditing()
         {
-            using (var editing = new ProfileEditing())
-            {
-                return editing.hasProblem ? DialogResult.Abort : editing.ShowDialog();
-            }
+            editing = editing ?? new ProfileEditing();
+            return editing.hasProblem ? DialogResult.Abort : editing.ShowDialog();
         }
     }
 }

@@ -249,6 +249,10 @@ namespace System.Management
         public object GetPropertyValue(string propertyName)
         {
             object value;
+            // an object made from a path loads itself when its properties are first read
+            ManagementObject unloaded = Class == null ? this as ManagementObject : null;
+            if (unloaded != null && unloaded.Path != null)
+                unloaded.Get();
             if (!Values.TryGetValue(propertyName, out value))
                 throw new ManagementException(ManagementStatus.NotFound, "Not found ");
             return value;

@@ -11,6 +11,12 @@ using System.Reflection;
 using System.Security.AccessControl;
 using System.Text;
 using System.Xml;
+using System.IO;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
 
 namespace System.Management
 {
@@ -64,7 +70,6 @@ namespace System.Management
         private static readonly Dictionary<string, byte[]> SecurityDescriptors = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<string, object> ServiceSettings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<string, object> StorageSettings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        private static readonly List<byte[]> Certificates = new List<byte[]>();
         private static string masterPassword;
         private static string invokeNamespace;
 
@@ -284,6 +289,8 @@ namespace System.Management
                 if (existing != null)
                     classDef.Instances.Remove(existing);
                 classDef.Instances.Add(values);
+                if (classDef.Name == "RCS_Job" && existing == null && System.Convert.ToUInt32(values["State"] ?? 0u) == JobLoading)
+                    PrepareJob(values);
                 mo.Values["InstanceID".Equals(classDef.Keys.FirstOrDefault()) ? "InstanceID" : classDef.Keys.First()] = values[classDef.Keys.First()];
                 mo.Path = new ManagementPath(PathOf(ns, classDef, values));
                 return mo.Path;
@@ -468,7 +475,7 @@ namespace System.Management
             foreach (string counter in new[] { "AllSystemsCount", "SuccessCount", "FailCount", "InProgressCount", "InRetryCount", "AbortCount", "SuccessWarningCount" })
                 viewState.Out[counter] = "uint32";
 
-            ClassDef admin = Add("RCS_Admin_RemoteConfigurationService", new[] { Editor });
+            ClassDef admin = Add("RCS_Admin_RemoteConfigurationService", new[] { Editor, Systems });
             ClassDef systems = Add("RCS_Systems_RemoteConfigurationService", new[] { Systems });
             admin.Instances = systems.Instances = null;
             foreach (ClassDef service in new[] { admin, systems })
@@ -521,10 +528,10 @@ namespace System.Management
                 }
                 if (!IsPkcs12(pfx))
                     throw ServiceError(0xC0000BC0u, "The certificate is not valid: it is not a PKCS#12 file.");
-                Certificates.Add(pfx);
+                InstallCertificate(pfx);
             }, "Certificate", "string");
 
-            MethodDef password = systems.Method("GetConfiguredPassword", (i, a, o) => o["Password"] = SystemOf(a)["AMTPassword"], "UUID", "string", "AMTFQDN", "string", "AMTIP", "string");
+            MethodDef password = admin.Method("GetConfiguredPassword", (i, a, o) => o["Password"] = SystemOf(a)["AMTPassword"], "UUID", "string", "AMTFQDN", "string", "AMTIP", "string");
             password.Out["Password"] = "string";
             MethodDef discover = systems.Method("DiscoverSystem", (i, a, o) =>
             {
@@ -533,7 +540,7 @@ namespace System.Management
                 o["xmlDiscovery"] = system["RCSDiscoveryInfo"];
             }, "UUID", "string", "AMTFQDN", "string", "AMTIP", "string", "AdminPassword", "string");
             discover.Out["xmlDiscovery"] = "string";
-            systems.Method("MoveToManaged", (i, a, o) => SystemOf(a)["ManagedState"] = 1u, "UUID", "string");
+            admin.Method("MoveToManaged", (i, a, o) => SystemOf(a)["ManagedState"] = 1u, "UUID", "string");
 
             ClassDef service32 = Add("Win32_Service", new[] { Cimv2 }, "Name").Props("string", "Name", "State", "StartMode");
             service32.Instances.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "Name", "RCSServer" }, { "State", "Running" }, { "StartMode", "Auto" } });
@@ -562,6 +569,29 @@ namespace System.Management
             if ((data[1] & 0x80) != 0)
                 offset += data[1] & 0x7F;
             return offset + 3 <= data.Length && data[offset] == 0x02 && data[offset + 1] == 0x01 && data[offset + 2] == 0x03;
+        }
+
+        /// <summary>
+        /// The service puts the certificate, with its private key, into the personal store of the
+        /// user it runs as. Mono keeps a stored certificate's key apart, in a key container named
+        /// after the certificate (the hex digest of its to-be-signed part), and attaches it again
+        /// when the store is read; Mono can't read the unprotected PFX itself, BouncyCastle does.
+        /// </summary>
+        private static void InstallCertificate(byte[] pfx)
+        {
+            Pkcs12Store pkcs12 = new Pkcs12StoreBuilder().Build();
+            pkcs12.Load(new MemoryStream(pfx), new char[0]);
+            string alias = pkcs12.Aliases.Cast<string>().First(pkcs12.IsKeyEntry);
+            Org.BouncyCastle.X509.X509Certificate certificate = pkcs12.GetCertificate(alias).Certificate;
+            string signature = certificate.SigAlgName;
+            byte[] digest = DigestUtilities.CalculateDigest(signature.Substring(0, signature.IndexOf("with", StringComparison.OrdinalIgnoreCase)), certificate.GetTbsCertificate());
+            RSACryptoServiceProvider key = new RSACryptoServiceProvider(new CspParameters { KeyContainerName = BitConverter.ToString(digest).Replace("-", string.Empty) });
+            key.PersistKeyInCsp = true;
+            key.ImportParameters(DotNetUtilities.ToRSAParameters((RsaPrivateCrtKeyParameters)pkcs12.GetKey(alias).Key));
+            X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(new X509Certificate2(certificate.GetEncoded()));
+            store.Close();
         }
 
         private static void CountMethod(ClassDef classDef)
@@ -593,6 +623,11 @@ namespace System.Management
 
         #region Jobs, keys and security
 
+        private const uint JobLoading = 0;
+        private const uint JobScheduled = 6;
+        private const uint JobIdle = 7;
+        private const uint JobManual = 0;
+        private const uint JobItemNotRun = 0;
         private const uint JobInProgress = 2;
         private const uint JobAborted = 5;
         private const uint JobItemInProgress = 1;
@@ -607,10 +642,27 @@ namespace System.Management
         }
 
         /// <summary>
+        /// The service prepares a new job: its items are the systems of its query, not run yet, and
+        /// it waits to be started (manual) or for its time (scheduled).
+        /// </summary>
+        private static void PrepareJob(Dictionary<string, object> job)
+        {
+            AddJobItems(job, JobItemNotRun);
+            job["State"] = System.Convert.ToUInt32(job["StartType"] ?? 0u) == JobManual ? JobIdle : JobScheduled;
+        }
+
+        /// <summary>
         /// A job runs its operation on the systems that its query selects: each gets a job item that
         /// stays in progress, since no system here answers.
         /// </summary>
         private static void StartJob(Dictionary<string, object> job)
+        {
+            AddJobItems(job, JobItemInProgress);
+            job["State"] = JobInProgress;
+            job["LastStartTime"] = DateTime.UtcNow.ToString("yyyyMMddHHmmss.000000+000", CultureInfo.InvariantCulture);
+        }
+
+        private static void AddJobItems(Dictionary<string, object> job, uint state)
         {
             string filter = (string)job["Query"];
             Wql query = new Wql("SELECT * FROM RCS_AMT" + (string.IsNullOrEmpty(filter) ? string.Empty : " WHERE " + filter));
@@ -625,11 +677,9 @@ namespace System.Management
                     { "AMTInstanceID", system["amtID"] },
                     { "AMTFqdn", system["AMTFqdn"] },
                     { "JobID", job["InstanceID"] },
-                    { "State", JobItemInProgress }
+                    { "State", state }
                 });
             }
-            job["State"] = JobInProgress;
-            job["LastStartTime"] = DateTime.UtcNow.ToString("yyyyMMddHHmmss.000000+000", CultureInfo.InvariantCulture);
         }
 
         private static void AbortJob(Dictionary<string, object> job)

@@ -42,7 +42,9 @@ namespace Gui.Forms
 		{
 			try
 			{
-				SCSEncryption.ReadTextFromEncryptedFile(path, SecureStringUtil.String2SecureStr(txtPassword.Text));
+				// null: the file didn't decrypt with this password
+				if (SCSEncryption.ReadTextFromEncryptedFile(path, SecureStringUtil.String2SecureStr(txtPassword.Text)) == null)
+					throw new System.Security.Cryptography.CryptographicException();
 			}
 			catch
 			{

@@ -31,6 +31,7 @@ using Microsoft.Win32;
 using System.Diagnostics.Tracing;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
 using Version = System.Version;
 
 namespace Gui.Forms
@@ -307,6 +308,7 @@ namespace Gui.Forms
                 else if (WizardFlow.EXEType == Gui.WizardState.GUIType.STAND_ALONE)
                 {
                     //MAIN XML ENTRY POINT
+                    Plugins = new List<SolutionFramework>() { SylaVex.Common.KnownSolutions.AMT };
                     strategy = XMLProfilesBehavior.Me(this);
                     // strategy must already be assigned here. LoadLayout sets txtFolder.Text, and
                     // the TextChanged handler forwards to strategy.
@@ -431,8 +433,27 @@ namespace Gui.Forms
         }
 
         /// <summary>
+        /// The plug-in editor (WPF) on a profile of a plug-in's solution; a method of its own, so
+        /// that the methods that call it compile where WPF can't load.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static XmlDocument EditPluginProfile(XmlDocument profileXml, IntPtr ownerHandle)
+        {
+            return new ProfileEditor().EditProfile(profileXml, ownerHandle);
+        }
+
+        /// <summary>
+        /// The plug-in editor (WPF) on a new profile of a plug-in's solution.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static XmlDocument NewPluginProfile(Guid solutionGuid, IntPtr ownerHandle)
+        {
+            return new ProfileEditor().EditProfile(solutionGuid, ownerHandle);
+        }
+
+        /// <summary>
         /// Filled by Connect2RCS with the AMT solution plus any valid plugins. In the stand-alone
-        /// XML mode it stays null.
+        /// XML mode it holds the AMT solution only.
         /// </summary>
         public List<SolutionFramework> Plugins { get; private set; }
 
@@ -2384,7 +2405,7 @@ namespace Gui.Forms
                 string lastFolder = ConfigManager.Me.GetParam(myParent.userpath, "LastProfilesFolder");
                 if (string.IsNullOrEmpty(lastFolder))
                 {
-                    string defaultFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\SCS Profiles";
+                    string defaultFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SCS Profiles");
                     if (!Directory.Exists(defaultFolder))
                     {
                         Directory.CreateDirectory(defaultFolder);
@@ -2624,13 +2645,13 @@ namespace Gui.Forms
                 // The file name minus its last four characters, which are taken to be ".xml".
                 // Example: C:\P\Office.xml gives Office, and the first candidate is built from
                 // COPY_OF_Y.
-                string sourceName = copy.Path.Substring(copy.Path.LastIndexOf("\\") + 1);
+                string sourceName = System.IO.Path.GetFileName(copy.Path);
                 sourceName = sourceName.Substring(0, sourceName.Length - 4);
                 string newName = string.Format(Localised.COPY_OF_Y, sourceName);
                 for (int i = 0; i < myParent.listBoxProfiles.Items.Count; i++)
                 {
                     string itemPath = ((XMLFileProfile)myParent.listBoxProfiles.Items[i]).Path;
-                    string itemName = itemPath.Substring(itemPath.LastIndexOf("\\") + 1);
+                    string itemName = System.IO.Path.GetFileName(itemPath);
                     itemName = itemName.Substring(0, itemName.Length - 4);
                     if (itemName == newName)
                     {
@@ -2647,7 +2668,7 @@ namespace Gui.Forms
                     {
                         newName = string.Format(Localised.COPY_X_OF_Y, sourceName, copyNumber);
                         string itemPath = ((XMLFileProfile)myParent.listBoxProfiles.Items[i]).Path;
-                        string itemName = itemPath.Substring(itemPath.LastIndexOf("\\") + 1);
+                        string itemName = System.IO.Path.GetFileName(itemPath);
                         itemName = itemName.Substring(0, itemName.Length - 4);
                         if (itemName == newName)
                         {
@@ -2664,7 +2685,7 @@ namespace Gui.Forms
                 copy.Passsword2EncryptFile = Database.Me.WIPEncryptPassword;
                 string error = string.Empty;
                 // ".xml" is appended unless the name already ends with it, in any case.
-                copy.Path = myParent.folderName + "\\" + newName + (newName.ToLowerInvariant().EndsWith(".xml", true, null) ? string.Empty : ".xml");
+                copy.Path = System.IO.Path.Combine(myParent.folderName, newName + (newName.ToLowerInvariant().EndsWith(".xml", true, null) ? string.Empty : ".xml"));
                 if (!ProfileXMLTableModel.SetProfile(ref copy, ref error))
                 {
                     AMT_SW_GUI.MessageManager.ShowErrorMessage(Localised.FOLDER_ACCESS_DENIED, Localised.PROFILE_FOLDER, myParent);
@@ -2873,7 +2894,7 @@ namespace Gui.Forms
                     try
                     {
                         // An error listing the folder returns false, with the list already empty.
-                        files = Directory.GetFiles(myParent.folderName, "*.XML");
+                        files = Directory.GetFiles(myParent.folderName, "*.*").Where(f => f.EndsWith(".xml", StringComparison.OrdinalIgnoreCase)).ToArray();
                     }
                     catch
                     {
@@ -2919,7 +2940,7 @@ namespace Gui.Forms
                             {
                                 // FileName ends up with its extension and Name without ".xml".
                                 // Example: Office.XML gives FileName Office.XML and Name Office.
-                                string fileName = file.Substring(file.LastIndexOf("\\") + 1);
+                                string fileName = System.IO.Path.GetFileName(file);
                                 profile.FileName = fileName.Substring(0, fileName.Length - 4);
                                 try
                                 {
@@ -3353,7 +3374,7 @@ namespace Gui.Forms
                         XmlDocument editedXml = null;
                         try
                         {
-                            editedXml = new ProfileEditor().EditProfile(profileXml, myParent.Handle);
+                            editedXml = EditPluginProfile(profileXml, myParent.Handle);
                         }
                         catch (Exception ex)
                         {
@@ -3423,7 +3444,7 @@ namespace Gui.Forms
                     XmlDocument profileXml = null;
                     try
                     {
-                        profileXml = new ProfileEditor().EditProfile(newProfile.TargetSolution.PluginGuid, myParent.Handle);
+                        profileXml = NewPluginProfile(newProfile.TargetSolution.PluginGuid, myParent.Handle);
                     }
                     catch (Exception ex)
                     {

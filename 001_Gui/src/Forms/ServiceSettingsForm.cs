@@ -661,7 +661,16 @@ namespace Gui.Forms
             List<string> _serverList = new List<string>();
 
             SqlDataSourceEnumerator instance = SqlDataSourceEnumerator.Instance;
-            DataTable dataSources = instance.GetDataSources();
+            DataTable dataSources;
+            try
+            {
+                dataSources = instance.GetDataSources();
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no server enumeration: the list stays empty and the user types the server.
+                dataSources = new DataTable();
+            }
 
             foreach (DataRow row in dataSources.Rows)
             {

@@ -80,7 +80,7 @@ namespace Gui.Forms.ConfigurationWizard
 
             bool fileExists = File.Exists(Program.WizardFlow.FilePath);
             
-            bool hasPermissions = SylaVex.Utils.Utils.FileHasPermissions(false, Application.StartupPath + "\\" + Program.WizardFlow.FilePath);
+            bool hasPermissions = SylaVex.Utils.Utils.FileHasPermissions(false, Path.Combine(Application.StartupPath, Program.WizardFlow.FilePath));
                         
             if (fileExists && hasPermissions)
             {
@@ -332,8 +332,8 @@ namespace Gui.Forms.ConfigurationWizard
         {
             // Write access is checked on the file if it exists, otherwise on the folder where it
             // would be created.
-            permissions = File.Exists(Application.StartupPath + "\\" + Program.WizardFlow.FilePath)
-                ? SylaVex.Utils.Utils.FileHasPermissions(true, Application.StartupPath + "\\" + Program.WizardFlow.FilePath)
+            permissions = File.Exists(Path.Combine(Application.StartupPath, Program.WizardFlow.FilePath))
+                ? SylaVex.Utils.Utils.FileHasPermissions(true, Path.Combine(Application.StartupPath, Program.WizardFlow.FilePath))
                 : SylaVex.Utils.Utils.DirectoryHasWritePermissions(Application.StartupPath);
 
             if (Program.WizardFlow.FileEncryption != WizardState.EncryptionOptions.NONE || !permissions)

@@ -36,6 +36,8 @@ namespace Gui.Forms.ConfigurationWizard
                 MessageManager.ShowErrorMessage(
                     Localised.ThisSystemDoesNotSupportIntelAMTAndTherefo,
                     Localised.Cannot_Configure_Intel_AMT);
+                this.InitializeComponent();
+                this.rbtnHBP.Enabled = this.rbtnManualConfig.Enabled = this.rbtnUnconfigure.Enabled = false;
             }
             else
             {
@@ -188,6 +190,7 @@ namespace Gui.Forms.ConfigurationWizard
             }
             else
             {
+                this.lblState.Text = Localised.ThisSystemDoesNotSupportIntelAMTAndTherefo;
                 this.lblState.ForeColor = System.Drawing.Color.Red;
             }
 
