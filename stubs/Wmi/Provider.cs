@@ -506,6 +506,10 @@ namespace System.Management
                 getStorage.Out[storageNames[n]] = storageNames[n + 1];
                 StorageSettings[storageNames[n]] = storageNames[n + 1] == "boolean" ? (object)false : null;
             }
+            // the database that the installer gave the service
+            StorageSettings["DatabaseServer"] = "localhost";
+            StorageSettings["DatabaseName"] = "RCSDB";
+            StorageSettings["WindowsAuthentication"] = true;
             admin.Method("IsMasterPasswordExist", (i, a, o) => o["IsExist"] = masterPassword != null).Out["IsExist"] = "boolean";
             admin.Method("SetActiveMasterPassword", (i, a, o) =>
             {
