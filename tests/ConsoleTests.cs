@@ -194,5 +194,30 @@ namespace SCS.Tests
                 Assert.True(dialog.Apply());
             }
         }
+
+        /// <summary>
+        /// Runs the welcome screen's help in a domain whose base is the console's folder, as the
+        /// console runs it; the message texts that it shows come back.
+        /// </summary>
+        public class HelpProbe : MarshalByRefObject
+        {
+            public string[] ClickHelp()
+            {
+                var texts = CloseMessages();
+                using (var welcome = new WelcomeForm())
+                {
+                    typeof(WelcomeForm).GetMethod("RunHelp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(welcome, null);
+                }
+                return texts.ToArray();
+            }
+        }
+
+        [Fact]
+        public void AHelpButtonFindsTheHelpFilesBesideTheProgram()
+        {
+            AppDomain console = AppDomain.CreateDomain("console", null, new AppDomainSetup { ApplicationBase = ProgramRunner.BinDir });
+            var probe = (HelpProbe)console.CreateInstanceFromAndUnwrap(typeof(HelpProbe).Assembly.Location, typeof(HelpProbe).FullName);
+            Assert.DoesNotContain(probe.ClickHelp(), t => t.Contains(ScsStrings.Properties.Localised.ERR_HELP_BROW_CAN_NOT_FIND_FILES));
+        }
     }
 }

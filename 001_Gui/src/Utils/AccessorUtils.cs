@@ -199,15 +199,15 @@ namespace Gui.Utils
         {
             var browser = new System.Windows.Forms.WebBrowser();
             System.Globalization.CultureInfo currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            string helpfilesPath = "helpfiles\\" + currentCulture.Name;
-            if(!File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + helpfilesPath + "\\csh.js"))
+            string helpfilesPath = Path.Combine("helpfiles", currentCulture.Name);
+            if(!File.Exists(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, helpfilesPath, "csh.js")))
             {
                 // The language culture is not supported, fallback to next Parent culture
-                helpfilesPath = "helpfiles\\" + currentCulture.Parent.Name;
-                if (!File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + helpfilesPath + "\\csh.js"))
+                helpfilesPath = Path.Combine("helpfiles", currentCulture.Parent.Name);
+                if (!File.Exists(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, helpfilesPath, "csh.js")))
                 {
-                    helpfilesPath = "helpfiles\\en-us";
-                    if (!File.Exists(System.AppDomain.CurrentDomain.BaseDirectory + helpfilesPath + "\\csh.js"))
+                    helpfilesPath = Path.Combine("helpfiles", "en-us");
+                    if (!File.Exists(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, helpfilesPath, "csh.js")))
                     {
                         MessageManager.ShowErrorMessage(Localised.ERR_HELP_BROW_CAN_NOT_FIND_FILES, Localised.ERR_HELP_BROW_CAN_NOT_FIND_FILES_CAP);
                         return;
@@ -240,11 +240,11 @@ namespace Gui.Utils
                 }
             }
 
-            // The help folder path is always appended last, with a trailing backslash.
-            helpRedirectionFilePath = helpRedirectionFilePath + paramSeperator + "helpfilespath=" + helpfilesPath + "\\";
+            // The help folder path is always appended last, with a trailing separator.
+            helpRedirectionFilePath = helpRedirectionFilePath + paramSeperator + "helpfilespath=" + helpfilesPath.Replace('\\', '/') + "/";
 
             // Navigates to the URL using the WebBrowser control
-            browser.Url = new Uri("file:\\\\\\" + System.AppDomain.CurrentDomain.BaseDirectory + helpRedirectionFilePath);
+            browser.Url = new Uri(new Uri(System.AppDomain.CurrentDomain.BaseDirectory), helpRedirectionFilePath);
         }
 
     }
