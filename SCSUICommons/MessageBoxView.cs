@@ -89,6 +89,13 @@ namespace Intel.SCSUICommons.Controls
         public static void ShowMsg(string title, string message, MessageBoxType type, bool modal, Window owner, object sender,
             Action<bool?> callback, bool showCancelButton, MessageBoxButtonDefinition[] buttons)
         {
+            // A window belongs to the thread that builds it: a call from a worker thread (as
+            // msiexec's callbacks come) is shown through the application's dispatcher.
+            if (Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
+            {
+                Application.Current.Dispatcher.Invoke(new Action(() => ShowMsg(title, message, type, modal, owner, sender, callback, showCancelButton, buttons)));
+                return;
+            }
             if (showCancelButton && !buttons.Any(b => b.Command == CancelCommand))
                 buttons = buttons.Concat(new[] { new MessageBoxButtonDefinition("Cancel", CancelCommand, false) }).ToArray();
             MessageBoxView view = new MessageBoxView(title, message, buttons);

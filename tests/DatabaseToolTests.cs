@@ -15,10 +15,13 @@ namespace SCS.Tests
         [Fact]
         public void CreateStorageKeyWritesAKeyFileThatOpensWithThePrintedPassphrase()
         {
+            // as the installer unpacks it: the exe and its config alone, its libraries inside it
             string dir = ProgramRunner.NewTempDir();
+            foreach (string file in new[] { "DatabaseTool.exe", "DatabaseTool.exe.config" })
+                File.Copy(Path.Combine(ProgramRunner.BinDir, file), Path.Combine(dir, file));
             string output;
 
-            Assert.Equal(0, ProgramRunner.Run("DatabaseTool.exe", out output, dir, "CreateStorageKey", "KeyFileName=storage.pfx"));
+            Assert.Equal(0, ProgramRunner.Run(Path.Combine(dir, "DatabaseTool.exe"), out output, dir, "CreateStorageKey", "KeyFileName=storage.pfx"));
 
             string passphrase = Regex.Match(output, "Encryption Key Passphrase: (.*)").Groups[1].Value.TrimEnd('\r');
             Assert.NotEmpty(passphrase);
@@ -26,7 +29,7 @@ namespace SCS.Tests
             Assert.True(key.HasPrivateKey);
 
             // the key file is not overwritten
-            Assert.Equal(ReturnCodes.ERR_STORAGE_KEY_FILE_ALREADY_EXIST, ProgramRunner.Run("DatabaseTool.exe", out output, dir, "CreateStorageKey", "KeyFileName=storage.pfx"));
+            Assert.Equal(ReturnCodes.ERR_STORAGE_KEY_FILE_ALREADY_EXIST, ProgramRunner.Run(Path.Combine(dir, "DatabaseTool.exe"), out output, dir, "CreateStorageKey", "KeyFileName=storage.pfx"));
         }
 
         [Fact]

@@ -101,21 +101,18 @@ namespace DatabaseTool
 		}
     }
 
-    public class Program
+    /// <summary>
+    /// The resolver of the libraries bundled in DatabaseTool.exe (DatabaseTool.Resources.<name>.dll).
+    /// </summary>
+    internal static class EmbeddedAssemblies
     {
-        public static CmdLineParams cmdLineParams;
-        public static bool _IsFileDeletionRequired { get; set; }
-
         /// <summary>
-        /// Runs before Main, so the resolver is in place before any type from a bundled library is
-        /// needed.
+        /// Runs as the assembly loads, so the resolver is in place before any type from a bundled
+        /// library is needed (Mono lays Program out, with its DatabaseUtils field, before Program's
+        /// static constructor could run).
         /// </summary>
-        static Program()
-        {
-            UseEmbeddedAssemblies();
-        }
-
-        static void UseEmbeddedAssemblies()
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void UseEmbeddedAssemblies()
         {
             AppDomain.CurrentDomain.AssemblyResolve += delegate (object sender, ResolveEventArgs args)
             {
@@ -133,6 +130,12 @@ namespace DatabaseTool
                 return Assembly.Load(block);
             };
         }
+    }
+
+    public class Program
+    {
+        public static CmdLineParams cmdLineParams;
+        public static bool _IsFileDeletionRequired { get; set; }
 
         [STAThread]
         static int Main(string[] args)
@@ -236,5 +239,16 @@ namespace DatabaseTool
                 }
             }
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// Marks a module initializer for the compiler; .NET Framework 4.8 doesn't declare it.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }

@@ -26,6 +26,23 @@ namespace SCSInstallerWizard
             get { return Environment.OSVersion.Platform == PlatformID.Win32NT; }
         }
 
+        /// <summary>
+        /// Runs before Main: the installer reruns itself from the temporary folder alone, so the
+        /// libraries it needs are loaded from inside it (SCSInstallerWizard.Resources.<name>.dll).
+        /// </summary>
+        static Program()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            {
+                var stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("SCSInstallerWizard.Resources." + args.Name.Split(',')[0] + ".dll");
+                if (stream == null)
+                    return null;
+                var block = new byte[stream.Length];
+                stream.Read(block, 0, block.Length);
+                return System.Reflection.Assembly.Load(block);
+            };
+        }
+
         [STAThread]
         public static void Main(string[] args)
         {

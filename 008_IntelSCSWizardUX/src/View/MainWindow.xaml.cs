@@ -143,8 +143,20 @@ namespace Intel.SCS.WizardUX.View
         }
         #endregion
 
+        /// <summary>
+        /// The window closes when the step and the steps allow it; otherwise the closing is
+        /// cancelled and the steps are told of the attempt.
+        /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
+            var vm = (MainViewModel)DataContext;
+            if (vm.ClosingCommand.CanExecute(null))
+            {
+                vm.ClosingCommand.Execute(null);
+                return;
+            }
+            e.Cancel = true;
+            vm.CancelClosingCommand.Execute(null);
         }
     }
 }
