@@ -219,5 +219,55 @@ namespace SCS.Tests
             var probe = (HelpProbe)console.CreateInstanceFromAndUnwrap(typeof(HelpProbe).Assembly.Location, typeof(HelpProbe).FullName);
             Assert.DoesNotContain(probe.ClickHelp(), t => t.Contains(ScsStrings.Properties.Localised.ERR_HELP_BROW_CAN_NOT_FIND_FILES));
         }
+
+        private static void LogIn()
+        {
+            string error;
+            bool profiles, systems;
+            Assert.True(SylaVex.Controls.WMIManager.Login(out error, out profiles, out systems), error);
+        }
+
+        [Fact]
+        public void ServiceSettingsOpenAndAChangeIsKeptInTheService()
+        {
+            LogIn();
+            using (var settings = new ServiceSettingsForm())
+            {
+                settings.Show();
+                // the SQL servers are looked for on a thread of their own; under Mono there are none
+                System.Threading.Thread.Sleep(500);
+                Application.DoEvents();
+                Field<NumericUpDown>(settings, "numericUpDown1").Value = 20;
+                Assert.True(settings.Apply());
+                settings.Close();
+            }
+            using (var again = new ServiceSettingsForm())
+            {
+                Assert.Equal(20, Field<NumericUpDown>(again, "numericUpDown1").Value);
+            }
+        }
+
+        [Fact]
+        public void AMasterPasswordIsSetInTheServiceAndAnAclEntryFormOpens()
+        {
+            LogIn();
+            using (var master = new SetMasterPassword())
+            {
+                Field<TextBox>(master, "txbMPwd").Text = "Mast3r!Password";
+                Assert.True(master.Apply());
+            }
+            bool isSet;
+            string error;
+            Assert.True(SylaVex.Model.ServiceSettingsTableModel.IsMasterPasswordSet(out isSet, out error), error);
+            Assert.True(isSet);
+
+            // as the profile wizard's access control page opens it for a new entry
+            WizardFlow.WIPProfile = new Profile();
+            using (var acl = new ACL_DetailsForm(null, SylaVex.Utils.Utils.OperationType.Add, -1))
+            {
+                acl.Show();
+                acl.Close();
+            }
+        }
     }
 }
