@@ -225,6 +225,10 @@ namespace SCS.Tests
             string error;
             bool profiles, systems;
             Assert.True(SylaVex.Controls.WMIManager.Login(out error, out profiles, out systems), error);
+            // as the login form keeps them
+            ServiceSettings settings;
+            Assert.True(SylaVex.Model.ServiceSettingsTableModel.GetServiceSettings(out settings, out error), error);
+            SylaVex.DatabaseObjects.Database.Me.serviceSettings = settings;
         }
 
         [Fact]

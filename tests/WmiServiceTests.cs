@@ -202,5 +202,40 @@ namespace SCS.Tests
             Assert.Equal(9, back.IdleTimeout);
             ProfileWMITableModel.DeleteProfile(stored, ref error);
         }
+
+        [Fact]
+        public void PskKeysOfAUsbSetupFileAreImportedIntoTheService()
+        {
+            LogIn();
+            // a setup file: one header chunk, then the USB records that the console writes
+            string file = Path.Combine(ProgramRunner.NewTempDir(), "setup.bin");
+            using (var writer = new BinaryWriter(File.Create(file)))
+            {
+                writer.Write(new byte[16]);
+                writer.Write((ushort)1);
+                writer.Write((ushort)32);
+                writer.Write(0u);
+                writer.Write(new byte[4]);
+                writer.Write(2u);
+                writer.Write(0u);
+                writer.Write((ushort)1);
+                writer.Write(new byte[512 - 38]);
+                for (uint n = 1; n <= 2; n++)
+                {
+                    string pid, pps;
+                    Assert.True(SylaVex.Utils.UsbRecord.GeneratePIDPPS(out pid, out pps));
+                    new SylaVex.Utils.UsbRecord(n, SylaVex.Utils.SecureStringUtil.String2SecureStr("admin"), SylaVex.Utils.SecureStringUtil.String2SecureStr("N3w!Mebx"), pid, pps).Write(writer);
+                }
+            }
+
+            SecurityKey[] keys;
+            string error;
+            Assert.True(SylaVex.Utils.UsbImportFile.ImportFile(file, out keys, out error), error);
+            Assert.Equal(2, keys.Length);
+            var imported = SecurityKeysTableModel.ImportToServicePSKPairs(keys, keys.Length, out error);
+            Assert.True(imported == SecurityKeysTableModel.PSKStatus.ALL_GOOD, error);
+            // the same keys again: the service already holds them
+            Assert.Equal(SecurityKeysTableModel.PSKStatus.ALL_BAD, SecurityKeysTableModel.ImportToServicePSKPairs(keys, keys.Length, out error));
+        }
     }
 }

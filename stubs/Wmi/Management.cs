@@ -260,6 +260,15 @@ namespace System.Management
 
         public void SetPropertyValue(string propertyName, object value)
         {
+            // a class object holds values of its class's properties, as a class from WMI does
+            ManagementClass classObject = Types == null ? this as ManagementClass : null;
+            if (classObject != null && classObject.Path != null)
+            {
+                ManagementObject instance = classObject.CreateInstance();
+                Class = instance.Class;
+                Types = instance.Types;
+                Values = instance.Values;
+            }
             string type;
             if (Types == null || !Types.TryGetValue(propertyName, out type))
                 throw new ManagementException(ManagementStatus.NotFound, "Not found ");

@@ -47,7 +47,8 @@ namespace SylaVex.Utils
                         reader.BaseStream.Position = start;
                         uint type = reader.ReadUInt32();
                         uint flags = reader.ReadUInt32();
-                        reader.ReadUInt32();                                // chunk count
+                        reader.ReadUInt64();                                // reserved
+                        reader.ReadUInt16();                                // chunk count
                         ushort headerBytes = reader.ReadUInt16();
                         if (type != 1 || (flags & 1) == 0)
                             continue;
