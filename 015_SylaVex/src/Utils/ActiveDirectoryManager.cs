@@ -25,9 +25,21 @@ namespace SylaVex.Utils
             ADConnected = true;
         }
 
+        /// <summary>
+        /// The directory server that SCS_AD_SERVER names (host:port); without it the paths name no
+        /// server, and Windows binds to the domain of the logon.
+        /// </summary>
+        private static string Server { get { return Environment.GetEnvironmentVariable("SCS_AD_SERVER"); } }
+
+        private static string LdapPath(string distinguishedName)
+        {
+            return "LDAP://" + (string.IsNullOrEmpty(Server) ? string.Empty : Server + "/") + distinguishedName;
+        }
+
         private static DirectoryEntry RootDSE()
         {
-            return new DirectoryEntry("LDAP://RootDSE");
+            // a named server's root DSE is its entry of no name
+            return new DirectoryEntry(LdapPath(string.IsNullOrEmpty(Server) ? "RootDSE" : string.Empty));
         }
 
         private static string ToDomainPath(string domain)
@@ -46,7 +58,7 @@ namespace SylaVex.Utils
         {
             foreach (KeyValuePair<string, string> domain in GetDomains(string.Empty))
             {
-                TreeNode node = new TreeNode(domain.Value) { Tag = new DirectoryEntry("LDAP://" + domain.Key) };
+                TreeNode node = new TreeNode(domain.Value) { Tag = new DirectoryEntry(LdapPath(domain.Key)) };
                 node.Nodes.Add("Dummy");
                 domainsNodes.Add(node);
             }
@@ -60,7 +72,7 @@ namespace SylaVex.Utils
         {
             Dictionary<string, string> domains = new Dictionary<string, string>();
             string configuration = (string)RootDSE().Properties["configurationNamingContext"].Value;
-            using (DirectoryEntry partitions = new DirectoryEntry("LDAP://CN=Partitions," + configuration))
+            using (DirectoryEntry partitions = new DirectoryEntry(LdapPath("CN=Partitions," + configuration)))
             using (DirectorySearcher searcher = new DirectorySearcher(partitions, "(&(objectClass=crossRef)(netBIOSName=*))", new[] { "nCName", "netBIOSName" }))
             {
                 foreach (SearchResult result in searcher.FindAll())
@@ -80,7 +92,7 @@ namespace SylaVex.Utils
         {
             Dictionary<string, string> groups = new Dictionary<string, string>();
             string path = string.IsNullOrEmpty(domain) ? (string)RootDSE().Properties["defaultNamingContext"].Value : ToDomainPath(domain);
-            using (DirectoryEntry root = new DirectoryEntry("LDAP://" + path))
+            using (DirectoryEntry root = new DirectoryEntry(LdapPath(path)))
             using (DirectorySearcher searcher = new DirectorySearcher(root, "(&(objectCategory=group)(groupType:1.2.840.113556.1.4.803:=2147483648))",
                 new[] { "distinguishedName", "sAMAccountName" }) { PageSize = 500 })
             {
@@ -102,7 +114,7 @@ namespace SylaVex.Utils
             string pkiServices = "CN=Public Key Services,CN=Services," + configuration;
             List<CertificateAuthority> cas = new List<CertificateAuthority>();
 
-            using (DirectoryEntry enrollment = new DirectoryEntry("LDAP://CN=Enrollment Services," + pkiServices))
+            using (DirectoryEntry enrollment = new DirectoryEntry(LdapPath("CN=Enrollment Services," + pkiServices)))
             using (DirectorySearcher searcher = new DirectorySearcher(enrollment, "(objectClass=pKIEnrollmentService)",
                 new[] { "cn", "dNSHostName", "certificateTemplates", "cACertificate" }))
             {
@@ -122,7 +134,7 @@ namespace SylaVex.Utils
                 }
             }
 
-            using (DirectoryEntry authorities = new DirectoryEntry("LDAP://CN=Certification Authorities," + pkiServices))
+            using (DirectoryEntry authorities = new DirectoryEntry(LdapPath("CN=Certification Authorities," + pkiServices)))
             using (DirectorySearcher searcher = new DirectorySearcher(authorities, "(objectClass=certificationAuthority)", new[] { "cACertificate" }))
             {
                 foreach (SearchResult result in searcher.FindAll())
@@ -224,7 +236,7 @@ namespace SylaVex.Utils
         public static byte[] GetCertificateFromCa(string name, string location)
         {
             string configuration = (string)RootDSE().Properties["configurationNamingContext"].Value;
-            using (DirectoryEntry enrollment = new DirectoryEntry("LDAP://CN=Enrollment Services,CN=Public Key Services,CN=Services," + configuration))
+            using (DirectoryEntry enrollment = new DirectoryEntry(LdapPath("CN=Enrollment Services,CN=Public Key Services,CN=Services," + configuration)))
             using (DirectorySearcher searcher = new DirectorySearcher(enrollment, "(objectClass=pKIEnrollmentService)", new[] { "cn", "dNSHostName", "cACertificate" }))
             {
                 foreach (SearchResult result in searcher.FindAll())

@@ -1,0 +1,74 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.DirectoryServices;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using SylaVex.Utils;
+using Xunit;
+
+namespace SCS.Tests
+{
+    /// <summary>
+    /// Starts the domain controller's stand-in (slapd with stubs/Directory) on a free port and points
+    /// the console's directory access at it; stops it by its process id.
+    /// </summary>
+    public sealed class DirectoryFixture : IDisposable
+    {
+        private readonly int pid;
+
+        public DirectoryFixture()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string script = Path.Combine(ProgramRunner.BinDir, "..", "stubs", "Directory", "start.sh");
+            using (var start = Process.Start(new ProcessStartInfo("bash", "\"" + script + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                pid = int.Parse(start.StandardOutput.ReadToEnd().Trim());
+                start.WaitForExit();
+            }
+            Environment.SetEnvironmentVariable("SCS_AD_SERVER", "127.0.0.1:" + port);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("SCS_AD_SERVER", null);
+            Process.GetProcessById(pid).Kill();
+        }
+    }
+
+    /// <summary>
+    /// The console's domain jobs through ActiveDirectoryManager against the directory stand-in.
+    /// </summary>
+    public class DirectoryTests : IClassFixture<DirectoryFixture>
+    {
+        [Fact]
+        public void TheDomainsOrganizationalUnitsAreListedAsTheOuPickerExpandsThem()
+        {
+            var nodes = new BindingList<TreeNode>();
+            ActiveDirectoryManager.GetDomains(ref nodes);
+            TreeNode domain = Assert.Single(nodes);
+            Assert.Equal("LAB", domain.Text);
+
+            // the picker keeps the children whose class is an organizational unit
+            var units = ((DirectoryEntry)domain.Tag).Children.Cast<DirectoryEntry>()
+                .Where(child => child.Properties["objectClass"].Cast<object>().Any(c => string.Equals((string)c, "organizationalUnit", StringComparison.OrdinalIgnoreCase)))
+                .Select(child => child.Path.Split('/')[3]).OrderBy(dn => dn).ToArray();
+            Assert.Equal(new[] { "ou=Engineering,dc=lab,dc=example", "ou=Sales,dc=lab,dc=example" }, units);
+            Assert.True(ActiveDirectoryManager.ValidateADOUString(units[0]));
+        }
+
+        [Fact]
+        public void TheDomainsSecurityGroupsAreListed()
+        {
+            var groups = ActiveDirectoryManager.GetSecurityGroups(string.Empty);
+            Assert.Equal(new[] { "AMT Operators", "Help Desk" }, groups.Values.OrderBy(name => name).ToArray());
+            Assert.Equal("AMT Operators", ActiveDirectoryManager.GetSecurityGroups("lab.example")["cn=AMT Operators,dc=lab,dc=example"]);
+        }
+    }
+}
