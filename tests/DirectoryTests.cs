@@ -68,7 +68,7 @@ namespace SCS.Tests
         {
             var groups = ActiveDirectoryManager.GetSecurityGroups(string.Empty);
             Assert.Equal(new[] { "AMT Operators", "Help Desk" }, groups.Values.OrderBy(name => name).ToArray());
-            Assert.Equal("AMT Operators", ActiveDirectoryManager.GetSecurityGroups("lab.example")["cn=AMT Operators,dc=lab,dc=example"]);
+            Assert.Equal("AMT Operators", ActiveDirectoryManager.GetSecurityGroups("lab.example")["CN=AMT Operators,DC=lab,DC=example"]);
         }
     }
 }

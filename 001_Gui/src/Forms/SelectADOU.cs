@@ -32,15 +32,18 @@ namespace Gui.Forms
         {
             get
             {
-                return ((DirectoryEntry)tvADOU.SelectedNode.Tag).Path.Split('/')[3];
+                // kept when OK closes the form: Mono's tree forgets its selection once it closes
+                return chosenPath ?? ((DirectoryEntry)tvADOU.SelectedNode.Tag).Path.Split('/')[3];
             }
         }
 
+        private string chosenPath;
+
         private void tvADOU_BeforeSelect(object sender, TreeViewCancelEventArgs e)
         {
-            // OK is enabled only for nodes whose text starts with CN= or OU=, so domain roots
-            // cannot be chosen.
-            btnOK.Enabled = e.Node.Text.StartsWith("CN=") || e.Node.Text.StartsWith("OU=");
+            // OK is enabled only for nodes whose text starts with CN= or OU= (in any case, as LDAP
+            // names attribute types), so domain roots cannot be chosen.
+            btnOK.Enabled = e.Node.Text.StartsWith("CN=", StringComparison.OrdinalIgnoreCase) || e.Node.Text.StartsWith("OU=", StringComparison.OrdinalIgnoreCase);
         }
         #endregion
 
@@ -273,6 +276,7 @@ namespace Gui.Forms
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            chosenPath = Path;
             DialogResult = DialogResult.OK;
             Close();
         }

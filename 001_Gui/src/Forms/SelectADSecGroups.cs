@@ -131,7 +131,7 @@ namespace Gui.Forms
             if (this.lstSecurityGroups.Items.Count == 0)
                 this.cmbSecGroups.DroppedDown = true;
             // Focus on Combo so it is easier for the user to see all he has to see
-            SetFocus(this.Handle);
+            this.Focus();
             this.cmbSecGroups.Focus();
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.DirectoryServices;
+using System.Linq;
 using System.Security.Principal;
 using System.Windows.Forms;
 using ActiveDirectory.ObjectBrowser;
@@ -34,6 +35,16 @@ namespace SylaVex.Utils
         private static string LdapPath(string distinguishedName)
         {
             return "LDAP://" + (string.IsNullOrEmpty(Server) ? string.Empty : Server + "/") + distinguishedName;
+        }
+
+        /// <summary>
+        /// A search result's values of a property, none where it has none (Mono answers null where
+        /// Windows answers an empty collection).
+        /// </summary>
+        private static object[] Values(SearchResult result, string name)
+        {
+            ResultPropertyValueCollection values = result.Properties[name];
+            return values == null ? new object[0] : values.Cast<object>().ToArray();
         }
 
         private static DirectoryEntry RootDSE()
@@ -123,13 +134,13 @@ namespace SylaVex.Utils
                     CertificateAuthority ca = new CertificateAuthority
                     {
                         Ca_name = (string)result.Properties["cn"][0],
-                        Location = result.Properties["dNSHostName"].Count > 0 ? (string)result.Properties["dNSHostName"][0] : string.Empty
+                        Location = Values(result, "dNSHostName").Length > 0 ? (string)Values(result, "dNSHostName")[0] : string.Empty
                     };
                     ca.FullLocation = ca.Location + "\\" + ca.Ca_name;
-                    foreach (object template in result.Properties["certificateTemplates"])
+                    foreach (object template in Values(result, "certificateTemplates"))
                         ca.Templates.Add(new CertificateAuthority.Template((string)template));
-                    if (result.Properties["cACertificate"].Count > 0)
-                        ca.RootCertificate = new DisplayCertificate((byte[])result.Properties["cACertificate"][0]);
+                    if (Values(result, "cACertificate").Length > 0)
+                        ca.RootCertificate = new DisplayCertificate((byte[])Values(result, "cACertificate")[0]);
                     cas.Add(ca);
                 }
             }
@@ -139,7 +150,7 @@ namespace SylaVex.Utils
             {
                 foreach (SearchResult result in searcher.FindAll())
                 {
-                    foreach (object certificate in result.Properties["cACertificate"])
+                    foreach (object certificate in Values(result, "cACertificate"))
                         roots.Add(new DisplayCertificate((byte[])certificate));
                 }
             }
