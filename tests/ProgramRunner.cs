@@ -15,7 +15,7 @@ namespace SCS.Tests
         {
             bool mono = Type.GetType("Mono.Runtime") != null;
             string exePath = Path.Combine(BinDir, exe);
-            string argLine = string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\""));
+            string argLine = string.Join(" ", Array.ConvertAll(args, a => "\"" + System.Text.RegularExpressions.Regex.Replace(a, @"(\\+)$", "$1$1") + "\""));
             var info = new ProcessStartInfo(mono ? "mono" : exePath, mono ? "\"" + exePath + "\" " + argLine : argLine)
             {
                 UseShellExecute = false,

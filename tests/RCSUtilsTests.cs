@@ -20,8 +20,13 @@ namespace SCS.Tests
         private static string MakePfx(string dir, out string password)
         {
             string output;
-            Assert.Equal(0, ProgramRunner.Run("DatabaseTool.exe", out output, dir, "CreateStorageKey", "KeyFileName=cert.pfx"));
-            password = Regex.Match(output, "Encryption Key Passphrase: (.*)").Groups[1].Value.TrimEnd('\r');
+            // a passphrase that starts with '/' would be read as a switch by the tools
+            do
+            {
+                File.Delete(Path.Combine(dir, "cert.pfx"));
+                Assert.Equal(0, ProgramRunner.Run("DatabaseTool.exe", out output, dir, "CreateStorageKey", "KeyFileName=cert.pfx"));
+                password = Regex.Match(output, "Encryption Key Passphrase: (.*)").Groups[1].Value.TrimEnd('\r');
+            } while (password.StartsWith("/"));
             return Path.Combine(dir, "cert.pfx");
         }
 

@@ -77,7 +77,7 @@ namespace SCS.Tests
             Assert.True(ProfileWMITableModel.SetProfile(ref read, ProfileTableModel.SetOperation.EDIT, ref error), error);
             var all = new BindingList<WMIProfile>();
             Assert.True(ProfileWMITableModel.GetAllProfiles(all, out error), error);
-            Assert.Contains(all, p => p.Id == profile.Id && p.Name == "Service profile");
+            Assert.Contains(all, p => p.Id == profile.Id && p.Name == "Service profile" && p.IdleTimeout == 5);
 
             Assert.True(ProfileWMITableModel.DeleteProfile(read, ref error), error);
             Assert.False(ProfileWMITableModel.GetProfile(ref read, false, out error));

@@ -18,8 +18,8 @@ namespace SylaVex.Model
     public class ProfileWMITableModel
     {
         /// <summary>
-        /// Fills the list with the profiles' names, descriptions and solutions; GetProfile reads a
-        /// profile whole.
+        /// Fills the list with the profiles whole, as GetProfile reads one, so that the list's
+        /// preview shows each profile's settings.
         /// </summary>
         public static bool GetAllProfiles(BindingList<WMIProfile> profiles, out string error)
         {
@@ -33,8 +33,11 @@ namespace SylaVex.Model
                     return count == 0;
                 foreach (ManagementObject obj in objects)
                 {
-                    WMIProfile profile = new WMIProfile { WMIObj = obj };
+                    WMIProfile profile = new WMIProfile();
                     ReadMetadata(obj, profile);
+                    profile.Xml = (string)obj[WMIProfileConstants.TEXT];
+                    ReadMetadata(obj, profile);
+                    profile.WMIObj = obj;
                     profiles.Add(profile);
                 }
                 return true;
