@@ -7,6 +7,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
+using SylaVex.DatabaseObjects;
+using SylaVex.Model;
 using SylaVex.Utils;
 using Xunit;
 
@@ -69,6 +71,18 @@ namespace SCS.Tests
             var groups = ActiveDirectoryManager.GetSecurityGroups(string.Empty);
             Assert.Equal(new[] { "AMT Operators", "Help Desk" }, groups.Values.OrderBy(name => name).ToArray());
             Assert.Equal("AMT Operators", ActiveDirectoryManager.GetSecurityGroups("lab.example")["CN=AMT Operators,DC=lab,DC=example"]);
+        }
+
+        [Fact]
+        public void TheEnterpriseCaIsListedWithItsTemplatesForTheTlsPage()
+        {
+            var authorities = new BindingList<CertificateAuthority>();
+            var roots = new BindingList<DisplayCertificate>();
+            Assert.True(CertificateTemplateTableModel.GetAllCAsAndTrustedRoots(ref authorities, ref roots));
+            CertificateAuthority authority = Assert.Single(authorities);
+            Assert.Equal(@"ca.lab.example\LabCA", authority.NameForDB);
+            Assert.Equal(CertificateAuthority.CAType.Enterprise, authority.Ca_type);
+            Assert.Equal(new[] { "AMTClient", "WebServer" }, authority.Templates.Select(template => template.name).OrderBy(name => name).ToArray());
         }
     }
 }
