@@ -583,6 +583,9 @@ namespace System.Management
         /// </summary>
         private static void InstallCertificate(byte[] pfx)
         {
+            // Mono writes a key's numbers at their fixed width, some with a leading zero byte,
+            // which BouncyCastle's strict reading of DER integers refuses.
+            Environment.SetEnvironmentVariable("Org.BouncyCastle.Asn1.AllowUnsafeInteger", "true");
             Pkcs12Store pkcs12 = new Pkcs12StoreBuilder().Build();
             pkcs12.Load(new MemoryStream(pfx), new char[0]);
             string alias = pkcs12.Aliases.Cast<string>().First(pkcs12.IsKeyEntry);
