@@ -33,12 +33,7 @@ namespace SylaVex.Model
                     return count == 0;
                 foreach (ManagementObject obj in objects)
                 {
-                    WMIProfile profile = new WMIProfile();
-                    ReadMetadata(obj, profile);
-                    profile.Xml = (string)obj[WMIProfileConstants.TEXT];
-                    ReadMetadata(obj, profile);
-                    profile.WMIObj = obj;
-                    profiles.Add(profile);
+                    profiles.Add(Read(obj));
                 }
                 return true;
             }
@@ -62,12 +57,7 @@ namespace SylaVex.Model
                     profile.Id.ToString(CultureInfo.InvariantCulture), out error);
                 if (obj == null)
                     return false;
-                WMIProfile read = new WMIProfile();
-                ReadMetadata(obj, read);
-                read.Xml = (string)obj[WMIProfileConstants.TEXT];
-                ReadMetadata(obj, read);
-                read.WMIObj = obj;
-                profile = read;
+                profile = Read(obj);
                 return true;
             }
             catch (Exception ex)
@@ -142,6 +132,20 @@ namespace SylaVex.Model
                 WMIManager.EditorMeForStatus.HandleExcpetion(ex, ref error, out rerun);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The profile whole: the metadata first, so that an AMT profile's XML is parsed in full,
+        /// and again after it, since the XML's copy replaces them.
+        /// </summary>
+        private static WMIProfile Read(ManagementObject obj)
+        {
+            WMIProfile profile = new WMIProfile();
+            ReadMetadata(obj, profile);
+            profile.Xml = (string)obj[WMIProfileConstants.TEXT];
+            ReadMetadata(obj, profile);
+            profile.WMIObj = obj;
+            return profile;
         }
 
         private static void ReadMetadata(ManagementBaseObject obj, WMIProfile profile)
