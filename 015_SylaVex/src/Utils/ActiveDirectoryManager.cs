@@ -134,13 +134,14 @@ namespace SylaVex.Utils
                     CertificateAuthority ca = new CertificateAuthority
                     {
                         Ca_name = (string)result.Properties["cn"][0],
-                        Location = Values(result, "dNSHostName").Length > 0 ? (string)Values(result, "dNSHostName")[0] : string.Empty
+                        Location = (string)Values(result, "dNSHostName").FirstOrDefault() ?? string.Empty
                     };
                     ca.FullLocation = ca.Location + "\\" + ca.Ca_name;
                     foreach (object template in Values(result, "certificateTemplates"))
                         ca.Templates.Add(new CertificateAuthority.Template((string)template));
-                    if (Values(result, "cACertificate").Length > 0)
-                        ca.RootCertificate = new DisplayCertificate((byte[])Values(result, "cACertificate")[0]);
+                    byte[] certificate = (byte[])Values(result, "cACertificate").FirstOrDefault();
+                    if (certificate != null)
+                        ca.RootCertificate = new DisplayCertificate(certificate);
                     cas.Add(ca);
                 }
             }
