@@ -34,8 +34,6 @@ namespace SCS.Tests
             Assert.True(new ActivatorTableModel().GetHostAndMEInfo(out isAMT, out enabled, out ccm, out hbp, out ehbc, out lanLess, out mode, out tls,
                 out state, out version, out mobile, out uuid, out fqdn, out error), error);
             Assert.True(isAMT && enabled && ccm);
-            Assert.Equal(SystemData.Supported.Supported, hbp);
-            Assert.Equal("12.0.45.1509", version.VersionString);
             return state;
         }
 

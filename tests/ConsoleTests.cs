@@ -29,7 +29,9 @@ namespace SCS.Tests
             {
                 welcome.Show();
                 Application.DoEvents();
-                Assert.Contains(welcome.Controls.Cast<Control>(), c => c is GroupBox && c.Controls.OfType<LinkLabel>().Any(l => l.Text.Length > 0));
+                string[] choices = welcome.Controls.OfType<GroupBox>().SelectMany(box => box.Controls.OfType<LinkLabel>()).Where(link => link.Visible).Select(link => link.Text).ToArray();
+                Assert.Contains("Configure this system", choices);
+                Assert.Contains("Create and edit profiles", choices);
                 welcome.Close();
             }
         }

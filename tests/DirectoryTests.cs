@@ -52,17 +52,23 @@ namespace SCS.Tests
         [Fact]
         public void TheDomainsOrganizationalUnitsAreListedAsTheOuPickerExpandsThem()
         {
-            var nodes = new BindingList<TreeNode>();
-            ActiveDirectoryManager.GetDomains(ref nodes);
-            TreeNode domain = Assert.Single(nodes);
-            Assert.Equal("LAB", domain.Text);
+            // the domains as the console's background update lists them, once that update is done
+            while (!Database.Me.DomainsUpdated)
+                System.Threading.Thread.Sleep(100);
+            Database.Me.DomainsNodes.Clear();
+            ActiveDirectoryManager.GetDomains(ref Database.Me.DomainsNodes);
+            using (var picker = new Gui.Forms.SelectADOU())
+            {
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var tree = (TreeView)typeof(Gui.Forms.SelectADOU).GetField("tvADOU", flags).GetValue(picker);
+                TreeNode domain = Assert.Single(tree.Nodes.Cast<TreeNode>());
+                Assert.Equal("LAB", domain.Text);
 
-            // the picker keeps the children whose class is an organizational unit
-            var units = ((DirectoryEntry)domain.Tag).Children.Cast<DirectoryEntry>()
-                .Where(child => child.Properties["objectClass"].Cast<object>().Any(c => string.Equals((string)c, "organizationalUnit", StringComparison.OrdinalIgnoreCase)))
-                .Select(child => child.Path.Split('/')[3]).OrderBy(dn => dn).ToArray();
-            Assert.Equal(new[] { "ou=Engineering,dc=lab,dc=example", "ou=Sales,dc=lab,dc=example" }, units);
-            Assert.True(ActiveDirectoryManager.ValidateADOUString(units[0]));
+                typeof(Gui.Forms.SelectADOU).GetMethod("tvADOU_BeforeExpand", flags).Invoke(picker, new object[] { tree, new TreeViewCancelEventArgs(domain, false, TreeViewAction.Expand) });
+                Assert.Equal(new[] { "ou=Engineering", "ou=Sales" }, domain.Nodes.Cast<TreeNode>().Select(node => node.Text).OrderBy(text => text).ToArray());
+                tree.SelectedNode = domain.Nodes.Cast<TreeNode>().First(node => node.Text == "ou=Sales");
+                Assert.Equal("ou=Sales,dc=lab,dc=example", picker.Path);
+            }
         }
 
         [Fact]

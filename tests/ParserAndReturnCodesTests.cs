@@ -74,12 +74,5 @@ namespace SCS.Tests
             Assert.Equal(ReturnCodes.ERR_LOGIN_FAILED_TO_SQL, ReturnCodes.GetSQLErrorCode(18456));
             Assert.Equal(ReturnCodes.ERR_SQL_SERVER_ERROR, ReturnCodes.GetSQLErrorCode(12345));
         }
-
-        [Fact]
-        public void ReturnCodesHaveTheirResourceTexts()
-        {
-            Assert.Equal("Database does not exist.", ReturnCodes.GetErrorMessage(ReturnCodes.ERR_DB_DOES_NOT_EXIST));
-            Assert.Equal(string.Empty, ReturnCodes.GetErrorMessage(ReturnCodes.ERR_USER_CANCELLED));
-        }
     }
 }

@@ -83,7 +83,7 @@ namespace DBToolErrors
         
         /// <summary>
         /// 399 is below ERR_UNKNOWN_DB_VERSION (400), so the unsupported-version range check in
-        /// GetErrorMessage never matches it; it has a message case of its own.
+        /// GetErrorMessage never matches it. It also has no message case of its own.
         /// </summary>
         public const int ERR_HIGHER_DB_VERSION                                  = 399;
         public const int ERR_UNKNOWN_DB_VERSION                                 = 400;
@@ -477,19 +477,6 @@ namespace DBToolErrors
                     return Properties.Resources.rcs_is_disabled_flag_is_missing;
                 
 
-                case (ERR_SQL_SERVER_ERROR):
-                    return Properties.Resources.SQL_Server_error_occurred_;
-                case (ERR_CREATE_AUTHORIZED_USER):
-                    return Properties.Resources.User_has_only_approximate_database_roles_;
-                case (ERR_FULL_AUTHORIZED_USER):
-                    return Properties.Resources.User_cannot_access_the_SCS_database_;
-                case (ERR_HIGHER_DB_VERSION):
-                    return Properties.Resources.SCS_database_version_is_higher_;
-                case (ERR_IDENTITY_NOT_MAPPED):
-                    return Properties.Resources.Account_could_not_be_mapped_;
-                case (ERR_UPGRADE_IS_BLOCKED):
-                    return Properties.Resources.SCS_upgrade_is_in_progress_;
-
                 // Unknown erorr
                 case (ERR_UNKNOWN):
                     return Properties.Resources.Unknown_error_occurred_;
@@ -503,7 +490,7 @@ namespace DBToolErrors
                 return Properties.Resources.SCS_version_is_not_supported_;
 
             // An empty string, not null, is returned for any code without a message, including
-            // ERR_USAGE, ERR_INVALID_CMD, ERR_USER_CANCELLED and the 700s
+            // ERR_USAGE, ERR_INVALID_CMD, ERR_USER_CANCELLED, ERR_UPGRADE_IS_BLOCKED and the 700s
             // file codes. Callers must treat empty as "no text".
             return "";
         }

@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Principal;
 
@@ -19,15 +17,6 @@ namespace RCSUtils
             public string Sid { get; set; }
         }
 
-        private const int LOGON32_LOGON_SERVICE = 5;
-        private const int LOGON32_PROVIDER_DEFAULT = 0;
-
-        [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
-        private static extern bool LogonUser(string userName, string domain, IntPtr password, int logonType, int logonProvider, out IntPtr token);
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool CloseHandle(IntPtr handle);
-
         private readonly Credentials credentials;
         private WindowsImpersonationContext context;
 
@@ -41,29 +30,9 @@ namespace RCSUtils
         /// </summary>
         public CmdLineParams.ReturnStatus ToNetworkService(out string message)
         {
-            message = string.Empty;
-            IntPtr token = IntPtr.Zero;
-            try
-            {
-                if (!LogonUser("NETWORK SERVICE", "NT AUTHORITY", IntPtr.Zero, LOGON32_LOGON_SERVICE, LOGON32_PROVIDER_DEFAULT, out token))
-                {
-                    message = new Win32Exception(Marshal.GetLastWin32Error()).Message;
-                    return CmdLineParams.ReturnStatus.FailedImpersonation;
-                }
-                context = WindowsIdentity.Impersonate(token);
-                return CmdLineParams.ReturnStatus.Success;
-            }
-            catch (Exception ex)
-            {
-                // Where Windows logon isn't there, the impersonation fails with its reason.
-                message = ex.Message;
-                return CmdLineParams.ReturnStatus.FailedImpersonation;
-            }
-            finally
-            {
-                if (token != IntPtr.Zero)
-                    CloseHandle(token);
-            }
+            return SylaVex.Utils.Utils.ImpersonateUser(@"NT AUTHORITY\NETWORK SERVICE", null, out context, out message, true)
+                ? CmdLineParams.ReturnStatus.Success
+                : CmdLineParams.ReturnStatus.FailedImpersonation;
         }
 
         public CmdLineParams.ReturnStatus ToDifferentUser(out string message)

@@ -27,7 +27,7 @@ namespace DatabaseUtils
         };
 
         public CheckDBConnectionCommand()
-            : base(CMD_CHECK_SCS_DB_CONNECTION, "Checks that the service's account can use the database", CheckDBConnection_syntax, parameters, false, false)
+            : base(CMD_CHECK_SCS_DB_CONNECTION, Resources.checkscsdbconnection_description, CheckDBConnection_syntax, parameters, false, false)
         {
         }
 

@@ -23,7 +23,7 @@ namespace DatabaseUtils
         };
 
         public CheckUserCredentialsCommand()
-            : base(CMD_CHECK_USER_CREDENTIALS, "Checks the permissions of the login on the database server", CheckUserCredentials_syntax, parameters, false, false)
+            : base(CMD_CHECK_USER_CREDENTIALS, Resources.checkusercredentials_description, CheckUserCredentials_syntax, parameters, false, false)
         {
         }
 

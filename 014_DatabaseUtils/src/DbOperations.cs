@@ -65,7 +65,7 @@ namespace DatabaseUtils
         }
 
         // Escapes a name so it can be placed inside [ ] in a SQL statement
-        private static string EscapeIdentifier(string name)
+        internal static string EscapeIdentifier(string name)
         {
             // Doubles each closing bracket so the name cannot end the [ ] quoting early. For
             // example, "a]b" becomes "a]]b" and is used as [a]]b].

@@ -32,7 +32,7 @@ namespace DatabaseUtils
         /// </summary>
         public static void LockDBSingleUser(string dbName, SqlConnection connection, bool lockDB)
         {
-            string sql = "ALTER DATABASE [" + dbName.Replace("]", "]]") + "] SET " + (lockDB ? "SINGLE_USER WITH ROLLBACK IMMEDIATE" : "MULTI_USER");
+            string sql = "ALTER DATABASE [" + DBOperations.EscapeIdentifier(dbName) + "] SET " + (lockDB ? "SINGLE_USER WITH ROLLBACK IMMEDIATE" : "MULTI_USER");
             try
             {
                 using (SqlCommand cmd = new SqlCommand(sql, connection))

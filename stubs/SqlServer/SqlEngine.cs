@@ -38,7 +38,6 @@ namespace SqlServerStandIn
         public Dictionary<string, object> Parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         public readonly List<Outcome> Outcomes = new List<Outcome>();
         public List<TdsSession> Sessions;
-        public int SessionId;
 
         public Database CurrentDatabase
         {
@@ -1082,20 +1081,12 @@ namespace SqlServerStandIn
                     {
                         string property = text(ctx, row);
                         if (property.Equals("ProductVersion", StringComparison.OrdinalIgnoreCase)) return Server.Version;
-                        if (property.Equals("ServerName", StringComparison.OrdinalIgnoreCase) || property.Equals("MachineName", StringComparison.OrdinalIgnoreCase)) return Environment.MachineName;
-                        if (property.Equals("Edition", StringComparison.OrdinalIgnoreCase)) return "Stand-in";
                         return null;
                     };
                 case "IS_SRVROLEMEMBER":
                     return (row, col, ctx) => Bit(ctx.Login.Is(text(ctx, row)));
                 case "IS_MEMBER":
                     return (row, col, ctx) => Bit(ctx.CurrentDatabase.IsMember(ctx.Login, text(ctx, row)));
-                case "DB_NAME":
-                    return (row, col, ctx) => ctx.Database;
-                case "SUSER_SNAME":
-                    return (row, col, ctx) => ctx.Login.Name;
-                case "@@SPID":
-                    return (row, col, ctx) => ctx.SessionId;
                 default:
                     throw new SqlError(195, "'" + name + "' is not a recognized built-in function name.", 15);
             }

@@ -443,8 +443,7 @@ namespace SqlServerStandIn
                     Server = server,
                     Login = login,
                     Database = database,
-                    Sessions = new List<TdsSession>(server.Sessions),
-                    SessionId = SessionId
+                    Sessions = new List<TdsSession>(server.Sessions)
                 };
             }
         }

@@ -35,11 +35,8 @@ namespace System.Management
     {
         public string Username { get; set; }
         public string Password { get; set; }
-        public Security.SecureString SecurePassword { get; set; }
-        public string Authority { get; set; }
         public AuthenticationLevel Authentication { get; set; }
         public ImpersonationLevel Impersonation { get; set; }
-        public bool EnablePrivileges { get; set; }
         public TimeSpan Timeout { get; set; }
     }
 
@@ -155,12 +152,9 @@ namespace System.Management
 
         public ConnectionOptions Options { get; set; }
 
-        public bool IsConnected { get; private set; }
-
         public void Connect()
         {
             Provider.Namespace(Path == null ? null : Path.Path);
-            IsConnected = true;
         }
     }
 
@@ -388,11 +382,6 @@ namespace System.Management
 
         public ManagementClass(ManagementScope scope, ManagementPath path, ObjectGetOptions options) : base(scope, path, options)
         {
-        }
-
-        public ManagementObjectCollection GetInstances()
-        {
-            return Provider.Query(NamespacePath, "SELECT * FROM " + Path.ObjectPart);
         }
 
         public ManagementObject CreateInstance()

@@ -456,42 +456,6 @@ namespace DBToolErrors.Properties {
             }
         }
         
-        internal static string SQL_Server_error_occurred_ {
-            get {
-                return ResourceManager.GetString("SQL_Server_error_occurred_", resourceCulture);
-            }
-        }
-        
-        internal static string User_has_only_approximate_database_roles_ {
-            get {
-                return ResourceManager.GetString("User_has_only_approximate_database_roles_", resourceCulture);
-            }
-        }
-        
-        internal static string User_cannot_access_the_SCS_database_ {
-            get {
-                return ResourceManager.GetString("User_cannot_access_the_SCS_database_", resourceCulture);
-            }
-        }
-        
-        internal static string SCS_database_version_is_higher_ {
-            get {
-                return ResourceManager.GetString("SCS_database_version_is_higher_", resourceCulture);
-            }
-        }
-        
-        internal static string Account_could_not_be_mapped_ {
-            get {
-                return ResourceManager.GetString("Account_could_not_be_mapped_", resourceCulture);
-            }
-        }
-        
-        internal static string SCS_upgrade_is_in_progress_ {
-            get {
-                return ResourceManager.GetString("SCS_upgrade_is_in_progress_", resourceCulture);
-            }
-        }
-        
         internal static string Unknown_error_occurred_ {
             get {
                 return ResourceManager.GetString("Unknown_error_occurred_", resourceCulture);

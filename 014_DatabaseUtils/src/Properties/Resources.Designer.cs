@@ -105,6 +105,24 @@ namespace DatabaseUtils.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Checks that the service's account can use the database.
+        /// </summary>
+        public static string checkscsdbconnection_description {
+            get {
+                return ResourceManager.GetString("checkscsdbconnection_description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checks the permissions of the login on the database server.
+        /// </summary>
+        public static string checkusercredentials_description {
+            get {
+                return ResourceManager.GetString("checkusercredentials_description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Commands.
         /// </summary>
         public static string CLI_Commands {

@@ -193,7 +193,7 @@ namespace SylaVex.DatabaseObjects
                         switch(authProt)
                         {
                             case 0:
-                                // Open: WiFiProfile.ProtocolType has no open member, so the protocol isn't set.
+                                wp.Protocol = WiFiProfile.ProtocolType.Open;
                                 break;
                             case 1:
                                 wp.Protocol = WiFiProfile.ProtocolType.WIFI_WPA;

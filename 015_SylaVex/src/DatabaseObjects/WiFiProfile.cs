@@ -23,6 +23,7 @@ namespace SylaVex.DatabaseObjects
 		{
 			WIFI_WPA,
 			WIFI_RSN,
+			Open,
 		}
 
 		/// <summary>

@@ -28,6 +28,7 @@ namespace SylaVex.Utils
         }
 
         private const int LOGON32_LOGON_INTERACTIVE = 2;
+        private const int LOGON32_LOGON_SERVICE = 5;
         private const int LOGON32_PROVIDER_DEFAULT = 0;
 
         [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
@@ -39,9 +40,10 @@ namespace SylaVex.Utils
         /// <summary>
         /// Logs on as the Windows account "DOMAIN\user" (or "user@domain", or a local "user") and
         /// impersonates it on this thread until context is undone. False, with the reason in error,
-        /// when the logon fails.
+        /// when the logon fails. A service logon (serviceLogon) is the one a service account such as
+        /// NT AUTHORITY\NETWORK SERVICE takes, with no password.
         /// </summary>
-        public static bool ImpersonateUser(string userName, SecureString password, out WindowsImpersonationContext context, out string error)
+        public static bool ImpersonateUser(string userName, SecureString password, out WindowsImpersonationContext context, out string error, bool serviceLogon = false)
         {
             context = null;
             error = string.Empty;
@@ -63,7 +65,7 @@ namespace SylaVex.Utils
             try
             {
                 plainPassword = password == null ? IntPtr.Zero : Marshal.SecureStringToGlobalAllocUnicode(password);
-                if (!LogonUser(user, domain, plainPassword, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, out token))
+                if (!LogonUser(user, domain, plainPassword, serviceLogon ? LOGON32_LOGON_SERVICE : LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, out token))
                 {
                     error = new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message;
                     return false;

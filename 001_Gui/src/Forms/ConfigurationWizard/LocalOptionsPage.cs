@@ -37,7 +37,6 @@ namespace Gui.Forms.ConfigurationWizard
                     Localised.ThisSystemDoesNotSupportIntelAMTAndTherefo,
                     Localised.Cannot_Configure_Intel_AMT);
                 this.InitializeComponent();
-                this.rbtnHBP.Enabled = this.rbtnManualConfig.Enabled = this.rbtnUnconfigure.Enabled = false;
             }
             else
             {
@@ -190,7 +189,6 @@ namespace Gui.Forms.ConfigurationWizard
             }
             else
             {
-                this.lblState.Text = Localised.ThisSystemDoesNotSupportIntelAMTAndTherefo;
                 this.lblState.ForeColor = System.Drawing.Color.Red;
             }
 
