@@ -10,6 +10,10 @@ namespace AMT_SW_GUI
     {
         private static DialogResult Show(string message, string caption, MessageForm.MessageType type, MessageForm.MessageFormType formType, IWin32Window owner)
         {
+            // A message from a worker thread is shown on its owner's UI thread.
+            Control control = owner as Control;
+            if (control != null && control.InvokeRequired)
+                return (DialogResult)control.Invoke(new System.Func<DialogResult>(() => Show(message, caption, type, formType, owner)));
             using (MessageForm form = new MessageForm(message, caption, type, formType, false,
                 Localised.Yes, Localised.No, Localised.Cancel, Localised.OK, false, Localised.Close, null))
             {

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
+using Gui.Forms.ConfigurationWizard;
+using Gui.Program;
 using SylaVex.DatabaseObjects;
 using SylaVex.Model;
 using SylaVex.Utils;
@@ -9,9 +12,10 @@ namespace SCS.Tests
 {
     /// <summary>
     /// The configuration wizard's jobs through ActivatorTableModel, against the activator library's
-    /// stand-in (stubs/Activator) on a firmware settings file that each test writes.
+    /// stand-in (stubs/Activator) on a firmware settings file that each test writes. The wizard's
+    /// windows run in the console tests' collection, one at a time, as Mono's WinForms needs.
     /// </summary>
-    [Collection("Activator")]
+    [Collection("WMI")]
     public class ActivatorTests
     {
         private static string Firmware(string lines)
@@ -63,6 +67,52 @@ namespace SCS.Tests
             Assert.True(new ActivatorTableModel().UnConfigure(out error, password, SystemData.AMTConfigMode.CLIENT, true, "12.0.45.1509", string.Empty), error);
             Assert.Equal(SystemData.ConfigurationState.PRE_CONFIGURE, State(out fqdn));
             Assert.False(new ActivatorTableModel().UnConfigure(out error, password, SystemData.AMTConfigMode.CLIENT, true, "12.0.45.1509", string.Empty));
+        }
+
+        [Fact]
+        public void APlainProfileIsConfiguredOnceAfterItsEncryptionPasswordIsGiven()
+        {
+            string settings = Firmware("State=0\n");
+            string path = Path.Combine(ProgramRunner.NewTempDir(), "profile.xml");
+            var profile = new XMLFileProfile { Path = path, Name = "local", TargetSolution = SylaVex.Common.KnownSolutions.AMT, AdminPassword = SecureStringUtil.String2SecureStr("Adm1n!Password") };
+            string message = string.Empty;
+            Assert.True(ProfileXMLTableModel.SaveProfileAsXML(ref profile, SecureStringUtil.String2SecureStr(string.Empty), ref message), message);
+
+            // as the start opens the wizard, after an encrypted profile has set the encryption
+            string error;
+            Assert.True(Gui.Utils.AccessorUtils.InitAMTData(out error), error);
+            WizardFlow.FilePath = path;
+            WizardFlow.FileEncryption = Gui.WizardState.EncryptionOptions.ENCRYPT;
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            try
+            {
+                using (var wizard = new Gui.WizardForm())
+                {
+                    Func<object> current = () => typeof(Gui.WizardForm).GetField("current", flags).GetValue(wizard);
+                    Action next = () => ((Button)typeof(Gui.WizardForm).GetField("btnNext", flags).GetValue(wizard)).PerformClick();
+                    wizard.Show();
+                    Application.DoEvents();
+                    next();
+                    Assert.IsType<HBPPage>(current());
+                    next();
+                    Assert.IsType<EncryptionPage>(current());
+                    Assert.Contains("State=0", File.ReadAllText(settings));
+
+                    ((TextBox)typeof(EncryptionPage).GetField("txbPassword", flags).GetValue(current())).Text = "Enc!Pass12";
+                    ((TextBox)typeof(EncryptionPage).GetField("txbPasswordConfirm", flags).GetValue(current())).Text = "Enc!Pass12";
+                    next();
+                    Assert.IsType<FinishPage>(current());
+                    Assert.Contains("State=2", File.ReadAllText(settings));
+                    Assert.True(SCSEncryption.isProfileXMLFileEncrypted(path));
+                }
+            }
+            finally
+            {
+                LocalOptionsPage.DisposeMe();
+                HBPPage.DisposeMe();
+                EncryptionPage.DisposeMe();
+                FinishPage.DisposeMe();
+            }
         }
 
         [Fact]

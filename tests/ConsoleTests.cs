@@ -112,22 +112,25 @@ namespace SCS.Tests
             Assert.DoesNotContain("template:", text.Text);
         }
 
+        private static System.Collections.Generic.List<string> messageTexts;
+
         /// <summary>
-        /// Closes the message boxes that the console shows while a test runs, keeping their texts.
+        /// Closes the message boxes that the console shows while a test runs, keeping their texts
+        /// in the list of the latest call.
         /// </summary>
         private static System.Collections.Generic.List<string> CloseMessages()
         {
-            var texts = new System.Collections.Generic.List<string>();
+            messageTexts = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 200, Enabled = true };
             timer.Tick += (s, e) =>
             {
                 foreach (var message in Application.OpenForms.OfType<AMT_SW_GUI.MessageForm>().ToArray())
                 {
-                    texts.Add(string.Join(" ", AllControls(message).Select(c => c.Text)));
+                    messageTexts.Add(string.Join(" ", AllControls(message).Select(c => c.Text)));
                     message.Close();
                 }
             };
-            return texts;
+            return messageTexts;
         }
 
         private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
@@ -254,7 +257,7 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void AMasterPasswordIsSetInTheServiceAndAnAclEntryFormOpens()
+        public void AMasterPasswordIsSetInTheServiceAndAnAclEntryIsAddedWithItsAccessType()
         {
             LogIn();
             using (var master = new SetMasterPassword())
@@ -267,12 +270,27 @@ namespace SCS.Tests
             Assert.True(SylaVex.Model.ServiceSettingsTableModel.IsMasterPasswordSet(out isSet, out error), error);
             Assert.True(isSet);
 
-            // as the profile wizard's access control page opens it for a new entry
+            // as the profile wizard's access control page adds an entry, then opens it for Edit
             WizardFlow.WIPProfile = new Profile();
             using (var acl = new ACL_DetailsForm(null, SylaVex.Utils.Utils.OperationType.Add, -1))
             {
                 acl.Show();
-                acl.Close();
+                Assert.NotEqual('\0', Field<TextBox>(acl, "DigestPasswordTextBox").PasswordChar);
+                Field<TextBox>(acl, "UserNameTextBox").Text = "operator1";
+                Field<TextBox>(acl, "DigestPasswordTextBox").Text = "Acl!Pass123";
+                Field<ComboBox>(acl, "ACL_AccessTypeComboBox").SelectedItem = ScsStrings.Properties.Localised.LOCAL;
+                var realms = Field<CheckedListBox>(acl, "RealmsListBox");
+                realms.SetItemChecked(0, true);
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(ACL_DetailsForm).GetMethod("RealmsListBox_MouseUp", flags).Invoke(acl, new object[] { realms, null });
+                CloseMessages();
+                typeof(ACL_DetailsForm).GetMethod("OKButton_Click", flags).Invoke(acl, new object[] { null, EventArgs.Empty });
+            }
+            AclEntry entry = Assert.Single(WizardFlow.WIPProfile.AclList);
+            Assert.Equal(AccessType.ACCESS_LOCAL, entry.Access);
+            using (var acl = new ACL_DetailsForm(entry, SylaVex.Utils.Utils.OperationType.Modify, 0))
+            {
+                Assert.Equal(ScsStrings.Properties.Localised.LOCAL, Field<ComboBox>(acl, "ACL_AccessTypeComboBox").SelectedItem);
             }
         }
     }

@@ -45,8 +45,10 @@ namespace SCS.Tests
     }
 
     /// <summary>
-    /// The console's domain jobs through ActiveDirectoryManager against the directory stand-in.
+    /// The console's domain jobs through ActiveDirectoryManager against the directory stand-in; the OU
+    /// picker's window runs with the console tests, one at a time.
     /// </summary>
+    [Collection("WMI")]
     public class DirectoryTests : IClassFixture<DirectoryFixture>
     {
         [Fact]

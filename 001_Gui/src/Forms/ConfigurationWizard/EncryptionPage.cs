@@ -78,8 +78,8 @@ namespace Gui.Forms.ConfigurationWizard
         {
 
 
-            return WizardFlow.FileEncryption == WizardState.EncryptionOptions.ENCRYPT &&
-                SylaVex.Utils.Utils.FileHasPermissions(true, Application.StartupPath + "\\" + WizardFlow.FilePath);
+            return WizardFlow.FileEncryption == WizardState.EncryptionOptions.NONE &&
+                SylaVex.Utils.Utils.FileHasPermissions(true, System.IO.Path.Combine(Application.StartupPath, WizardFlow.FilePath));
         }
 
         public bool IsActionPage()

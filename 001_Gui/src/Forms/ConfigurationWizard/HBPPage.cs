@@ -148,6 +148,7 @@ namespace Gui.Forms.ConfigurationWizard
                             profile = (XMLFileProfile)xmlSerializer.Deserialize(reader);
                             profile.Path = Program.WizardFlow.FilePath;
                             wasProfileInitialized = true;
+                            Program.WizardFlow.FileEncryption = WizardState.EncryptionOptions.NONE;
                         }
                         #endregion
                     }
@@ -456,6 +457,10 @@ namespace Gui.Forms.ConfigurationWizard
             {
                 pw.ShowDialog();
             }
+            // AMT data is refreshed whatever the outcome, so State reflects the result on the
+            // next pages. Its own progress window is shown here, on the UI thread.
+            string error1;
+            Utils.AccessorUtils.InitAMTData(out error1);
 
             error = opError;
             return opSucceeded;
@@ -511,10 +516,6 @@ namespace Gui.Forms.ConfigurationWizard
             {
                 Database.Me.WIPEncryptPassword = null;
             }
-            string error1;
-               // AMT data is refreshed whatever the outcome, so State reflects the result on the
-               // next pages.
-               Utils.AccessorUtils.InitAMTData(out error1);
         }
 
         public void KillPage()
