@@ -87,6 +87,32 @@ namespace SCS.Tests
         }
 
         [Fact]
+        public void ASystemsSearchShowsItsRowsAcrossTheResultArea()
+        {
+            LogIn();
+            WizardFlow.EXEType = GUIType.INSTALLED;
+            WizardFlow.Mode = WizardMode.DESIGNER;
+            CloseMessages();
+            using (var editing = new ProfileEditing())
+            {
+                editing.Show();
+                Application.DoEvents();
+                Action<string> click = name => typeof(ProfileEditing).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editing, new object[] { null, EventArgs.Empty });
+                click("gbwbMachines_Click");
+                click("btnSearch_Click");
+                Field<TextBox>(editing, "txbAMTFqdn").Text = "pc";
+                click("btnDoSearch_Click");
+
+                var area = Field<Panel>(editing, "pnlSystems");
+                var container = Field<Panel>(editing, "pnlPlatformDGVContainer");
+                var grid = (DataGridView)Field<SplitContainer>(editing, "splcntnrPlatforms").Panel1.Controls[0];
+                Assert.Equal(2, grid.RowCount);
+                Assert.True(container.Right <= area.ClientSize.Width && grid.Width >= 200, "grid " + grid.Width + " in " + area.ClientSize.Width);
+                editing.Close();
+            }
+        }
+
+        [Fact]
         public void ProfilePreviewShowsEachCertificateKindsLines()
         {
             var text = new RichTextBox();
