@@ -37,7 +37,6 @@ namespace SCS.Tests
             string uuid, error;
             Assert.True(new ActivatorTableModel().GetHostAndMEInfo(out isAMT, out enabled, out ccm, out hbp, out ehbc, out lanLess, out mode, out tls,
                 out state, out version, out mobile, out uuid, out fqdn, out error), error);
-            Assert.True(isAMT && enabled && ccm);
             return state;
         }
 

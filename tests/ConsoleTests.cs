@@ -107,7 +107,8 @@ namespace SCS.Tests
                 var container = Field<Panel>(editing, "pnlPlatformDGVContainer");
                 var grid = (DataGridView)Field<SplitContainer>(editing, "splcntnrPlatforms").Panel1.Controls[0];
                 Assert.Equal(2, grid.RowCount);
-                Assert.True(container.Right <= area.ClientSize.Width && grid.Width >= 200, "grid " + grid.Width + " in " + area.ClientSize.Width);
+                Assert.True(container.Right <= area.ClientSize.Width, "container " + container.Right + " in " + area.ClientSize.Width);
+                Assert.Equal(container.ClientSize.Width, grid.Width);
                 editing.Close();
             }
         }
@@ -244,11 +245,18 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void AHelpButtonFindsTheHelpFilesBesideTheProgram()
+        public void AHelpButtonOpensTheHelpPageOfItsIdUnderHelpfiles()
         {
             AppDomain console = AppDomain.CreateDomain("console", null, new AppDomainSetup { ApplicationBase = ProgramRunner.BinDir });
             var probe = (HelpProbe)console.CreateInstanceFromAndUnwrap(typeof(HelpProbe).Assembly.Location, typeof(HelpProbe).FullName);
             Assert.DoesNotContain(probe.ClickHelp(), t => t.Contains(ScsStrings.Properties.Localised.ERR_HELP_BROW_CAN_NOT_FIND_FILES));
+
+            // Mono's WebBrowser has no engine, so the page is followed as helpRedirection.htm follows
+            // it: the topic that the folder's csh.js names for the welcome screen's id 2500
+            string folder = Path.Combine(ProgramRunner.BinDir, "helpfiles", "en-us");
+            Assert.True(File.Exists(Path.Combine(ProgramRunner.BinDir, "helpRedirection.htm")));
+            var topic = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(folder, "csh.js")), "\"2500\": \"([^\"]+)\"");
+            Assert.True(topic.Success && File.Exists(Path.Combine(folder, topic.Groups[1].Value)), topic.Value);
         }
 
         private static void LogIn()
@@ -283,7 +291,7 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void AMasterPasswordIsSetInTheServiceAndAnAclEntryIsAddedWithItsAccessType()
+        public void AMasterPasswordIsSetInTheService()
         {
             LogIn();
             using (var master = new SetMasterPassword())
@@ -295,9 +303,13 @@ namespace SCS.Tests
             string error;
             Assert.True(SylaVex.Model.ServiceSettingsTableModel.IsMasterPasswordSet(out isSet, out error), error);
             Assert.True(isSet);
+        }
 
+        [Fact]
+        public void AnAclEntryIsAddedWithItsAccessTypeAndThePreviewNamesIt()
+        {
             // as the profile wizard's access control page adds an entry, then opens it for Edit
-            WizardFlow.WIPProfile = new Profile();
+            WizardFlow.WIPProfile = new Profile { ACLEnabled = true };
             using (var acl = new ACL_DetailsForm(null, SylaVex.Utils.Utils.OperationType.Add, -1))
             {
                 acl.Show();
@@ -317,6 +329,45 @@ namespace SCS.Tests
             using (var acl = new ACL_DetailsForm(entry, SylaVex.Utils.Utils.OperationType.Modify, 0))
             {
                 Assert.Equal(ScsStrings.Properties.Localised.LOCAL, Field<ComboBox>(acl, "ACL_AccessTypeComboBox").SelectedItem);
+            }
+
+            var text = new RichTextBox();
+            ProfilePreviewInRichtxt.FillProfileText(text, WizardFlow.WIPProfile);
+            Assert.Contains("User 1: operator1, digest user, local access", text.Text);
+        }
+
+        [Fact]
+        public void AServiceProfileOpensForEditAfterANewOneWithItsPageLinks()
+        {
+            LogIn();
+            WizardFlow.EXEType = GUIType.INSTALLED;
+            WizardFlow.Mode = WizardMode.DESIGNER;
+            var saved = new WMIProfile { Name = "Edited", TargetSolution = SylaVex.Common.KnownSolutions.AMT, AdminPassword = SecureStringUtil.String2SecureStr("Adm1n!Password"), ACLEnabled = true };
+            saved.RCSData.MEBXPassword = SecureStringUtil.String2SecureStr("Mebx!Pass1");
+            saved.AclList.Add(new AclEntry { AclType = AclEntry.AclEntryType.ACL_TYPE_DIGEST, UserName = "operator1", Password = SecureStringUtil.String2SecureStr("Acl!Pass123") });
+            string error = string.Empty;
+            Assert.True(ProfileWMITableModel.SetProfile(ref saved, ProfileTableModel.SetOperation.ADD, ref error), error);
+
+            // New, closed as the profile list closes its wizard, then Edit of the service profile
+            WizardFlow.WIPProfile = new WMIProfile { Name = "New", Valid = true };
+            using (var wizard = new ProfileWizardForm(true, true))
+            {
+                wizard.CloseSubs();
+            }
+            var profile = new WMIProfile { Id = saved.Id };
+            Assert.True(ProfileWMITableModel.GetProfile(ref profile, false, out error), error);
+            WizardFlow.WIPProfile = profile;
+            var texts = CloseMessages();
+            using (var wizard = new ProfileWizardForm(false, true))
+            {
+                wizard.Show();
+                Application.DoEvents();
+                typeof(ProfileWizardForm).GetMethod("CreateProfileACLPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, new object[] { null, null });
+                Assert.Empty(texts);
+                Assert.Same(ProfileAclPage.Me(), wizard.currentPage);
+                Assert.Equal("operator1", Assert.Single(Field<ListBox>(ProfileAclPage.Me(), "listBoxAcl").Items.Cast<AclEntry>()).UserName);
+                wizard.Close();
+                wizard.CloseSubs();
             }
         }
     }

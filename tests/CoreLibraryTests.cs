@@ -53,7 +53,7 @@ namespace SCS.Tests
         }
 
         [Fact]
-        public void EncryptedProfileIsRecognisedAndOpensOnlyWithItsPassword()
+        public void AnEncryptedProfileHidesItsTextAndOpensWithItsPassword()
         {
             string path = Path.Combine(ProgramRunner.NewTempDir(), "secret.xml");
             var profile = NewProfile(path);

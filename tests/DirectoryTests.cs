@@ -54,8 +54,7 @@ namespace SCS.Tests
         public void TheDomainsOrganizationalUnitsAreListedAsTheOuPickerExpandsThem()
         {
             // the domains as the console's background update lists them, once that update is done
-            while (!Database.Me.DomainsUpdated)
-                System.Threading.Thread.Sleep(100);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => Database.Me.DomainsUpdated, TimeSpan.FromSeconds(30)), "the domain update did not end");
             Database.Me.DomainsNodes.Clear();
             ActiveDirectoryManager.GetDomains(ref Database.Me.DomainsNodes);
             using (var picker = new Gui.Forms.SelectADOU())

@@ -133,6 +133,13 @@ namespace Gui.ProfileWizard
             return ProfileADPage.Me();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            // Clears the shared instance on any dispose, so Me() never returns a disposed page.
+            instance = null;
+        }
+
         private void Edit(AclEntry entry)
         {
             int index = entry == null ? -1 : Program.WizardFlow.WIPProfile.AclList.IndexOf(entry);

@@ -136,7 +136,8 @@ namespace SylaVex.Model
 
         /// <summary>
         /// The profile whole: the metadata first, so that an AMT profile's XML is parsed in full,
-        /// and again after it, since the XML's copy replaces them.
+        /// and again after it, since the XML's copy replaces them. A profile read whole is valid,
+        /// as one read from a file is.
         /// </summary>
         private static WMIProfile Read(ManagementObject obj)
         {
@@ -144,6 +145,7 @@ namespace SylaVex.Model
             ReadMetadata(obj, profile);
             profile.Xml = (string)obj[WMIProfileConstants.TEXT];
             ReadMetadata(obj, profile);
+            profile.Valid = true;
             profile.WMIObj = obj;
             return profile;
         }
