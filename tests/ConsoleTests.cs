@@ -291,6 +291,36 @@ namespace SCS.Tests
         }
 
         [Fact]
+        public void TheStorageKeyImportAndExportOpenTheirFileDialogs()
+        {
+            LogIn();
+            using (var settings = new ServiceSettingsForm())
+            {
+                settings.Show();
+                Field<TabControl>(settings, "amtFlatTabControl1").SelectedTab = Field<TabPage>(settings, "storage");
+                Application.DoEvents();
+                var dialogs = new System.Collections.Generic.List<string>();
+                using (var timer = new Timer { Interval = 200, Enabled = true })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                        {
+                            dialogs.Add(dialog.Text);
+                            dialog.Close();
+                        }
+                    };
+                    Field<Button>(settings, "btnCertImport").PerformClick();
+                    // the service holds no key here; Export opens its dialog before it reads the key
+                    Field<Button>(settings, "btnCertExport").Enabled = true;
+                    Field<Button>(settings, "btnCertExport").PerformClick();
+                }
+                Assert.Equal(2, dialogs.Count);
+                settings.Close();
+            }
+        }
+
+        [Fact]
         public void AMasterPasswordIsSetInTheService()
         {
             LogIn();
