@@ -19,8 +19,23 @@ namespace SCS.Tests
     /// profile wizard.
     /// </summary>
     [Collection("WMI")]
-    public class ConsoleTests
+    public class ConsoleTests : IDisposable
     {
+        /// <summary>
+        /// The user's console settings as they were before the test, put back when it ends; where
+        /// there were none, the file that the test made goes.
+        /// </summary>
+        private static readonly string settingsFile = Database.GetLocalUserAppPath();
+        private readonly string userSettings = File.Exists(settingsFile) ? File.ReadAllText(settingsFile) : null;
+
+        public void Dispose()
+        {
+            if (userSettings != null)
+                File.WriteAllText(settingsFile, userSettings);
+            else
+                File.Delete(settingsFile);
+        }
+
         [Fact]
         public void StartShowsWelcomeFormWithItsTwoChoices()
         {
@@ -169,9 +184,8 @@ namespace SCS.Tests
         {
             WizardFlow.EXEType = GUIType.STAND_ALONE;
             WizardFlow.Mode = WizardMode.DESIGNER;
-            string settings = SylaVex.DatabaseObjects.Database.GetLocalUserAppPath();
-            Directory.CreateDirectory(Path.GetDirectoryName(settings));
-            Assert.True(ConfigManager.Me.SetParam(settings, "LastProfilesFolder", folder));
+            Directory.CreateDirectory(Path.GetDirectoryName(settingsFile));
+            Assert.True(ConfigManager.Me.SetParam(settingsFile, "LastProfilesFolder", folder));
             // a new process: the profile behaviors keep the first ProfileEditing that they are given
             typeof(ProfileEditing).GetNestedType("XMLProfilesBehavior", System.Reflection.BindingFlags.NonPublic).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             var editing = new ProfileEditing();

@@ -34,9 +34,21 @@ namespace SCS.Tests
             }
         }
 
+        /// <summary>This run's folder in the temporary folder: it holds every folder that the tests make, and goes when they end.</summary>
+        private static readonly string TempRoot = Path.Combine(Path.GetTempPath(), "scs-tests-" + Guid.NewGuid().ToString("N"));
+
+        static ProgramRunner()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                if (Directory.Exists(TempRoot))
+                    Directory.Delete(TempRoot, true);
+            };
+        }
+
         public static string NewTempDir()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "scs-tests-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(TempRoot, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
         }
