@@ -285,6 +285,41 @@ namespace SCS.Tests
         }
 
         [Fact]
+        public void ASystemsLogSortsOnAClickOnAHeaderAndTheNextClickReversesIt()
+        {
+            LogIn();
+            Platform system = null;
+            Assert.True(SylaVex.Model.PlatformTableModel.GetPlatform("UUID-1", ref system));
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var orders = new System.Collections.Generic.List<DateTime[]>();
+            using (var details = new PlatformItemUserControl(system))
+            using (var timer = new Timer { Interval = 200, Enabled = true })
+            {
+                // the log opens as a dialog: its date header is clicked twice there
+                timer.Tick += (s, e) =>
+                {
+                    OpLogsDGVViewer viewer = Application.OpenForms.OfType<OpLogsDGVViewer>().FirstOrDefault();
+                    if (viewer == null || !viewer.Visible)
+                        return;
+                    timer.Enabled = false;
+                    LogDGV grid = viewer.Controls.OfType<LogDGV>().Single();
+                    int date = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Date and Time").Index;
+                    for (int click = 0; click < 2; click++)
+                    {
+                        typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", flags).Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(date, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                        orders.Add(grid.Rows.Cast<DataGridViewRow>().Select(r => ((LogItem)r.DataBoundItem).InsertTime).ToArray());
+                    }
+                    viewer.Close();
+                };
+                typeof(PlatformItemUserControl).GetMethod("llblLog_LinkClicked", flags).Invoke(details, new object[] { null, null });
+            }
+            Assert.Equal(2, orders.Count);
+            Assert.Equal(3, orders[0].Length);
+            Assert.True(orders[0].SequenceEqual(orders[0].OrderBy(t => t)) || orders[0].SequenceEqual(orders[0].OrderByDescending(t => t)), "not in date order");
+            Assert.Equal(Enumerable.Reverse(orders[0]), orders[1]);
+        }
+
+        [Fact]
         public void ServiceSettingsOpenAndAChangeIsKeptInTheService()
         {
             LogIn();

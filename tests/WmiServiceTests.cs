@@ -28,6 +28,10 @@ namespace SCS.Tests
                 "<RCS_AMT amtID='1' Name='UUID-1' AMTFqdn='pc1.lab.example' AMTIPv4='10.0.0.1' AMTPassword='P@ss1' ConfigurationStatus='3' />" +
                 "<RCS_AMT amtID='2' Name='UUID-2' AMTFqdn='pc2.lab.example' AMTIPv4='10.0.0.2' ConfigurationStatus='3' />" +
                 "<RCS_AMT amtID='3' Name='UUID-3' AMTFqdn='srv.office.example' AMTIPv4='10.0.1.3' ConfigurationStatus='0' />" +
+                // UUID-1's log, not in the order of its entries' numbers and times
+                "<RCS_AMTOperationLog InstanceID='2' AMTUUID='UUID-1' logTime='20261202100000.000000+000' Severity='2' operationType='1' operationResult='0' startOperation='false' serverName='rcs1' />" +
+                "<RCS_AMTOperationLog InstanceID='3' AMTUUID='UUID-1' logTime='20261203100000.000000+000' Severity='2' operationType='15' operationResult='0' startOperation='false' serverName='rcs1' />" +
+                "<RCS_AMTOperationLog InstanceID='1' AMTUUID='UUID-1' logTime='20261201100000.000000+000' Severity='4' operationType='2' operationResult='5' startOperation='false' serverName='rcs2' />" +
                 "</Systems>");
             Environment.SetEnvironmentVariable("SCS_WMI_SYSTEMS", file);
             WMIManager.FQDN = "localhost";

@@ -1,8 +1,9 @@
 namespace Gui.Utils
 {
     /// <summary>
-    /// A column that a list can show: its header title (the name that the rows' setColumn sorts
-    /// by), its name, the property of the row that it shows, and whether it is shown.
+    /// A column that a list can show: its header title (the name that the systems' and job items'
+    /// setColumn sorts by), its name (the one that a log's setColumn sorts by), the property of the
+    /// row that it shows, and whether it is shown.
     /// </summary>
     public class SelectedColumn
     {
@@ -117,10 +118,10 @@ namespace Gui.Utils
             {
                 return new[]
                 {
-                    new SelectedColumn("SEVERITY", "SeverityTextPlus"),
-                    new SelectedColumn("DATE_AND_TIME", "OperationTimeTextPlus"),
-                    new SelectedColumn("OPERATION", "OperationText"),
-                    new SelectedColumn("ORIGINATOR_SERVER", "OriginatorServer"),
+                    new SelectedColumn("Severity", "SeverityTextPlus") { Name = "SEVERITY" },
+                    new SelectedColumn("Date and Time", "OperationTimeTextPlus") { Name = "DATE_AND_TIME" },
+                    new SelectedColumn("Operation", "OperationText") { Name = "OPERATION" },
+                    new SelectedColumn("Originator Server", "OriginatorServer") { Name = "ORIGINATOR_SERVER" },
                     new SelectedColumn("Description", "Description")
                 };
             }
