@@ -273,6 +273,19 @@ namespace SCS.Tests
             Assert.True(topic.Success && File.Exists(Path.Combine(folder, topic.Groups[1].Value)), topic.Value);
         }
 
+        [Fact]
+        public void TheLoginDialogTakesAnotherComputersFQDNAndRefusesANameWithASpace()
+        {
+            using (var login = new AutoLogin())
+            {
+                Field<RadioButton>(login, "rbtnDomain").Checked = true;
+                Field<TextBox>(login, "txbFQDN").Text = "rcs-server.lab.example";
+                Assert.True(Field<Button>(login, "btnLogin").Enabled);
+                Field<TextBox>(login, "txbFQDN").Text = "rcs server.lab.example";
+                Assert.False(Field<Button>(login, "btnLogin").Enabled);
+            }
+        }
+
         private static void LogIn()
         {
             string error;

@@ -199,11 +199,11 @@ namespace SylaVex.Utils
         }
 
         /// <summary>
-        /// A NetBIOS computer name: up to 15 characters, none of those Windows forbids.
+        /// A computer's name: its DNS name (an FQDN), or a NetBIOS name of up to 15 characters, none of those Windows forbids.
         /// </summary>
         public static bool validateComputerName(string name)
         {
-            return !string.IsNullOrEmpty(name) && name.Length <= 15 && Regex.IsMatch(name, @"^[^\\/:*?""<>|.,~!@#$%^&'(){}\s]+$");
+            return ValidateFQDN(name, false) || !string.IsNullOrEmpty(name) && name.Length <= 15 && Regex.IsMatch(name, @"^[^\\/:*?""<>|.,~!@#$%^&'(){}\s]+$");
         }
 
         /// <summary>
