@@ -331,9 +331,10 @@ namespace Gui.Forms
         {
             string name;
             bool anyther;
+            byte[] prevSid = Sid;
             Sid = ActiveDirectoryManager.SelectSidAndUser(Handle, out name, out anyther);
             // With no SID and anyther false, an error is shown and the previous directory user is
-            // restored. With anyther set, the name field is left as it was.
+            // restored. With anyther set, the name field and the SID are left as they were.
             if (Sid == null && !anyther)
             {
                 MessageManager.ShowErrorMessage(Localised.ERROR_NO_AD_FOR_USER, Localised.ERROR_NO_AD_FOR_USER_CAP, this);
@@ -344,7 +345,11 @@ namespace Gui.Forms
                 }
                 return;
             }
-            if (anyther) return;
+            if (anyther)
+            {
+                Sid = prevSid;
+                return;
+            }
             KrbNameTextBox.Text = name;
         }
 
