@@ -105,9 +105,10 @@ namespace Gui.Forms
                 {
                    
                     // Exact, case-sensitive match against the other domains.
-                    if (d == txtFqdnSfx.Text&& okCLicked)
+                    if (d == txtFqdnSfx.Text)
                     {
-                        errorProviderDomain.SetError(txtFqdnSfx, ScsStrings.Properties.Localised.ERROR_DUP_DOMAINS);
+                        if (okCLicked)
+                            errorProviderDomain.SetError(txtFqdnSfx, ScsStrings.Properties.Localised.ERROR_DUP_DOMAINS);
                         ok = false;
                     }
                 }
