@@ -173,6 +173,7 @@ namespace Gui.Forms.ConfigurationWizard
                     // XmlSerializer wraps parse errors in an outer exception, so the
                     // profile-specific error is looked for as the inner one. OK falls through to
                     // the default profile below.
+                    wasProfileInitialized = false;
                     if (exc.InnerException is ProfileXMLException)
                     {
                         ProfileXMLException profileXmlException = ((ProfileXMLException)exc.InnerException);
@@ -425,6 +426,11 @@ namespace Gui.Forms.ConfigurationWizard
 
                 string theError ="";
                 ProfileXMLTableModel.SetProfile(ref profile, ref theError);
+                if (!string.IsNullOrEmpty(theError))
+                {
+                    error = theError;
+                    return false;
+                }
 
                 // This condition must match the one in the constructor and in
                 // PerformCCConfiguration, or the side file would be written but not read back, or
