@@ -234,6 +234,9 @@ namespace Gui.Forms
                             string.Format("{0} = '{1}'", WMIJobConstants.JobItem.AMT_ID, 
                            plat.WMIID));
                     }
+                    // With no matching system the filter matches no item, so the list comes back empty.
+                    if (platIDs.Count == 0)
+                        platformsFilter = string.Format("{0} = ''", WMIJobConstants.JobItem.AMT_ID);
                     platformsFilter = string.Format(Localised.VALUE_IN_PARENTHESIS, platformsFilter);
                 }
             }
