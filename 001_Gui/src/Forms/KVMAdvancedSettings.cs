@@ -16,7 +16,7 @@ namespace Gui.Forms
 			optinTimeout = chbxOptin.Checked && timeout >= 60 ? timeout : 300;
 			// Minutes truncate and must stay within the spinner's 1 to 68 range. A changed value
 			// fires ValueChanged, so 150 seconds becomes 2 minutes and 120 seconds.
-			IdleTimeout.Value = chbxOptin.Checked && timeout >= 60 ? Math.Min(timeout / 60, ushort.MaxValue) : 5;
+			IdleTimeout.Value = chbxOptin.Checked && timeout >= 60 ? Math.Min((decimal)(timeout / 60), IdleTimeout.Maximum) : 5;
 			// An unchanged Checked raises no event, so this syncs the enabling directly.
 			chbxOptin_CheckedChanged(null, null);
 		}
