@@ -856,13 +856,17 @@ namespace Gui.Forms
             // saved yet.
             if (!WMIManager.EditorMeForStatus.LoggedIn)
             {
-                btnMonitoringLocation = btnMonitoring.Location;
+                if (btnMonitoringLocation.IsEmpty)
+                {
+                    btnMonitoringLocation = btnMonitoring.Location;
+                }
                 btnMonitoring.Location = btnProfiles.Location;
             }
             else if (!btnMonitoringLocation.IsEmpty)
             {
                 btnProfiles.Location = btnMonitoring.Location;
                 btnMonitoring.Location = btnMonitoringLocation;
+                btnMonitoringLocation = System.Drawing.Point.Empty;
             }
         }
         #endregion
@@ -1295,6 +1299,15 @@ namespace Gui.Forms
         private void exportCsvBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.Cursor = Cursors.Default;
+
+            if (e.Error != null)
+            {
+                AMT_SW_GUI.MessageManager.ShowErrorMessage(e.Error.Message,
+                    "Error occurred trying to export CSV file.");
+                btnExportToCSV.Enabled = true;
+                btnExportToCSV.Image = Gui.Properties.Resources.export_csv;
+                return;
+            }
 
             using (var browserDialog = new SaveFileDialog())
             {
@@ -2528,6 +2541,7 @@ namespace Gui.Forms
                     // cancelling ends the edit.
                     if (!profile.ProfileWasLoaded && SCSEncryption.isProfileXMLFileEncrypted(profile.Path) && !DecryptXMLFile(ref profile))
                     {
+                        myParent.fiveMinuteTimer.Start();
                         return;
                     }
                 }
@@ -2545,6 +2559,7 @@ namespace Gui.Forms
                 SylaVex.Utils.Utils.SetDefaultCursor();
                 if (!ShowProfileMetadataForm(profile, false, false))
                 {
+                    myParent.fiveMinuteTimer.Start();
                     return;
                 }
                 ProfileWizardForm wizard = new ProfileWizardForm(false, true);
@@ -2592,6 +2607,7 @@ namespace Gui.Forms
                     XMLFileProfile profile = (XMLFileProfile)WizardFlow.WIPProfile;
                     if (!ShowProfileMetadataForm(profile, false, false))
                     {
+                        myParent.fiveMinuteTimer.Start();
                         return;
                     }
                     ProfileWizardForm wizard = new ProfileWizardForm(true, true);
@@ -3475,7 +3491,11 @@ namespace Gui.Forms
                 WMIProfile copy = new WMIProfile();
                 string error;
                 // Loads the full profile into the selected entry before cloning it.
-                ProfileWMITableModel.GetProfile(ref source, false, out error);
+                if (!ProfileWMITableModel.GetProfile(ref source, false, out error))
+                {
+                    AMT_SW_GUI.MessageManager.ShowErrorMessage(Localised.Failed_to_get_profile_ + Environment.NewLine + error, Localised.OPERATION_STATE_FAILED, myParent);
+                    return;
+                }
                 copy.Clone(source);
                 copy.Name = GetDefaultNameForDuplicatedProfile(source.Name);
                 if (!ShowProfileMetadataForm(copy, true, true))
@@ -4137,10 +4157,10 @@ namespace Gui.Forms
             {
                 if (errorLabel2 != null)
                 {
-                    myParent.pnlCollectionDGVContainer.Controls.Remove(errorLabel2);
+                    myParent.splcntnrPlatforms.Panel1.Controls.Remove(errorLabel2);
                 }
                 errorLabel2 = GetRefreshErrorLabel(Localised.SYSTEMS);
-                if (hasError)
+                if (hasError && errorLabel2 != null)
                 {
                     myParent.splcntnrPlatforms.Visible = true;
                     myParent.splcntnrPlatforms.Panel1.Controls.Add(errorLabel2);
