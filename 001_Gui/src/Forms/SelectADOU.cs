@@ -112,20 +112,27 @@ namespace Gui.Forms
                     if (t.Contains("container") || t.Contains("organizationalUnit") || t.Contains("organizationalunit"))
                     {
                         //Add the node with dummy (just to show the "+")
-                        lock (instanceLock) { nodes.Add(child); }
+                        lock (instanceLock) { if (checkGeneration == loadGeneration) nodes.Add(child); }
                     }
                 }
             }
             catch { }
-            // This runs even when reading objectClass throws, so every started check lowers
-            // nodesToCheck exactly once and the wait loop can end early.
-            lock (instanceLock) { nodesToCheck--; }
+            // This runs even when reading objectClass throws, so every started check of the current
+            // expand lowers nodesToCheck exactly once and the wait loop can end early.
+            lock (instanceLock) { if (checkGeneration == loadGeneration) nodesToCheck--; }
         }
 
         #endregion
 
         //This variable indicates how many nodes needs expanding.
         private int nodesToCheck = 0;
+
+        //Generation of the current expand; checks started for an older expand are ignored.
+        private static int loadGeneration = 0;
+
+        //Generation of the expand that started the check running on this thread.
+        [ThreadStatic]
+        private static int checkGeneration;
 
         /// <summary>
         /// Event-handling function for when a node is about to expand.
@@ -138,9 +145,9 @@ namespace Gui.Forms
             if (e.Node == null || e.Node.Nodes.Count < 1 || e.Node.Nodes[0].Text != "Dummy")
                 return;
 
-            // The counter is reset for every expand; checks left over from an earlier expand still
-            // lower it when they finish.
-            nodesToCheck = 0;
+            // The counter is reset for every expand; checks left over from an earlier expand no
+            // longer lower it when they finish.
+            lock (instanceLock) { nodesToCheck = 0; loadGeneration++; }
 
             Cursor.Current = Cursors.WaitCursor;
 
@@ -158,10 +165,11 @@ namespace Gui.Forms
                 DirectoryEntry d = (DirectoryEntry)e.Node.Tag;
 
                 //create a function to run in the thread
-                NodeFunc nf = LoadNode;
+                int gen = loadGeneration;
+                NodeFunc nf = delegate(DirectoryEntry child, PropertyValueCollection t) { checkGeneration = gen; LoadNode(child, t); };
 
                 // The list is static and shared by all instances, so it is emptied before each
-                // expand; results from an earlier expand that are still running can still land in
+                // expand; results from an earlier expand that are still running are not added to
                 // it.
                 nodes.Clear();
 
@@ -239,7 +247,13 @@ namespace Gui.Forms
                     e.Node.Nodes.Add(Localised.cancelled);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                //Put the marker back so AfterExpand restores the "Dummy" and the node can be expanded again.
+                e.Node.Nodes.Clear();
+                e.Node.Nodes.Add(Localised.cancelled);
+                MessageManager.ShowErrorMessage(ex.Message, Localised.ERROR, this);
+            }
 
             Cursor.Current = Cursors.Default;
         }
@@ -251,7 +265,9 @@ namespace Gui.Forms
         private void LoadThread(BackgroundWorker worker, DoWorkEventArgs e, Object[] obj)
         {
             //create a function to cehck the node
-            NodeFunc nf = LoadNode;
+            int gen;
+            lock (instanceLock) { gen = loadGeneration; }
+            NodeFunc nf = delegate(DirectoryEntry child, PropertyValueCollection t) { checkGeneration = gen; LoadNode(child, t); };
 
             //reads all the children for the selected node
             foreach (DirectoryEntry de in ((DirectoryEntry)obj[0]).Children)
