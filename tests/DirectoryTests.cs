@@ -77,6 +77,12 @@ namespace SCS.Tests
             var groups = ActiveDirectoryManager.GetSecurityGroups(string.Empty);
             Assert.Equal(new[] { "AMT Operators", "Help Desk" }, groups.Values.OrderBy(name => name).ToArray());
             Assert.Equal("AMT Operators", ActiveDirectoryManager.GetSecurityGroups("lab.example")["CN=AMT Operators,DC=lab,DC=example"]);
+
+            // a profile's group that the directory no longer lists still opens the picker, named by its CN
+            Database.Me.SecurityGroups = groups;
+            using (var picker = new Gui.Forms.SelectADSecGroups(new System.Collections.Generic.List<string> { "CN=Old Team,DC=lab,DC=example" }))
+                Assert.Equal("CN=Old Team,DC=lab,DC=example", picker.SelectedGroups["Old Team"]);
+            Database.Me.SecurityGroups = null;
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace Gui.Forms
             // to its DN.
             foreach (string groupDNStr in pSelected)
             {
-                string prettyName = MakeUniquePrettyGroupName(groupDNStr);
+                string prettyName = this.AllAvailableGroups.ContainsKey(groupDNStr) ? MakeUniquePrettyGroupName(groupDNStr) : DNToSAMAName(groupDNStr);
                 this.lstSecurityGroups.Items.Add(prettyName);
                 this.SelectedGroups.Add(prettyName, groupDNStr);
             }
@@ -108,6 +108,8 @@ namespace Gui.Forms
 
                 // Drops the leftmost DC part and retries with the parent domain. When only one
                 // part is left, the result is "Unknown".
+                if (!supposedDomain.Contains(','))
+                    return "Unknown";
                 supposedDomain = supposedDomain.Split(new char[] { ',' }, 2)[1];
                 if (supposedDomain.Contains(','))
                     continue;
