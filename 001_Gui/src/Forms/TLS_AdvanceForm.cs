@@ -104,6 +104,7 @@ namespace Gui.Forms
 
                 // The file's entries replace the profile's CRL list; they are not merged with it.
                 WizardFlow.WIPProfile.TLSData.CRLList.Clear();
+                if (crlList.CRL != null)
                 foreach (SylaVex.DatabaseObjects.TLS.CRL entry in crlList.CRL)
                 {
                     WizardFlow.WIPProfile.TLSData.CRLList.Add(entry);
