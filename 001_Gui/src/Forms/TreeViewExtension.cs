@@ -29,7 +29,10 @@ namespace Gui.Forms
             trvwXmlData.Nodes.Add(new TreeNode(xDoc.DocumentElement.Name));
             TreeNode tNode = trvwXmlData.Nodes[0];
             RemoveEmptyNodes(xDoc);
-            AddNode(xDoc.DocumentElement, tNode);
+            if (xDoc.DocumentElement != null)
+            {
+                AddNode(xDoc.DocumentElement, tNode);
+            }
         }
 
         /// <summary>
