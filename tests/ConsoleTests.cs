@@ -59,6 +59,12 @@ namespace SCS.Tests
             Assert.Same(ProfileDomainsPage.Me(), ProfileAclPage.Me().GetNextPage(true));
             Assert.Same(ProfileADPage.Me(), ProfileAclPage.Me().GetPreviousPage(true));
             Assert.Same(ProfileAclPage.Me(), ProfileDomainsPage.Me().GetPreviousPage(true));
+
+            // stored directory attributes that don't parse come back as they were, not as groups
+            WizardFlow.WIPProfile.ADCustomAttributes = "dn:CN=pc1\n";
+            ProfileADPage.Me().SetData();
+            ProfileADPage.Me().GetData();
+            Assert.Equal("dn:CN=pc1\n", WizardFlow.WIPProfile.ADCustomAttributes);
             ProfileAclPage.Me().KillPage();
         }
 

@@ -198,7 +198,13 @@ namespace Gui.ProfileWizard {
                 }
             }
             catch(TextParsingException) {
-                //nothing to do here.
+                // Unparsed text is kept as advanced attributes, not as groups.
+                this.txtADCustomAttributes.Text = (attribs ?? "").TrimEnd('\n');
+                this.txtSecurityGroups.Text = "";
+                if(this.txtADCustomAttributes.Text.Length > 0) {
+                    pnlSecGroupAdv.Visible = true;
+                    btnAdvancedSecGroups.Enabled = false;
+                }
             }
         }
 
