@@ -323,7 +323,7 @@ namespace Gui.ProfileWizard
 
                     // A folder may only be typed if it equals the data folder, compared ignoring
                     // case.
-                    if (!string.IsNullOrEmpty(filePath) && !filePath.ToLower().Equals(customerDataDir.ToLower()))
+                    if (txbPath.Visible && !string.IsNullOrEmpty(filePath) && !filePath.ToLower().Equals(customerDataDir.ToLower()))
                     {
                         valid = false;
                         scS_ErrorProvider2.SetError(txbPath, ScsStrings.Properties.Localised.The_profile_must_be_stored_within_the_folder_defined);
