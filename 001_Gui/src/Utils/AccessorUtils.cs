@@ -72,7 +72,10 @@ namespace Gui.Utils
                 pw.Close();
             }
             // objs[2] holds the status written by CopyProgress once the window has closed.
-            status = (OP_STATUS)objs[2];
+            if (objs[2] is OP_STATUS)
+            {
+                status = (OP_STATUS)objs[2];
+            }
             return status;
 
         }
