@@ -126,11 +126,8 @@ namespace Gui.Utils
                 enabled = value;
                 scS_Lable1.Visible = enabled;
                 chbxCustomize.Visible = AddBtn.Visible = enabled;
-                // Disabling locks the precedence box, but enabling leaves it as it was.
-                if (!enabled)
-                {
-                    txbCustomPrecedence.Enabled = false;
-                }
+                // Disabling locks the precedence box, and enabling unlocks it again.
+                txbCustomPrecedence.Enabled = enabled;
                 foreach (Control c in tableLayoutPanel1.Controls)
                 {
                     c.Enabled = enabled;
