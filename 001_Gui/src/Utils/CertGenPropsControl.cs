@@ -296,6 +296,10 @@ namespace Gui.Utils
                     lblPathToKey.ForeColor =
                     lblPathToCert.ForeColor =
                     SystemColors.ControlText;
+                if (prevValidity != valid && OnValidityChanged != null)
+                {
+                    OnValidityChanged();
+                }
                 return valid;
             }
             if (certGenType == CertificateGenProps.CertGenDesc.CertGenType.FILE_BASED)//ca path certificate authority
