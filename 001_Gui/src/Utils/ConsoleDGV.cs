@@ -376,7 +376,7 @@ namespace Gui.Utils
                         e.Graphics.DrawImage(sortorder == SortOrder.Ascending ? Gui.Properties.Resources.table_arrow_up : Gui.Properties.Resources.table_arrow_down, x, y);
                         if (x <= e.CellBounds.X + width)
                         {
-                            Columns[e.ColumnIndex].Width = e.CellBounds.X + width + 15;
+                            Columns[e.ColumnIndex].Width = width + 15;
                         }
                     }
                 }
