@@ -100,16 +100,23 @@ namespace Gui.Utils
                 if (SelectedRows[0].Index <= e.RowIndex
                     && e.RowIndex < SelectedRows[0].Index + SelectedRows.Count)
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(e.CellStyle.SelectionBackColor), e.CellBounds);
-                    e.Graphics.DrawString(s, new Font(e.CellStyle.Font, e.CellStyle.Font.Style),
-                        new SolidBrush(e.CellStyle.SelectionForeColor), (float)(x + ((float)img.Width * 1.5)), (float)(y));
+                    using (SolidBrush back = new SolidBrush(e.CellStyle.SelectionBackColor), fore = new SolidBrush(e.CellStyle.SelectionForeColor))
+                    {
+                        e.Graphics.FillRectangle(back, e.CellBounds);
+                        e.Graphics.DrawString(s, f,
+                            fore, (float)(x + ((float)img.Width * 1.5)), (float)(y));
+                    }
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(e.CellStyle.BackColor), e.CellBounds);
-                    e.Graphics.DrawString(s, new Font(e.CellStyle.Font, e.CellStyle.Font.Style),
-                        new SolidBrush(e.CellStyle.ForeColor), (float)(x + ((float)img.Width * 1.5)), (float)(y));
+                    using (SolidBrush back = new SolidBrush(e.CellStyle.BackColor), fore = new SolidBrush(e.CellStyle.ForeColor))
+                    {
+                        e.Graphics.FillRectangle(back, e.CellBounds);
+                        e.Graphics.DrawString(s, f,
+                            fore, (float)(x + ((float)img.Width * 1.5)), (float)(y));
+                    }
                 }
+                f.Dispose();
 
                 if (statusStatusColumn == e.ColumnIndex)
                 {
@@ -219,7 +226,7 @@ namespace Gui.Utils
             int end2 = (Filter.SQLSort.ToUpper().IndexOf(" DESC"));
             int end = Math.Max(end1, end2);
             SortOrder temp = (end2 == end) ? SortOrder.Descending : SortOrder.Ascending;
-            Platform.setDescending(temp == SortOrder.Descending);
+            LogItem.setDescending(temp == SortOrder.Descending);
             Columns[columnIndex].SortMode = DataGridViewColumnSortMode.Programmatic;
 
             foreach (DataGridViewColumn column in Columns)
