@@ -44,14 +44,14 @@ namespace Gui.Utils
                 return false;
             }
 
-            PlatformCollectionView y = (PlatformCollectionView)obj;
+            PlatformCollectionView y = obj as PlatformCollectionView;
             
             return y == this;
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(filter);
         }
 
         /// <summary>
