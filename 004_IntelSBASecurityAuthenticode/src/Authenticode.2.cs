@@ -43,8 +43,7 @@ namespace Intel.SBA.Security.Authenticode
 				if (WTD_CHOICE_FILE == DwUnionChoice)
 				{
 					WINTRUST_FILE_INFO wtfiData;
-					wtfiData = new WINTRUST_FILE_INFO();
-					Marshal.PtrToStructure(PFile, wtfiData);
+					wtfiData = (WINTRUST_FILE_INFO)Marshal.PtrToStructure(PFile, typeof(WINTRUST_FILE_INFO));
 					wtfiData.Dispose();
 					Marshal.DestroyStructure(PFile, typeof(WINTRUST_FILE_INFO));
 					Marshal.FreeHGlobal(PFile);
@@ -73,8 +72,7 @@ namespace Intel.SBA.Security.Authenticode
 				if (WTD_CHOICE_FILE == DwUnionChoice)
 				{
 					WINTRUST_FILE_INFO wtfiData;
-					wtfiData = new WINTRUST_FILE_INFO();
-					Marshal.PtrToStructure(PFile, wtfiData);
+					wtfiData = (WINTRUST_FILE_INFO)Marshal.PtrToStructure(PFile, typeof(WINTRUST_FILE_INFO));
 					wtfiData.Dispose();
 					Marshal.DestroyStructure(PFile, typeof(WINTRUST_FILE_INFO));
 					Marshal.FreeHGlobal(PFile);
@@ -133,6 +131,7 @@ namespace Intel.SBA.Security.Authenticode
 			IntPtr pWVTAction = IntPtr.Zero;
 			IntPtr pWVTData = IntPtr.Zero;
 			IntPtr signDataSetting = IntPtr.Zero;
+			IntPtr pFile = IntPtr.Zero;
 
 			try
 			{
@@ -172,6 +171,7 @@ namespace Intel.SBA.Security.Authenticode
 				};
 
 				Marshal.StructureToPtr(wfi, wd.PFile, false);
+				pFile = wd.PFile;
 				Marshal.StructureToPtr(WINTRUST_ACTION_GENERIC_VERIFY_V2, pWVTAction, true);
 				Marshal.StructureToPtr(wd, pWVTData, true);
 				Marshal.StructureToPtr(signatureSetting, wd.pSignatureSettings, false);
@@ -209,6 +209,12 @@ namespace Intel.SBA.Security.Authenticode
 				if (IntPtr.Zero != signDataSetting)
 				{
 					Marshal.FreeHGlobal(signDataSetting);
+				}
+
+				if (IntPtr.Zero != pFile)
+				{
+					Marshal.DestroyStructure(pFile, typeof(WINTRUST_FILE_INFO));
+					Marshal.FreeHGlobal(pFile);
 				}
 			}
 		}

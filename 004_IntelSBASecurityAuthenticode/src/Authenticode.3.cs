@@ -31,6 +31,7 @@ namespace Intel.SBA.Security.Authenticode
 
 			IntPtr pWVTAction = IntPtr.Zero;
 			IntPtr pWVTData = IntPtr.Zero;
+			IntPtr pFile = IntPtr.Zero;
 
 			try
 			{
@@ -68,6 +69,7 @@ namespace Intel.SBA.Security.Authenticode
 				}
 
 				Marshal.StructureToPtr(wfi, wd.PFile, false);
+				pFile = wd.PFile;
 				Marshal.StructureToPtr(WINTRUST_ACTION_GENERIC_VERIFY_V2, pWVTAction, true);
 				Marshal.StructureToPtr(wd, pWVTData, true);
 
@@ -92,6 +94,12 @@ namespace Intel.SBA.Security.Authenticode
 				if (IntPtr.Zero != pWVTData)
 				{
 					Marshal.FreeHGlobal(pWVTData);
+				}
+
+				if (IntPtr.Zero != pFile)
+				{
+					Marshal.DestroyStructure(pFile, typeof(WINTRUST_FILE_INFO));
+					Marshal.FreeHGlobal(pFile);
 				}
 			}
 		}
