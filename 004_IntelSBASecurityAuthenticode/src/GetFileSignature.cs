@@ -86,6 +86,8 @@ namespace Intel.SBA.Security.Authenticode
 					{
 						ChainPolicy = { RevocationMode = X509RevocationMode.NoCheck }
 					};
+
+					isValid = x509Chain.Build(cert);
 				}
 			}
 
