@@ -156,7 +156,7 @@ namespace RalleNix.Utils
             textBox.PasswordChar = '•';
             textBox2.PasswordChar = '•';
             // When not confirming and a password already exists, eight asterisks stand in for it,
-            // so pressing OK without editing stores those asterisks as the new password.
+            // and pressing OK without editing keeps the existing password.
             if (!confirm && password.Length > 0)
                 textBox.Text = string.Empty.PadRight(8, '*');
             buttonOk.Text = Localised.OK;
@@ -196,6 +196,8 @@ namespace RalleNix.Utils
             var dialogResult = form.ShowDialog();
             if (dialogResult == DialogResult.Cancel)
                 return dialogResult;
+            if (!confirm && password.Length > 0 && !textBox.Modified)
+                return DialogResult.OK;
             // The password is cleared only after OK, so Cancel leaves the existing value
             // untouched; on Retry it is left empty.
             password.Clear();
