@@ -44,7 +44,12 @@ namespace RalleNix.Utils
 
                     int bi;
                     for (bi = 0; bi < len; ++bi)
+                    {
+                        // Bytes at or above the largest multiple of 90 are redrawn so every char is equally likely.
+                        while (bytes[bi] >= 256 - 256 % AllChars.Length)
+                            cryptoProvider.GetBytes(bytes);
                         password.AppendChar(AllChars[bytes[bi] % AllChars.Length]);
+                    }
 
                     // Each group overwrites a different position, so the result holds at least one
                     // char from every group; this needs len of at least 4, or toFill runs empty
@@ -58,6 +63,8 @@ namespace RalleNix.Utils
                         // Removing the chosen position stops a later group from overwriting it.
                         toFill.RemoveAt(bytes[bi] % toFill.Count);
                         ++bi;
+                        while (bytes[bi] >= 256 - 256 % i)
+                            cryptoProvider.GetBytes(bytes);
                         password.SetAt(index, chars[bytes[bi] % i]);
                         ++bi;
                         offset += i;
