@@ -33,13 +33,28 @@ namespace Intel.SCS.WizardUX.View.Infrastructure
            ICommand oldCommand = e.OldValue as ICommand;
            ICommand newCommand= e.NewValue as ICommand;
            if (commandReference == null) return;
+           if( commandReference.innerCanExecuteChangedHandler == null )
+           {
+              commandReference.innerCanExecuteChangedHandler = commandReference.OnInnerCommandCanExecuteChanged;
+           }
            if( oldCommand != null )
            {
-              oldCommand.CanExecuteChanged -= commandReference.CanExecuteChanged;
+              oldCommand.CanExecuteChanged -= commandReference.innerCanExecuteChangedHandler;
            }
            if( newCommand != null )
            {
-              newCommand.CanExecuteChanged += commandReference.CanExecuteChanged;
+              newCommand.CanExecuteChanged += commandReference.innerCanExecuteChangedHandler;
+           }
+        }
+
+        private EventHandler innerCanExecuteChangedHandler;
+
+        private void OnInnerCommandCanExecuteChanged( object sender, EventArgs e )
+        {
+           EventHandler handler = CanExecuteChanged;
+           if( handler != null )
+           {
+              handler( this, e );
            }
         }
         /// <summary>
