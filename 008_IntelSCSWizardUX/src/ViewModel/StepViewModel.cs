@@ -96,6 +96,7 @@ namespace Intel.SCS.WizardUX.ViewModel
             {
                 _nextTooltipText = value;
                 OnPropertyChanged("NextTooltipText");
+                OnPropertyChanged("ShowNextTooltip");
             }
         }
         
