@@ -96,7 +96,7 @@ namespace Intel.SCS.WizardUX.ViewModel
 
         public virtual bool CurrentIsFirst()
         {
-            return _Steps.Count == 0;
+            return _Steps.Count <= 1;
         }
 
         public virtual bool IsNonDBMode()
