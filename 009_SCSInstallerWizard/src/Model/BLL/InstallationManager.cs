@@ -33,9 +33,10 @@ namespace SCSInstallerWizard.Model.BLL
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_ACTIONDATA |
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_VERBOSE |
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_LOGONLYONERROR |
+            MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_PROGRESS |
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_FILESINUSE;
         /// <summary>
-        /// Minimal set: errors, warnings, disk space, files in use and action starts.
+        /// Minimal set: errors, warnings, disk space, files in use, progress and action starts.
         /// </summary>
         private const MsiHandler.INSTALLOGMODE filterMinimal =
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_FATALEXIT |
@@ -43,6 +44,7 @@ namespace SCSInstallerWizard.Model.BLL
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_WARNING |
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_OUTOFDISKSPACE |
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_ACTIONSTART |
+            MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_PROGRESS |
             MsiHandler.INSTALLOGMODE.INSTALLLOGMODE_FILESINUSE;
 
         /// <summary>
@@ -208,7 +210,7 @@ namespace SCSInstallerWizard.Model.BLL
             if (openResult != 0)
                 throw new Exception("Bad msi");
 
-            var valueBuf = new System.Text.StringBuilder();
+            var valueBuf = new System.Text.StringBuilder(256);
             // MsiGetProperty writes the value length back into sz, so sz is reset before every
             // call.
             int sz = 256;
@@ -221,15 +223,15 @@ namespace SCSInstallerWizard.Model.BLL
             // is returned.
             int.TryParse(valueBuf.ToString(), out number_of_steps);
             sz = 256;
-            valueBuf = new System.Text.StringBuilder();
+            valueBuf = new System.Text.StringBuilder(256);
             result = MsiHandler.MsiGetProperty(hMsiInstall, "UPGRADE_SERVICE_STEPS", valueBuf, ref sz);
 
             if (result != 0)
                 throw new Exception("Bad msi");
 
-            // Expects space-separated step numbers such as "2 5". An empty value or a doubled
-            // space makes int.Parse throw FormatException.
-            var ServiceSteps = valueBuf.ToString().Split(' ').Select(int.Parse).ToList();
+            // Expects space-separated step numbers such as "2 5". An empty value gives an empty
+            // list.
+            var ServiceSteps = valueBuf.ToString().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
 
             // Steps are numbered from 1. With "2 5", only steps 2 and 5 get IsServiceStep true.
             for (int i = 1; i <= number_of_steps; i++)
@@ -237,7 +239,7 @@ namespace SCSInstallerWizard.Model.BLL
                 bool isService = ServiceSteps.Contains(i);
                 
                 sz = 256;
-                valueBuf = new System.Text.StringBuilder();
+                valueBuf = new System.Text.StringBuilder(256);
                 result = MsiHandler.MsiGetProperty(hMsiInstall, "UPGRADE_STEP_"+ i.ToString(), valueBuf, ref sz);
 
                 UpgradeSteps.Add(valueBuf.ToString().ToLower(), new UpgradeStep(isService, valueBuf.ToString()));
