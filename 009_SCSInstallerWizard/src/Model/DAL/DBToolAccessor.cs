@@ -13,8 +13,8 @@ namespace SCSInstallerWizard.Model.DAL
         const string DBToolPath = @"DatabaseTool";
         /// <summary>
         /// Returns the tool's exit code. If the process cannot be started or read, it returns -1
-        /// with the exception message plus the expected tool path. Output is read only after the
-        /// process has exited.
+        /// with the exception message plus the expected tool path. Output and error text are read
+        /// while the process runs.
         /// </summary>
         int RunDBTool(string param, out string output, out string error)
         {
@@ -38,11 +38,14 @@ namespace SCSInstallerWizard.Model.DAL
             Process dbtool = new Process {StartInfo = psi};
             using (dbtool)
             {
+                System.Text.StringBuilder errorText = new System.Text.StringBuilder();
+                dbtool.ErrorDataReceived += (s, a) => { if (a.Data != null) errorText.AppendLine(a.Data); };
                 dbtool.Start();
+                dbtool.BeginErrorReadLine();
+                output = dbtool.StandardOutput.ReadToEnd();
                 dbtool.WaitForExit();
                 exitCode = dbtool.ExitCode;
-                output = dbtool.StandardOutput.ReadToEnd();
-                error = dbtool.StandardError.ReadToEnd();
+                error = errorText.ToString();
             }
             }
             catch(Exception e)
