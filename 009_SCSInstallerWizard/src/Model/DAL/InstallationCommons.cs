@@ -192,8 +192,8 @@ namespace SCSInstallerWizard.Model.DAL
                     return false;
                 // Needs ProductCode set first. With WindowsInstaller set to 0, Programs and
                 // Features runs these commands instead of msiexec. Any failure returns false.
-                regKey.SetValue("ModifyPath", GetUninstallInstallerEXEPath(installerPath) + " change");
-                regKey.SetValue("UninstallString", GetUninstallInstallerEXEPath(installerPath) + " remove");
+                regKey.SetValue("ModifyPath", "\"" + GetUninstallInstallerEXEPath(installerPath) + "\" change");
+                regKey.SetValue("UninstallString", "\"" + GetUninstallInstallerEXEPath(installerPath) + "\" remove");
                 regKey.SetValue("WindowsInstaller", 0);
                 regKey.SetValue("DisplayIcon", GetUninstallInstallerEXEPath(installerPath));
             }
@@ -324,7 +324,7 @@ namespace SCSInstallerWizard.Model.DAL
             // choice waits about 3 seconds before deleting, so this process can exit and release
             // its files first. del and rd act on the working directory and its parent folder, so
             // WorkingDirectory must stay set to the execution path.
-            var startInfo = new ProcessStartInfo("cmd.exe", string.Format("/C choice /d y /t 3 > nul & del *.* /f/s/q & cd.. & rd {0} /s/q ", GetCurrentExecutionPath()));
+            var startInfo = new ProcessStartInfo("cmd.exe", string.Format("/C choice /d y /t 3 > nul & del *.* /f/s/q & cd.. & rd \"{0}\" /s/q ", GetCurrentExecutionPath()));
             if (Environment.OSVersion.Version.Major > 5)
                 startInfo.Verb = "runas";
             startInfo.UseShellExecute = true;
