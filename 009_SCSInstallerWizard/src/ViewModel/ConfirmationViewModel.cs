@@ -235,6 +235,10 @@ namespace SCSInstallerWizard.ViewModel
                                     }, showCancelButton: false);
 
                                 this.ShowModal(false, "");
+                                if (res)
+                                {
+                                    ProductFactory.Installer.Product.Installing = true;
+                                }
                                 OnPostActionDone(res, string.Empty);
                             }));
                         }
