@@ -130,6 +130,7 @@ namespace SCSInstallerWizard.ViewModel.Flow_Logic
                 // the original command. From here on, GetNextStep goes None, then Welcome, then
                 // FinishFailure, and CurrentIsLast is true.
                 Program.Cmd = InstallerFlow.NotSupported;
+                _currentStep = Step.None;
             }
             #endregion verification
         }
