@@ -62,7 +62,7 @@ namespace SCSInstallerWizard.ViewModel
                         // matches.
                         Intel.SCS.WizardUX.Model.IFeature changedFeature = ProductFactory.Installer.Product.Features.First(x => x.Value.FeatureName == o.ToString()).Value;
                         //change status of this feature            
-                        if (changedFeature.Task == InstallerTask.None)
+                        if (changedFeature.Task == InstallerTask.None || changedFeature.Task == InstallerTask.Preserve)
                         {
                             changedFeature.Task = changedFeature.IsInstalled ? InstallerTask.Remove : InstallerTask.Install;
                             if (!changedFeature.IsInstalled && changedFeature.FeatureName.Equals(Properties.Resources.TlsOptInFeature_FeatureName_))
