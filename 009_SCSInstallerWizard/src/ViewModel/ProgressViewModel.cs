@@ -444,6 +444,7 @@ namespace SCSInstallerWizard.ViewModel
 
                         // Only the first matching key, in dictionary order, is used; the previous
                         // step is finished before the new one starts.
+                        if (mUpgradeSteps != null)
                         foreach (string key in mUpgradeSteps.Keys.Where((key) => { return lowerMessage.Contains(key); }))
                         {
                             UpgradeProgressLog = e.Message;
@@ -460,6 +461,7 @@ namespace SCSInstallerWizard.ViewModel
                     }
                     else if (lowerMessage.StartsWith("finish"))
                     {
+                        if (mUpgradeSteps != null)
                         foreach (var key in mUpgradeSteps.Keys.Where((key) => { return lowerMessage.Contains(key); }))
                         {
                             // we are done
