@@ -55,10 +55,11 @@ namespace SCSInstallerWizard.ViewModel
             ShowModal(true, Resources.UnpackingFiles);
 
             // free the UI on other thread...so it will show
+            Dispatcher uiDispatcher = Dispatcher.CurrentDispatcher;
             new System.Threading.Thread( () => 
             { 
                 ExecutionDone = true; 
-                Dispatcher.CurrentDispatcher.Invoke(new Action(() => { ShowModal(false, ""); }));
+                uiDispatcher.Invoke(new Action(() => { ShowModal(false, ""); }));
             }).Start();
 
             ExecutionDone = true;
