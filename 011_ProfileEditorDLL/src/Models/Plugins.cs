@@ -58,7 +58,9 @@ namespace ProfileEditorDLL.Models
                         }
                         else
                         {
-                            RemovePlugins(plugin_candidate.DllPath);
+                            plugin_candidate.Deinit();
+                            AppDomain.Unload(plugin_candidate.Domain);
+                            Directory.Delete(dll_candidate, recursive: true);
 
                             continue;
                         }
