@@ -91,6 +91,10 @@ namespace UseEmbeddedAsseblies
                 }
                 var buffer = new byte[stream.Length];
                 stream.Read(buffer, 0, (int)stream.Length);
+                if (File.Exists(full_path))
+                {
+                    File.SetAttributes(full_path, FileAttributes.Normal);
+                }
                 File.WriteAllBytes(full_path, buffer);
                 File.SetAttributes(full_path, FileAttributes.Hidden);
             }
