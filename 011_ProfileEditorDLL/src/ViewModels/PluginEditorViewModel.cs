@@ -152,9 +152,9 @@ namespace ProfileEditorDLL.ViewModels
             // load dll
             LoadPlugin(profile.Solution);
 
-            // Set before the views are rebuilt, so a failure below still leaves this path as the
-            // current one.
-            LastProfilePath = path;
+            // Cleared before the views are rebuilt, so a failure below leaves no path that Save
+            // could overwrite. The path is set once loading has succeeded.
+            LastProfilePath = null;
 
             // Load profile from disk.
             new ThreadInvoker().RunWithTimeout(() => PluginInterface.SetProfile(profile.ProfileXml), 5);
@@ -198,6 +198,8 @@ namespace ProfileEditorDLL.ViewModels
                 PluginInterface.ClearProfile();
                 throw new Exception(Resources.UCNull);
             }
+
+            LastProfilePath = path;
         }
 
         /// <summary>
