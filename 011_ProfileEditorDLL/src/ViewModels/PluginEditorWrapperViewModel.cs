@@ -31,7 +31,6 @@ namespace ProfileEditorDLL.ViewModels
             // Starts with the overlay hidden. Modal requests from any view model are routed to
             // OnShowModal.
             ToShowModal = false;
-            ViewModelEventAggregator.OnShowModal += OnShowModal;
 
             // load plugin
             this._plugin = Plugins.GetPlugin(solutionGuid);
@@ -43,6 +42,7 @@ namespace ProfileEditorDLL.ViewModels
             if (PluginUserControl == null)
                 throw new Exception(Resources.UCNull);
 
+            ViewModelEventAggregator.OnShowModal += OnShowModal;
             // Null until the user applies or cancels.
             DialogResult = null;
         }
@@ -63,7 +63,6 @@ namespace ProfileEditorDLL.ViewModels
         public PluginEditorWrapperViewModel(XmlDocument profile)
         {
             ToShowModal = false;
-            ViewModelEventAggregator.OnShowModal += OnShowModal;
 
             // loading plugin
             this._plugin = Plugins.GetPlugin(new Profile(profile).Solution);
@@ -81,6 +80,7 @@ namespace ProfileEditorDLL.ViewModels
                 throw new Exception(Resources.UCNull);
             }
 
+            ViewModelEventAggregator.OnShowModal += OnShowModal;
             DialogResult = null;
         }
 
@@ -108,6 +108,8 @@ namespace ProfileEditorDLL.ViewModels
             {
                 this._dialogResult = value;
                 OnPropertyChanged("DialogResult");
+                if (value != null)
+                    ViewModelEventAggregator.OnShowModal -= OnShowModal;
             }
         }
 
