@@ -56,13 +56,13 @@ namespace ProfileEditorDLL.ViewModels
             {
                 return new RelayCommand(x =>
                 {
-                    // Cancel is set before any other check, so no navigation that reaches this
-                    // command goes ahead inside the control.
+                    // Cancel is set before any other check, so no navigation other than to the
+                    // current page goes ahead inside the control.
                     NavigatingCancelEventArgs args = x as NavigatingCancelEventArgs;
-                    if (args != null)
+                    if (args != null && args.Uri != CurrentUri)
                         args.Cancel = true;
-                    // A null parameter, or a navigation back to the current page, does nothing
-                    // beyond the cancel.
+                    // A null parameter, or a navigation to the current page, does nothing
+                    // more.
                     if (args == null || args.Uri == CurrentUri)
                         return;
 
