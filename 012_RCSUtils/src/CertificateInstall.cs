@@ -691,7 +691,7 @@ namespace RCSUtils
                             // certificate never carry over to the next.
                             ValidateCertificate(ite, ref pki, ref server, ref mtls, ref client);
 
-                            outputString += string.Format("Certificate Subject: " + ite.Subject + " - Thumbprint: " + ite.Thumbprint
+                            outputString += ("Certificate Subject: " + ite.Subject + " - Thumbprint: " + ite.Thumbprint
                                                             +", Contains private key: " + (ite.HasPrivateKey? "Yes" : "No")
                                                             + ", Valid until: " + ite.NotAfter.ToString()
                                                             + ", PKI Configuration(ZTC): " + (pki && server ? "True" : "False")
