@@ -527,6 +527,7 @@ namespace DatabaseUtils
             int exitCode = 251;
             Logging.LogFileOnly("Enter CheckWinAuthPermissions");
             WindowsImpersonationContext impersonationCtx = null;
+            SqlConnection roleConn = null;
             string userDomainName = userCredentials.Username;
             string message;
             // impersonate the user whoss credentials were provided on CLI
@@ -539,16 +540,27 @@ namespace DatabaseUtils
                 }
             try
             {
+                // Under impersonation, a new session is opened so that the role checks apply to
+                // the impersonated user.
+                SqlConnection queryConn = dbConn.Connection;
+                if (impersonationCtx != null)
+                {
+                    SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(dbConn.Connection.ConnectionString);
+                    csb.IntegratedSecurity = true;
+                    roleConn = new SqlConnection(csb.ConnectionString);
+                    roleConn.Open();
+                    queryConn = roleConn;
+                }
                 // first try sa query
                 string sysadmin_SQL = "SELECT 1 WHERE ((IS_SRVROLEMEMBER( 'securityadmin' ) = 1 and IS_SRVROLEMEMBER( 'dbcreator' ) = 1) or IS_SRVROLEMEMBER( 'sysadmin' ) = 1)";
-                SqlCommand cmd = new SqlCommand(sysadmin_SQL, dbConn.Connection);
+                SqlCommand cmd = new SqlCommand(sysadmin_SQL, queryConn);
                 object result = cmd.ExecuteScalar();
                 if (null == result || (int)result != 1)
                 {
                     exitCode = ReturnCodes.SUFFICIENT_DB_ROLES_APPROX;
                     // Check whether user has the dbcreator role only
                     sysadmin_SQL = "SELECT 1 WHERE IS_SRVROLEMEMBER( 'dbcreator' ) = 1";
-                    cmd = new SqlCommand(sysadmin_SQL, dbConn.Connection);
+                    cmd = new SqlCommand(sysadmin_SQL, queryConn);
                     result = cmd.ExecuteScalar();
                     if (null == result || (int)result != 1)
                     {
@@ -566,6 +578,8 @@ namespace DatabaseUtils
             {
                 // Undo runs in finally so that the process identity is restored even when a query
                 // fails.
+                if (roleConn != null)
+                    roleConn.Dispose();
                 if (impersonationCtx != null)
                 {
                     try
