@@ -33,7 +33,7 @@ namespace DatabaseUtils
         /// <summary>
         /// Version gate for the migration readers. Values below 480 take the 7.x table layout, 480
         /// and above the newer one, and 453 splits 7.0 from 7.1 to 7.9 in getProfiles. It starts at
-        /// 400 and nothing in this class changes it.
+        /// 400 and GetDBVersion sets it from the version it reads.
         /// </summary>
         private int dbVersionNum = 400;
         public static Version GetSCSVersion()
@@ -355,6 +355,9 @@ namespace DatabaseUtils
             }
             
             scsVersion = new Version(majorVersion, minorVersion);
+            dbVersionNum = 400 + majorVersion * 10 + minorVersion;
+            if (majorVersion >= 10)
+                dbVersionNum = 500 + (majorVersion - 10) * 10 + minorVersion;
             Logging.Log("GetDBVersion(): Current version = " + scsVersion.ToString());
         }
 
