@@ -41,7 +41,7 @@ namespace DatabaseUtils
                 }
 
 
-                if (!Directory.Exists(errorLogDir))
+                if (!string.IsNullOrEmpty(errorLogDir) && !Directory.Exists(errorLogDir))
                 {
                     try
                     {
