@@ -262,18 +262,24 @@ namespace DatabaseUtils
 				if (drLoop[0] == dr[0])
 					return true;
 
-				// Returns false on the first row that differs in any column; later rows are never
-				// examined. In effect only the first row is compared by value.
+				// A row that differs in any column is skipped and the next row is examined.
+				bool same = true;
 				for (int i = 0; i < drLoop.ItemArray.Length; i++)
 				{
 					// One does not have the same value so continue
 					if (drLoop.ItemArray[i].ToString() != dr.ItemArray[i].ToString())
-						return false;
+					{
+						same = false;
+						break;
+					}
 				}
+
+				if (same)
+					return true;
 			}
 
-			// This is also reached when every compared column matched as text.
-			return true;
+			// No row matched in every column as text.
+			return false;
 		}
 
 		/// <summary>
@@ -767,9 +773,8 @@ namespace DatabaseUtils
 				return;
 			}
 
-			// A database NULL arrives as DBNull, not null, so this check only catches a C# null
-			// cell.
-			if (dt.Rows[0][CA_TYPE] == null)
+			// A database NULL arrives as DBNull, so both null and DBNull are checked.
+			if (dt.Rows[0][CA_TYPE] == null || dt.Rows[0].IsNull(CA_TYPE))
 			{
 				ReportError(dt.Rows[0], TBL_CERT_GEN_PROPS, "The Certificate Authority type (Enterprise or Standalone) is not defined for the specified certificate", SeverityLog.Error);
 				return;
@@ -1468,9 +1473,8 @@ namespace DatabaseUtils
 					// Check duplicated sids
 					byte[] new_sid = (byte[])dr[SID];
 
-					// ArrayList.Contains on byte arrays uses reference equality, so two rows with
-					// identical SID bytes are different arrays and are not seen as duplicates.
-					if (networkSids.Contains(new_sid))
+					// SIDs are compared byte by byte, so identical SID bytes count as duplicates.
+					if (networkSids.Cast<byte[]>().Any(s => s.SequenceEqual(new_sid)))
 					{
                         ReportError(dr, TBL_ACLS, "The specified user already exists", SeverityLog.Error);
 					}
@@ -1964,7 +1968,7 @@ namespace DatabaseUtils
 				ValidateRootCert(dr);
 
 				// Validate duplications
-				if (certs.Contains(dr))
+				if (certs.Cast<DataRow>().Any(c => ((byte[])c[CERTIFICATE]).SequenceEqual((byte[])dr[CERTIFICATE])))
 				{
 					ReportError(dr, TBL_CERTS, "Certificate already exists", SeverityLog.Error);
 				}
@@ -2094,6 +2098,10 @@ namespace DatabaseUtils
 				try
 				{
 					ValidateAndAddCert(cert_id, ref report, TemplateType.AnyUsage);
+				}
+				catch (SCSException)
+				{
+					ReportError(drProfile, TBL_PROFILES, "EAC configuration data is invalid. Select a Certificate Template for server EAC.", SeverityLog.Error);
 				}
 				finally
 				{
@@ -2649,9 +2657,9 @@ namespace DatabaseUtils
                     dtCertGenProps = null;
                 }
 
-                // The key is the profile name, and Hashtable.Add throws on a duplicate key, so two
-                // profiles with the same name stop the loop at the second one.
-                profileErrors.Add(profile_name, ProfilesLog.GetProfileValidationMsgs());
+                // The key is the profile name; a later profile with the same name replaces the
+                // earlier entry instead of stopping the loop.
+                profileErrors[profile_name] = ProfilesLog.GetProfileValidationMsgs();
             }
             logText = ProfilesLog.GetProfilesLogText();
 		}
