@@ -70,8 +70,8 @@ namespace DatabaseUtils
                             sk.PID = secInfo[0].Trim();
                             byte[] encrPPS = Convert.FromBase64String(secInfo[1]);
                             // The field order in the file is PID, PPS, current password, new
-                            // password. The decrypted values are stored crosswise below: field 3
-                            // goes into CurrentPassword and field 2 goes into NewPassword.
+                            // password. The decrypted values are stored below: field 2
+                            // goes into CurrentPassword and field 3 goes into NewPassword.
                             byte[] encrNewPassword = Convert.FromBase64String(secInfo[3]);
                             byte[] encrCurrentPassword = Convert.FromBase64String(secInfo[2]);
                             sk.PPS = Encoding.Unicode.GetString(ProtectedData.Unprotect(encrPPS, null, DataProtectionScope.CurrentUser));
@@ -80,10 +80,10 @@ namespace DatabaseUtils
                             // becomes "abc". An empty decrypted string makes Remove throw, which
                             // ends up in the per-record catch.
                             sk.PPS = sk.PPS.Remove(sk.PPS.Length - 1);
-                            string sstr = Encoding.Unicode.GetString(ProtectedData.Unprotect(encrNewPassword, null, DataProtectionScope.CurrentUser));
+                            string sstr = Encoding.Unicode.GetString(ProtectedData.Unprotect(encrCurrentPassword, null, DataProtectionScope.CurrentUser));
                             sstr = sstr.Remove(sstr.Length - 1);
                             sk.CurrentPassword = SecureStringUtil.String2SecureStr(sstr);
-                            sstr = Encoding.Unicode.GetString(ProtectedData.Unprotect(encrCurrentPassword, null, DataProtectionScope.CurrentUser));
+                            sstr = Encoding.Unicode.GetString(ProtectedData.Unprotect(encrNewPassword, null, DataProtectionScope.CurrentUser));
                             sstr = sstr.Remove(sstr.Length - 1);
                             sk.NewPassword = SecureStringUtil.String2SecureStr(sstr);
                             res.Add(sk);
