@@ -40,7 +40,7 @@ namespace ActiveDirectory.ObjectBrowser
             IntPtr refScopeInitInfo = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO)) * 2));
             Marshal.StructureToPtr(scopeInitInfo[0], refScopeInitInfo, false);
             Marshal.StructureToPtr(scopeInitInfo[1],
-                                   (IntPtr)((int)refScopeInitInfo + Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))),
+                                   (IntPtr)((long)refScopeInitInfo + Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))),
                                    false);
 
             //
@@ -131,11 +131,11 @@ namespace ActiveDirectory.ObjectBrowser
                     returnValue = new ADObject[i];
                     // Skips the count and the field after it, two 32-bit values, to reach the
                     // first record.
-                    currentStrPtr = (IntPtr)((int)currentStrPtr + Marshal.SizeOf(typeof(uint)) * 2);
+                    currentStrPtr = (IntPtr)((long)currentStrPtr + Marshal.SizeOf(typeof(uint)) * 2);
                     for (int c = 0; c < i; c++)
                     {
                         DS_SELECTION sel = (DS_SELECTION)Marshal.PtrToStructure(currentStrPtr, typeof(DS_SELECTION));
-                        currentStrPtr = (IntPtr)((int)currentStrPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
+                        currentStrPtr = (IntPtr)((long)currentStrPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
                         returnValue[c] = CreateADObjectFromSelection(sel);
                     }
                 }
