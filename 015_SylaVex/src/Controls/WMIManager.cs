@@ -766,15 +766,11 @@ namespace SylaVex.Controls
             error = string.Empty;
             try
             {
-                // The object is disposed when the using block ends, so callers receive an
-                // already-disposed ManagementObject.
-                using (var mo = new ManagementObject(m_managementScope, new ManagementPath(m_fullpath + ":" + obj + ".InstanceID='" + InstanceID + "'"), null))
-                {
-
-                    mo.Get();
-                    Connected = true;
-                    return mo;
-                }
+                // The object is returned undisposed; the caller owns it.
+                var mo = new ManagementObject(m_managementScope, new ManagementPath(m_fullpath + ":" + obj + ".InstanceID='" + InstanceID + "'"), null);
+                mo.Get();
+                Connected = true;
+                return mo;
             }
             catch (Exception e)
             {
@@ -790,12 +786,10 @@ namespace SylaVex.Controls
             {
                 // query is appended directly to the class name, so it must carry its own key
                 // syntax, for example ".InstanceID='x'".
-                using (var mo = new ManagementObject(m_managementScope, new ManagementPath(m_fullpath + ":" + obj + query), null))
-                {
-                    mo.Get();
-                    Connected = true;
-                    return mo;
-                }
+                var mo = new ManagementObject(m_managementScope, new ManagementPath(m_fullpath + ":" + obj + query), null);
+                mo.Get();
+                Connected = true;
+                return mo;
             }
             catch (Exception)
             {
@@ -807,13 +801,10 @@ namespace SylaVex.Controls
         {
             try
             {
-                using (var mo = new ManagementObject(m_managementScope, new ManagementPath(m_fullpath + ":" + obj), null))
-                {
-                    mo.Get();
-                    Connected = true;
-
-                    return mo;
-                }
+                var mo = new ManagementObject(m_managementScope, new ManagementPath(m_fullpath + ":" + obj), null);
+                mo.Get();
+                Connected = true;
+                return mo;
             }
             catch (Exception)
             {
