@@ -149,9 +149,8 @@ namespace SylaVex.DatabaseObjects
             {
                 return 1;
             }
-            // Throws if NameForDB is null. The comparison is culture-sensitive and case-aware,
-            // while Equals ignores case, so ordering and equality can disagree.
-            return NameForDB.CompareTo(other.NameForDB); 
+            // A null NameForDB sorts first. The comparison ignores case, matching Equals.
+            return string.Compare(NameForDB, other.NameForDB, StringComparison.OrdinalIgnoreCase); 
         }
 
         public override bool Equals(object obj)
@@ -162,11 +161,12 @@ namespace SylaVex.DatabaseObjects
                 return false;
             }
 
-            // Equality is case-insensitive on NameForDB. GetHashCode stays reference-based, so
-            // equal authorities can land in different hash buckets.
-            if (0 ==
-                NameForDB.ToUpper(CultureInfo.InvariantCulture)
-                         .CompareTo(CA.NameForDB.ToUpper(CultureInfo.InvariantCulture)))
+            // Equality is case-insensitive on NameForDB, and GetHashCode follows the same rule.
+            if (NameForDB == null || CA.NameForDB == null)
+            {
+                return ReferenceEquals(this, CA);
+            }
+            if (string.Equals(NameForDB, CA.NameForDB, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
@@ -175,7 +175,7 @@ namespace SylaVex.DatabaseObjects
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return NameForDB == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(NameForDB);
         }
 
         public CertificateAuthority Clone()
