@@ -362,7 +362,7 @@ namespace SylaVex.DatabaseObjects
                 return true;
             if ((object)x == null || (object)y == null)
                 return false;
-            if (x.CertGenType != y.CertGenType)
+            if (x.CertGenType.Type != y.CertGenType.Type)
                 return false;
             // Beyond the type check, only the fields that apply to that type are compared.
             if (x.CertGenType.Type == CertGenDesc.CertGenType.CA_GENERATED &&
