@@ -315,9 +315,16 @@ namespace SylaVex.DatabaseObjects
                 usbData.hostName = System.Net.Dns.GetHostName();
 
                 // DNS
-                ActiveDs.ADSystemInfo sysInfo = (ActiveDs.ADSystemInfo)Activator.CreateInstance(
-                    Type.GetTypeFromCLSID(new Guid("50B6327F-AFD1-11D2-9CB9-0000F87A369E")));
-                usbData.domainName = sysInfo.DomainDNSName;
+                try
+                {
+                    ActiveDs.ADSystemInfo sysInfo = (ActiveDs.ADSystemInfo)Activator.CreateInstance(
+                        Type.GetTypeFromCLSID(new Guid("50B6327F-AFD1-11D2-9CB9-0000F87A369E")));
+                    usbData.domainName = sysInfo.DomainDNSName;
+                }
+                catch
+                {
+                    // Host not joined to a domain: no domain name, continue with DHCP detection.
+                }
                 IPAddress defaultAddr = new IPAddress(UInt32.MaxValue);
                 System.Net.NetworkInformation.NetworkInterface[] interfaces =
                     System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
