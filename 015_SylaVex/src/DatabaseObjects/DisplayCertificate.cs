@@ -110,6 +110,12 @@ namespace SylaVex.DatabaseObjects
 
         public override int GetHashCode()
         {
+            // Built from the same values that Equals compares.
+            return DisplayName.GetHashCode() ^ NotAfter.GetHashCode();
+        }
+
+        private int ThumbprintSum()
+        {
             int retVal = 0;
             // Sums the thumbprint bytes. A 20-byte SHA-1 hash gives a value from 0 to 5100, so it
             // is never negative.
@@ -124,7 +130,7 @@ namespace SylaVex.DatabaseObjects
             {
                 if (id == uint.MaxValue || id == 0)
                 {
-                    id = (uint)GetHashCode();
+                    id = (uint)ThumbprintSum();
                 }
                 return id;
             }
@@ -132,9 +138,10 @@ namespace SylaVex.DatabaseObjects
 
         public override bool Equals(object obj)
         {
-            // Identity is the display name plus expiry. obj must be null, DBNull or a
-            // DisplayCertificate, or the cast throws.
-            return obj != DBNull.Value && obj != null && ((DisplayCertificate)obj).DisplayName == DisplayName && ((DisplayCertificate)obj).NotAfter == NotAfter;
+            // Identity is the display name plus expiry. Any value that is not a
+            // DisplayCertificate is not equal.
+            DisplayCertificate other = obj as DisplayCertificate;
+            return (object)other != null && other.DisplayName == DisplayName && other.NotAfter == NotAfter;
         }
 
         public static bool operator !=(DisplayCertificate x, DisplayCertificate y)
