@@ -27,11 +27,11 @@ namespace SylaVex.DatabaseObjects
         {
             get
             {
-                // GetHashCode is object's per-instance hash, so two instances with the same
+                // base.GetHashCode is object's per-instance hash, so two instances with the same
                 // location get different IDs unless one is set.
                 if (id == uint.MaxValue)
                 {
-                    id = (uint)GetHashCode();
+                    id = (uint)base.GetHashCode();
                 }
                 return id;
             }
@@ -65,7 +65,7 @@ namespace SylaVex.DatabaseObjects
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return location == null ? 0 : location.GetHashCode();
         }
 
         public override bool Equals(object obj)
