@@ -177,7 +177,7 @@ namespace SylaVex.DatabaseObjects
             {
                 return PlatformPowerState.ALWAYS_ON;
             }
-            if (str == Localised.S0_ONLY)
+            if (str == Localised.S0_ONLY || str == Localised.HOST_IN_S0)
             {
                 return PlatformPowerState.S0_ONLY;
             }
