@@ -2677,6 +2677,8 @@ namespace SylaVex.DatabaseObjects
                 return false;
 
             // Enterprise Domains
+            if (x.EnterpriseDomains.Count != y.EnterpriseDomains.Count)
+                return false;
             foreach (string s in x.EnterpriseDomains)
                 if (!y.EnterpriseDomains.Contains(s))
                     return false;
