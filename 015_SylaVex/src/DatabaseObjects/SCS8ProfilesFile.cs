@@ -55,10 +55,15 @@ namespace SylaVex.DatabaseObjects
                             Profile profile = new Profile();
                             // The lowercase spelling needs an explicit root name because the
                             // default root for Profile does not match it.
-                            XmlRootAttribute xRoot = new XmlRootAttribute();
-                            xRoot.ElementName = "profile";
-                            xRoot.IsNullable = true;
-                            XmlSerializer x = new XmlSerializer(typeof(Profile), xRoot);
+                            XmlSerializer x = lowercaseProfileSerializer;
+                            if (x == null)
+                            {
+                                XmlRootAttribute xRoot = new XmlRootAttribute();
+                                xRoot.ElementName = "profile";
+                                xRoot.IsNullable = true;
+                                x = new XmlSerializer(typeof(Profile), xRoot);
+                                lowercaseProfileSerializer = x;
+                            }
                             profile = (Profile)x.Deserialize(reader.ReadSubtree());
                             profiles.Add(profile);
                         }
@@ -88,6 +93,8 @@ namespace SylaVex.DatabaseObjects
         #region Fields
 
         public List<Profile> profiles;
+
+        private static XmlSerializer lowercaseProfileSerializer;
 
         #endregion
     }
