@@ -68,8 +68,11 @@ namespace SylaVex.DatabaseObjects
 	        {
 		        return false;
 	        }
-	        // No depth check is made here: a version with fewer than depth parts throws
-	        // IndexOutOfRangeException.
+	        // A version with fewer than depth parts gives false.
+	        if(a.depth < depth || b.depth < depth)
+	        {
+		        return false;
+	        }
 	        for (int i = 0; i < depth; i++)
             {
 		        uint aVal;
