@@ -370,7 +370,7 @@ namespace SylaVex.DatabaseObjects
 		#endregion
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return Name == null ? 0 : Name.GetHashCode();
 		}
 
 		public override bool Equals(object obj)
