@@ -61,13 +61,14 @@ namespace SylaVex.DatabaseObjects
             {
                 return false;
             }
-            // Throws InvalidCastException when obj is not an XMLFileProfile.
-            return ((XMLFileProfile)obj).Path == Path;
+            // Returns false when obj is not an XMLFileProfile.
+            XMLFileProfile other = obj as XMLFileProfile;
+            return other != null && other.Path == Path;
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Path == null ? 0 : Path.GetHashCode();
         }
 
         #region Properties
