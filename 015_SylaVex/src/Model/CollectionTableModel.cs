@@ -174,7 +174,7 @@ namespace SylaVex.Model
         public static string SortDirection(System.Windows.Forms.SortOrder order)
         {
             if (order == SortOrder.Ascending) return " ASC";
-            else if (order == SortOrder.Descending) return " DES";
+            else if (order == SortOrder.Descending) return " DESC";
             return "";
         }
     }
