@@ -71,11 +71,10 @@ namespace SylaVex.Model
                         var oldPath = newProfile.PathBeforeEdit;
                         if (!string.IsNullOrEmpty(oldPath))
                         {
-                            // The old path is made absolute before the comparison, and Path is
-                            // compared as it stands, so a relative or differently cased Path still
-                            // counts as a different file and the old one is deleted.
+                            // Both paths are made absolute and compared without regard to case,
+                            // so a relative or differently cased Path to the same file keeps it.
                             oldPath = Path.GetFullPath(oldPath);
-                            if (oldPath != newProfile.Path)
+                            if (!string.Equals(oldPath, Path.GetFullPath(newProfile.Path), StringComparison.OrdinalIgnoreCase))
                             {
                                 File.Delete(oldPath);
                             }
