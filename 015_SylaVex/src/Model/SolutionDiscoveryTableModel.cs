@@ -61,7 +61,7 @@ namespace SylaVex.Model
                 SolutionName = queryObj["SolutionName"].ToString(),
                 ComponentID = queryObj["ComponentID"].ToString(),
                 LastUpdateTime = WMIConstants.GetDateTime(queryObj["LastUpdateTime"].ToString(), true).ToString(),
-                Data = queryObj["Data"].ToString()
+                Data = (queryObj["Data"] ?? string.Empty).ToString()
             };
         }
 
