@@ -65,9 +65,9 @@ namespace SylaVex.Utils
                 return false;
             }
             string format = isFAT32 ? "FAT32" : "FAT";
-            // The format process is not awaited; the timed sleeps and the IsReady polling stand in
-            // for its completion.
-            Process.Start(new ProcessStartInfo("FORMAT.com", drive + " /fs:" + format + " /y /q") { CreateNoWindow = true, UseShellExecute = false });
+            // The timed sleeps and the IsReady polling report progress; the format process is
+            // awaited and its exit code checked afterwards.
+            Process formatProcess = Process.Start(new ProcessStartInfo("FORMAT.com", drive + " /fs:" + format + " /y /q") { CreateNoWindow = true, UseShellExecute = false });
             Thread.Sleep(1000);
             worker.ReportProgress(25);
             Thread.Sleep(1000);
@@ -85,8 +85,9 @@ namespace SylaVex.Utils
                 Thread.Sleep(1000);
                 worker.ReportProgress(i);
             }
-            // A drive that is still not ready after polling counts as a failed format.
-            if (!drv.IsReady)
+            formatProcess.WaitForExit();
+            // A format that exits with an error, or a drive that is still not ready, counts as a failed format.
+            if (formatProcess.ExitCode != 0 || !drv.IsReady)
             {
                 return false;
             }
