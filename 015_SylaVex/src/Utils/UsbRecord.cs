@@ -90,10 +90,10 @@ namespace SylaVex.Utils
                 NewPassword = StringToByteArray(SecureStringUtil.SecureStr2String(newPassword));
 
                 //PID
-                PID = StringToByteArray(pid);
+                PID = StringToByteArray(Regex.Replace(pid, "-", ""));
 
                 //PPS
-                PPS = StringToByteArray(pps);
+                PPS = StringToByteArray(Regex.Replace(pps, "-", ""));
 
                 //Padding Calculation
                 int paddingCalc = 456 - OldPassword.Length - NewPassword.Length - PID.Length - PPS.Length;
@@ -119,9 +119,9 @@ namespace SylaVex.Utils
 
         private static byte[] StringToByteArray(string str)
         {
-            string tmpStr = Regex.Replace(str, "-", "");
+            string tmpStr = str;
             // Rounds each field up to a multiple of 4 bytes, zero-filled, e.g. a 9-character
-            // password takes 12 bytes; hyphens are dropped first.
+            // password takes 12 bytes.
             byte[] newArray = new byte[((tmpStr.Length + 3) / 4) * 4];
             ASCIIEncoding enc = new ASCIIEncoding();
             enc.GetBytes(tmpStr).CopyTo(newArray, 0);
