@@ -330,12 +330,12 @@ namespace Gui.Forms
         private void KrbButton_Click_1(object sender, EventArgs e)
         {
             string name;
-            bool anyther;
+            bool cancelled;
             byte[] prevSid = Sid;
-            Sid = ActiveDirectoryManager.SelectSidAndUser(Handle, out name, out anyther);
-            // With no SID and anyther false, an error is shown and the previous directory user is
-            // restored. With anyther set, the name field and the SID are left as they were.
-            if (Sid == null && !anyther)
+            Sid = ActiveDirectoryManager.SelectSidAndUser(Handle, out name, out cancelled);
+            // With no SID and cancelled false, an error is shown and the previous directory user is
+            // restored. With cancelled set, the name field and the SID are left as they were.
+            if (Sid == null && !cancelled)
             {
                 MessageManager.ShowErrorMessage(Localised.ERROR_NO_AD_FOR_USER, Localised.ERROR_NO_AD_FOR_USER_CAP, this);
                 if (AclEntry.Sid != null)
@@ -345,7 +345,7 @@ namespace Gui.Forms
                 }
                 return;
             }
-            if (anyther)
+            if (cancelled)
             {
                 Sid = prevSid;
                 return;
