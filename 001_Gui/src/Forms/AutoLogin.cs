@@ -151,7 +151,8 @@ namespace Gui.Forms
             WMIManager.FQDN = LOGIN_URL;
             WMIManager.Username = username;
             WMIManager.Password = password;
-            // A remote domain is used only with an explicit account on a non-local target.
+            // A remote domain is used only with the current account on a non-local target; an explicit
+            // account is a workgroup login.
             WMIManager.RemoteDomain = !workgroup && !local;
 
             string wmiErrorMsg;
