@@ -36,7 +36,7 @@ namespace Gui.Forms
         }
 
         /// <summary>
-        /// BUGZ #17525. Filter out empty nodes from the profile_dump xml.
+        /// Filter out empty nodes from the profile_dump xml.
         /// Return true if a non-empty node was found.
         /// </summary>
         private static bool RemoveEmptyNodes(XmlNode topNode)
