@@ -2111,8 +2111,8 @@ namespace DatabaseUtils
 					}
 				}
 
-				// Vendor 2 needs an EAP-FAST protocol, vendors 1 and 3 need PEAP; a flag still
-				// true after the loop means no suitable protocol was found.
+				// Vendor 2 needs an EAP-FAST protocol, vendors 1 and 3 PEAP or EAP-FAST, which serves
+				// both; a flag still true after the loop means no suitable protocol was found.
 				bool fast = eacVendor == 2;
 				bool peap = eacVendor == 1 || eacVendor == 3;
 				
