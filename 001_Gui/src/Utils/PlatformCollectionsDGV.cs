@@ -242,8 +242,8 @@ namespace Gui.Utils
             // at most once, tracked by hasCrossFilterView, and removed when the pointer reaches a
             // column without a status count.
             this.column = e.ColumnIndex;
-            // The last column, or an index of -1 for the row header, does not get the per-column
-            // action.
+            // The last column does not get the per-column action. Row headers are hidden, so the
+            // index is never -1.
             if (this.column >= this.Columns.Count - 1)
             {
                 if (this.hasCrossFilterView)
