@@ -154,8 +154,8 @@ namespace Gui.ProfileWizard
             // An already invalid profile is validated live at once, so its errors show without
             // waiting for an attempt to leave.
             liveValidation = !Program.WizardFlow.WIPProfile.Valid;
-            // Name and description are hidden once the wizard sets up the page fields; they are
-            // only shown on the first view of the page.
+            // Name and description stay hidden: the profile details dialog, shown before the
+            // wizard, takes them.
             ProfileName.Visible = label1.Visible = false;
             panelProfileDescription.Visible = false;
             changeDelta(rbtnDelta.Checked);
