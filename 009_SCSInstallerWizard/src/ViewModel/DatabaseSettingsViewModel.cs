@@ -296,8 +296,8 @@ namespace SCSInstallerWizard.ViewModel
         {
             get
             {
-                // Unlike the first load, this always runs, including in upgrade flow, and clears
-                // the list before refilling it. Only ExecutionDone and SQLServers are announced,
+                // Unlike the first load, this runs on every click (the view enables it outside
+                // upgrade flow only) and clears the list before refilling it. Only ExecutionDone and SQLServers are announced,
                 // so a server preselected here is not pushed to the view by this call.
                 return new RelayCommand(o =>
                 {
