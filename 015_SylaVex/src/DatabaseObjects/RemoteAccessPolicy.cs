@@ -79,7 +79,8 @@ namespace SylaVex.DatabaseObjects
         }
 
         /// <summary>
-        /// Clones this profile RAP section.
+        /// Clones this profile RAP section. The MPS list is left empty: Profile.Clone fills it with
+        /// the clone's own servers.
         /// </summary>
         /// <returns>The cloned section.</returns>
         public RemoteAccessPolicy Clone()
