@@ -31,7 +31,7 @@ namespace Intel.SBA.Security.Authenticode
 
 			IntPtr pWVTAction = IntPtr.Zero;
 			IntPtr pWVTData = IntPtr.Zero;
-			IntPtr pFile = IntPtr.Zero;
+			WINTRUST_DATA wd = new WINTRUST_DATA();
 
 			try
 			{
@@ -46,7 +46,7 @@ namespace Intel.SBA.Security.Authenticode
 					CbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_FILE_INFO))
 				};
 
-				WINTRUST_DATA wd = new WINTRUST_DATA
+				wd = new WINTRUST_DATA
 				{
 					CbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA)),
 					DwProvFlags = WTD_REVOCATION_CHECK_CHAIN | WTD_CACHE_ONLY_URL_RETRIEVAL,
@@ -69,7 +69,6 @@ namespace Intel.SBA.Security.Authenticode
 				}
 
 				Marshal.StructureToPtr(wfi, wd.PFile, false);
-				pFile = wd.PFile;
 				Marshal.StructureToPtr(WINTRUST_ACTION_GENERIC_VERIFY_V2, pWVTAction, true);
 				Marshal.StructureToPtr(wd, pWVTData, true);
 
@@ -96,11 +95,8 @@ namespace Intel.SBA.Security.Authenticode
 					Marshal.FreeHGlobal(pWVTData);
 				}
 
-				if (IntPtr.Zero != pFile)
-				{
-					Marshal.DestroyStructure(pFile, typeof(WINTRUST_FILE_INFO));
-					Marshal.FreeHGlobal(pFile);
-				}
+				// The struct's Dispose frees the file info block and its path.
+				wd.Dispose();
 			}
 		}
 	}

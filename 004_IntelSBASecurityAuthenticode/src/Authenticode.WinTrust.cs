@@ -131,7 +131,7 @@ namespace Intel.SBA.Security.Authenticode
 			IntPtr pWVTAction = IntPtr.Zero;
 			IntPtr pWVTData = IntPtr.Zero;
 			IntPtr signDataSetting = IntPtr.Zero;
-			IntPtr pFile = IntPtr.Zero;
+			WINTRUST_DATA_VER_6_2 wd = new WINTRUST_DATA_VER_6_2();
 
 			try
 			{
@@ -146,7 +146,7 @@ namespace Intel.SBA.Security.Authenticode
 					CbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA_VER_6_2))
 				};
 
-				WINTRUST_DATA_VER_6_2 wd = new WINTRUST_DATA_VER_6_2
+				wd = new WINTRUST_DATA_VER_6_2
 				{
 					CbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA_VER_6_2)),
 					DwProvFlags = WTD_REVOCATION_CHECK_CHAIN,
@@ -171,7 +171,6 @@ namespace Intel.SBA.Security.Authenticode
 				};
 
 				Marshal.StructureToPtr(wfi, wd.PFile, false);
-				pFile = wd.PFile;
 				Marshal.StructureToPtr(WINTRUST_ACTION_GENERIC_VERIFY_V2, pWVTAction, true);
 				Marshal.StructureToPtr(wd, pWVTData, true);
 				Marshal.StructureToPtr(signatureSetting, wd.pSignatureSettings, false);
@@ -211,11 +210,8 @@ namespace Intel.SBA.Security.Authenticode
 					Marshal.FreeHGlobal(signDataSetting);
 				}
 
-				if (IntPtr.Zero != pFile)
-				{
-					Marshal.DestroyStructure(pFile, typeof(WINTRUST_FILE_INFO));
-					Marshal.FreeHGlobal(pFile);
-				}
+				// The struct's Dispose frees the file info block and its path.
+				wd.Dispose();
 			}
 		}
 	}

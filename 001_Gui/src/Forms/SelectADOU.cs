@@ -176,9 +176,10 @@ namespace Gui.Forms
                 //create a function to run in the thread
                 ProgressFunc pgf = LoadThread;
 
-                // 0. parent for the assigned DN
-                Object[] varA = new Object[1];
+                // 0. parent for the assigned DN, 1. the check of this expand
+                Object[] varA = new Object[2];
                 varA[0] = d;
+                varA[1] = nf;
 
                 //count enterys
                 int easyCount = 0;
@@ -264,10 +265,8 @@ namespace Gui.Forms
         // This method runs at another thread and iterates and reads from the AD.
         private void LoadThread(BackgroundWorker worker, DoWorkEventArgs e, Object[] obj)
         {
-            //create a function to cehck the node
-            int gen;
-            lock (instanceLock) { gen = loadGeneration; }
-            NodeFunc nf = delegate(DirectoryEntry child, PropertyValueCollection t) { checkGeneration = gen; LoadNode(child, t); };
+            //the function to cehck the node, tied to its expand
+            NodeFunc nf = (NodeFunc)obj[1];
 
             //reads all the children for the selected node
             foreach (DirectoryEntry de in ((DirectoryEntry)obj[0]).Children)

@@ -190,21 +190,17 @@ namespace Gui.ProfileWizard {
                 }
                 this.txtADCustomAttributes.Text = ldif.ToString();
                 this.txtSecurityGroups.Text = string.Join(";", secGroups.ToArray());
-                // If any advanced text is left, the panel opens and its button is disabled, since
-                // a shown panel cannot be opened again.
-                if(this.txtADCustomAttributes.Text.Length > 0) {
-                    pnlSecGroupAdv.Visible = true;
-                    btnAdvancedSecGroups.Enabled = false;
-                }
             }
             catch(TextParsingException) {
                 // Unparsed text is kept as advanced attributes, not as groups.
                 this.txtADCustomAttributes.Text = (attribs ?? "").TrimEnd('\n');
                 this.txtSecurityGroups.Text = "";
-                if(this.txtADCustomAttributes.Text.Length > 0) {
-                    pnlSecGroupAdv.Visible = true;
-                    btnAdvancedSecGroups.Enabled = false;
-                }
+            }
+            // If any advanced text is left, the panel opens and its button is disabled, since
+            // a shown panel cannot be opened again.
+            if(this.txtADCustomAttributes.Text.Length > 0) {
+                pnlSecGroupAdv.Visible = true;
+                btnAdvancedSecGroups.Enabled = false;
             }
         }
 

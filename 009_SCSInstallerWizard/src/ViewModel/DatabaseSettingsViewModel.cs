@@ -297,8 +297,9 @@ namespace SCSInstallerWizard.ViewModel
             get
             {
                 // Unlike the first load, this runs on every click (the view enables it outside
-                // upgrade flow only) and clears the list before refilling it. Only ExecutionDone and SQLServers are announced,
-                // so a server preselected here is not pushed to the view by this call.
+                // upgrade flow only) and clears the list before refilling it. Only ExecutionDone and
+                // SQLServers are announced, so a server preselected here is not pushed to the view by
+                // this call.
                 return new RelayCommand(o =>
                 {
                     ShowModal(true, "Loading SQL Servers...");

@@ -56,15 +56,12 @@ namespace ProfileEditorDLL.ViewModels
             {
                 return new RelayCommand(x =>
                 {
-                    // Cancel is set before any other check, so no navigation other than to the
-                    // current page goes ahead inside the control.
+                    // A null parameter, or a navigation to the current page, goes ahead; any other
+                    // navigation is cancelled inside the control.
                     NavigatingCancelEventArgs args = x as NavigatingCancelEventArgs;
-                    if (args != null && args.Uri != CurrentUri)
-                        args.Cancel = true;
-                    // A null parameter, or a navigation to the current page, does nothing
-                    // more.
                     if (args == null || args.Uri == CurrentUri)
                         return;
+                    args.Cancel = true;
 
                     // if the url is not a file - we want to open it in the default browser,
                     // otherwise it's our link, and we want to show it to the user.

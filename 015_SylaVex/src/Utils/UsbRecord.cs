@@ -119,12 +119,11 @@ namespace SylaVex.Utils
 
         private static byte[] StringToByteArray(string str)
         {
-            string tmpStr = str;
             // Rounds each field up to a multiple of 4 bytes, zero-filled, e.g. a 9-character
             // password takes 12 bytes.
-            byte[] newArray = new byte[((tmpStr.Length + 3) / 4) * 4];
+            byte[] newArray = new byte[((str.Length + 3) / 4) * 4];
             ASCIIEncoding enc = new ASCIIEncoding();
-            enc.GetBytes(tmpStr).CopyTo(newArray, 0);
+            enc.GetBytes(str).CopyTo(newArray, 0);
             return newArray;
         }
 

@@ -33,21 +33,15 @@ namespace Intel.SCS.WizardUX.View.Infrastructure
            ICommand oldCommand = e.OldValue as ICommand;
            ICommand newCommand= e.NewValue as ICommand;
            if (commandReference == null) return;
-           if( commandReference.innerCanExecuteChangedHandler == null )
-           {
-              commandReference.innerCanExecuteChangedHandler = commandReference.OnInnerCommandCanExecuteChanged;
-           }
            if( oldCommand != null )
            {
-              oldCommand.CanExecuteChanged -= commandReference.innerCanExecuteChangedHandler;
+              oldCommand.CanExecuteChanged -= commandReference.OnInnerCommandCanExecuteChanged;
            }
            if( newCommand != null )
            {
-              newCommand.CanExecuteChanged += commandReference.innerCanExecuteChangedHandler;
+              newCommand.CanExecuteChanged += commandReference.OnInnerCommandCanExecuteChanged;
            }
         }
-
-        private EventHandler innerCanExecuteChangedHandler;
 
         private void OnInnerCommandCanExecuteChanged( object sender, EventArgs e )
         {
