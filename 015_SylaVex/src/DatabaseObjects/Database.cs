@@ -317,9 +317,14 @@ namespace SylaVex.DatabaseObjects
                 // DNS
                 try
                 {
-                    ActiveDs.ADSystemInfo sysInfo = (ActiveDs.ADSystemInfo)Activator.CreateInstance(
-                        Type.GetTypeFromCLSID(new Guid("50B6327F-AFD1-11D2-9CB9-0000F87A369E")));
-                    usbData.domainName = sysInfo.DomainDNSName;
+                    // ADSI is a COM class of Windows. Elsewhere there is no COM, and Mono's
+                    // runtime aborts instead of throwing, so the host counts as not joined.
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    {
+                        ActiveDs.ADSystemInfo sysInfo = (ActiveDs.ADSystemInfo)Activator.CreateInstance(
+                            Type.GetTypeFromCLSID(new Guid("50B6327F-AFD1-11D2-9CB9-0000F87A369E")));
+                        usbData.domainName = sysInfo.DomainDNSName;
+                    }
                 }
                 catch
                 {
