@@ -130,6 +130,12 @@ namespace SCS.Tests
                 Assert.Equal(2, grid.RowCount);
                 Assert.True(container.Right <= area.ClientSize.Width, "container " + container.Right + " in " + area.ClientSize.Width);
                 Assert.Equal(container.ClientSize.Width, grid.Width);
+
+                // a click on a header sorts the rows the way its arrow points
+                DataGridViewColumn uuid = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "UUID");
+                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(uuid.Index, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                string[] uuids = grid.Rows.Cast<DataGridViewRow>().Select(r => ((Platform)r.DataBoundItem).UUID).ToArray();
+                Assert.Equal(uuid.HeaderCell.SortGlyphDirection == SortOrder.Descending ? uuids.OrderByDescending(u => u, StringComparer.Ordinal) : uuids.OrderBy(u => u, StringComparer.Ordinal), uuids);
                 editing.Close();
             }
         }
@@ -311,6 +317,7 @@ namespace SCS.Tests
             Assert.True(SylaVex.Model.PlatformTableModel.GetPlatform("UUID-1", ref system));
             var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var orders = new System.Collections.Generic.List<DateTime[]>();
+            var arrows = new System.Collections.Generic.List<SortOrder>();
             using (var details = new PlatformItemUserControl(system))
             using (var timer = new Timer { Interval = 200, Enabled = true })
             {
@@ -327,6 +334,7 @@ namespace SCS.Tests
                     {
                         typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", flags).Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(date, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
                         orders.Add(grid.Rows.Cast<DataGridViewRow>().Select(r => ((LogItem)r.DataBoundItem).InsertTime).ToArray());
+                        arrows.Add(grid.Columns[date].HeaderCell.SortGlyphDirection);
                     }
                     viewer.Close();
                 };
@@ -336,6 +344,8 @@ namespace SCS.Tests
             Assert.Equal(3, orders[0].Length);
             Assert.True(orders[0].SequenceEqual(orders[0].OrderBy(t => t)) || orders[0].SequenceEqual(orders[0].OrderByDescending(t => t)), "not in date order");
             Assert.Equal(Enumerable.Reverse(orders[0]), orders[1]);
+            // the rows run the way the header's arrow points
+            Assert.Equal(arrows[0] == SortOrder.Descending ? orders[0].OrderByDescending(t => t) : orders[0].OrderBy(t => t), orders[0]);
         }
 
         [Fact]
@@ -432,6 +442,23 @@ namespace SCS.Tests
             var text = new RichTextBox();
             ProfilePreviewInRichtxt.FillProfileText(text, WizardFlow.WIPProfile);
             Assert.Contains("User 1: operator1, digest user, local access", text.Text);
+        }
+
+        [Fact]
+        public void An8021xSetupWithAnUnknownProtocolOpensWithNoneChosenAndOkAsksForOne()
+        {
+            // as a profile file with a protocol number that this version doesn't know reads it
+            WizardFlow.WIPProfile = new XMLFileProfile();
+            var setup = new Ieee8021xProfile { Name = "Lab 8021x", Protocol = (Ieee8021xProfile.ProtocolType)99 };
+            var texts = CloseMessages();
+            using (var form = new _8021xProfileForm(setup, false, false))
+            {
+                form.Show();
+                Assert.Equal(-1, Field<ComboBox>(form, "ProtocolsList").SelectedIndex);
+                typeof(_8021xProfileForm).GetMethod("OkBtn_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.Contains(texts, t => t.Contains(ScsStrings.Properties.Localised.INCOMPLETE));
+            }
         }
 
         [Fact]

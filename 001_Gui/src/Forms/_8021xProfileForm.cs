@@ -224,7 +224,13 @@ namespace Gui.Forms
         private void ProtocolsList_SelectedIndexChanged(object sender, EventArgs e)
         {
             Ieee8021xProfile.ProtocolDesc desc = (Ieee8021xProfile.ProtocolDesc)ProtocolsList.SelectedValue;
-            
+            // With no protocol chosen the fields stay as they are, and OK is refused.
+            if (desc == null)
+            {
+                valid = false;
+                return;
+            }
+
             certGenPropsControl1.AllowNoCert = !desc.RequireClientCert;
             certGenPropsControl1.Enabled = RadiusFqdnRadio.Enabled = RadiusSuffixRadio.Enabled = desc.CertificateBased;
             btnEditTRList.Enabled = cmbxTrustedRoots.Enabled = desc.CertificateBased;

@@ -242,9 +242,9 @@ namespace Gui.ProfileWizard
                 if (!init) (Parent.Parent as ProfileWizardForm).SetLastValidPage(); //Can't go to a page beyond one that you haven't made all the appropriate changes on
                 SomeCheckChanged();
             }
-            // This runs again regardless of init, so the last valid page is reset even during
-            // InitCheckBoxes.
-            if (Parent != null)
+            // Outside InitCheckBoxes the last valid page is reset once more, after the links above
+            // changed.
+            if (Parent != null && !init)
             {
                 (Parent.Parent as ProfileWizardForm).SetLastValidPage(); //Can't go to a page beyond one that you haven't made all the appropriate changes on
             }

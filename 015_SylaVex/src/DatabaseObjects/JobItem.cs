@@ -99,12 +99,12 @@ namespace SylaVex.DatabaseObjects
         private static int descending = 1;
 
         /// <summary>
-        /// Passing true sets the multiplier to 1 (natural order) and false sets it to -1, so the
-        /// parameter name reads the other way round.
+        /// Passing true sets the multiplier to -1 (reversed order) and false sets it to 1 (natural
+        /// order).
         /// </summary>
         public static void setDescending(bool desc)
         {
-            descending = desc ? 1 : -1;
+            descending = desc ? -1 : 1;
         }
 
         /// <summary>

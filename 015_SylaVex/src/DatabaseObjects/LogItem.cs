@@ -68,12 +68,12 @@ namespace SylaVex.DatabaseObjects
             return 0;
         }
         /// <summary>
-        /// true gives a multiplier of 1, which keeps each column's natural order. false gives -1,
-        /// which reverses every comparison.
+        /// true gives a multiplier of -1, which reverses every comparison. false gives 1, which
+        /// keeps each column's natural order.
         /// </summary>
         public static void setDescending(bool desc)
         {
-            descending = desc == true ? 1 : -1;
+            descending = desc == true ? -1 : 1;
         }
         /// <summary>
         /// Column names with no case here, including ERROR_CODE and FQDN, fall back to UUID.

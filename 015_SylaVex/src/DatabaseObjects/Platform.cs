@@ -216,12 +216,12 @@ namespace SylaVex.DatabaseObjects
         /// <param name="desc">True : Descending. False : Ascending</param>
         public static void setDescending(bool desc)
         {
-            // True keeps the multiplier at 1, leaving the comparison result unchanged. False sets
-            // it to -1, which reverses it.
+            // True sets the multiplier to -1, which reverses the comparison result. False keeps it
+            // at 1, leaving it unchanged.
             if (desc)
-                descending = 1;
-            else
                 descending = -1;
+            else
+                descending = 1;
         }
 
         /// <summary>
@@ -959,8 +959,8 @@ namespace SylaVex.DatabaseObjects
                     string var = parts[0];
                     string value = parts[1];
 
-                    var.Trim();
-                    value.Trim();
+                    var = var.Trim();
+                    value = value.Trim();
 
                     // Each field has its own try, so a bad number, boolean or enum name drops only
                     // that field and the rest of the line is still applied.
