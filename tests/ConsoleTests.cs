@@ -447,7 +447,7 @@ namespace SCS.Tests
         [Fact]
         public void An8021xSetupWithAnUnknownProtocolOpensWithNoneChosenAndOkAsksForOne()
         {
-            // as a profile file with a protocol number that this version doesn't know reads it
+            // as the network page's Edit passes a service profile's setup whose protocol number this version doesn't know
             WizardFlow.WIPProfile = new XMLFileProfile();
             var setup = new Ieee8021xProfile { Name = "Lab 8021x", Protocol = (Ieee8021xProfile.ProtocolType)99 };
             var texts = CloseMessages();

@@ -509,7 +509,7 @@ namespace SylaVex.DatabaseObjects
 		public override bool Equals(object obj)
 		{
 			// Only Name is compared here, while operator == compares every stored setting.
-			if (obj == DBNull.Value || !(obj is Ieee8021xProfile) || ((Ieee8021xProfile)obj).Name != Name)
+			if (!(obj is Ieee8021xProfile) || ((Ieee8021xProfile)obj).Name != Name)
 				return false;
 
 			return true;
